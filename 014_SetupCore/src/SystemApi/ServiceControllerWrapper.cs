@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using System.ServiceProcess;
+using SetupCore.Interfaces.SystemApi;
+
+namespace SetupCore.SystemApi
+{
+    public class ServiceControllerWrapper : IServiceController
+    {
+        public IEnumerable<IService> GetServices()
+        {
+            // Name and status are copied when this runs. Later changes to the services are not
+            // reflected in the result.
+            var services = ServiceController.GetServices();
+            var result = new List<IService>();
+            foreach (var service in services)
+            {
+                IService serv = new Service(service.ServiceName, service.Status);
+                result.Add(serv);
+            }
+            return result;
+        }
+    }
+}
