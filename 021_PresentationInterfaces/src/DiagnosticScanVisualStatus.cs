@@ -1,0 +1,14 @@
+namespace Presentation.Interfaces
+{
+    public enum DiagnosticScanVisualStatus
+    {
+        NotRunning,
+        Running,
+        Completed,
+        Stopped,
+        Faulted,
+        Failed,
+        Unknown,
+        OtherFeatureIsRunning
+    }
+}

@@ -1,0 +1,12 @@
+namespace Presentation.Interfaces
+{
+    public enum HintsRequestStatus
+    {
+        Success,
+        Fail,
+        MixedRequests,
+        AllPass,
+        AllFail,
+        SomeVolumesFail
+    }
+}

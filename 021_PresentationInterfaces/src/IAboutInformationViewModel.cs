@@ -1,0 +1,10 @@
+using System.ComponentModel;
+
+namespace Presentation.Interfaces
+{
+    public interface IAboutInformationViewModel : INotifyPropertyChanged
+    {
+        bool IsUpdating { get; }
+        string ProductName { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Presentation.Interfaces
+{
+    public interface IClearWriteCacheViewModel : IFeatureRunnerViewModelBase, IExclusiveFeatureViewModel
+    {
+        ClearWriteCacheVisualStatus VisualStatus { get; }
+    }
+}

@@ -1,0 +1,10 @@
+using Domain.Interfaces;
+
+namespace Presentation.Interfaces
+{
+    public interface IDiagnosticScanViewModel : IFeatureRunnerViewModelBase, IExclusiveFeatureViewModel
+    {
+        DiagnosticScanVisualStatus VisualStatus { get; }
+        DiagnosticScanType ScanType { get; }
+    }
+}

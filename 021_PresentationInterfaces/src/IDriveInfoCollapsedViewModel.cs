@@ -1,0 +1,7 @@
+namespace Presentation.Interfaces
+{
+    public interface IDriveInfoCollapsedViewModel
+    {
+        IDriveViewModel StorageDeviceViewModel { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Presentation.Interfaces
+{
+    public interface IDriveSwitchViewModelProvider
+    {
+        IDriveSwitchViewModel GetDriveSwitchViewModel(IDriveFeaturesViewModel driveFeaturesViewModel, IDriveViewModel storageDeviceViewModel);
+    }
+}

@@ -1,0 +1,10 @@
+using System.ComponentModel;
+
+namespace Presentation.Interfaces
+{
+    public interface IFastLaneContainerViewModel : INotifyPropertyChanged
+    {
+        IFastLaneViewModel FastLaneViewModel { get; }
+        ICustomizeFastLaneViewModel CustomizeFastLaneViewModel { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Presentation.Interfaces
+{
+    public interface IFastLaneContainerViewModelProvider
+    {
+        IDictionary<uint, (IFastLaneViewModel StandardFastLaneVM, ICustomizeFastLaneViewModel CustomFastLaneVM)> GetFastLaneViewModels();
+    }
+}

@@ -1,0 +1,6 @@
+namespace Presentation.Interfaces
+{
+    public interface IPageable
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System.ComponentModel;
+
+namespace Presentation.Interfaces
+{
+    public interface IRaidCollapsedViewModel : INotifyPropertyChanged
+    {
+        IRaidViewModel RaidVolumeVm { get; }
+        int MigrationProgress { get; }
+    }
+}

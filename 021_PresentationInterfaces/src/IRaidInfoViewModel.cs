@@ -1,0 +1,7 @@
+namespace Presentation.Interfaces
+{
+    public interface IRaidInfoViewModel
+    {
+        string VolumeName { get; set; }
+    }
+}

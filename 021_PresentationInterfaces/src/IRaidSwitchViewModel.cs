@@ -1,0 +1,9 @@
+namespace Presentation.Interfaces
+{
+    public interface IRaidSwitchViewModel
+    {
+        IRaidCollapsedViewModel RaidCollapsedVm { get; }
+        IRaidFeaturesViewModel RaidFeaturesVm { get; }
+        bool IsSelected { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Presentation.Interfaces
+{
+    public interface IRaidUnsupportedViewModel
+    {
+        bool IsRaidSupported { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using Domain.Interfaces;
+
+namespace Presentation.Interfaces
+{
+    public interface IRaidVmFactory
+    {
+        IRaidSwitchViewModel GetRaidSwitchViewModel(IRaidEntity raidVolumeEntity);
+    }
+}

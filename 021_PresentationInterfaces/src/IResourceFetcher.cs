@@ -1,0 +1,10 @@
+using System;
+
+namespace Presentation.Interfaces
+{
+    public interface IResourceFetcher
+    {
+        string Fetch(string key);
+        string GetEnumString(Enum value);
+    }
+}

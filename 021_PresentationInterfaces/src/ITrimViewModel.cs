@@ -1,0 +1,7 @@
+namespace Presentation.Interfaces
+{
+    public interface ITrimViewModel : IFeatureRunnerViewModelBase, IExclusiveFeatureViewModel
+    {
+        TrimVisualStatus VisualStatus { get; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.ComponentModel;
+
+namespace Presentation.Interfaces
+{
+    public interface IUserOverprovisioningViewModelProperties : INotifyPropertyChanged
+    {
+        UserOverProvisioningVisualStatus? VisualStatus { get; }
+        double PieChartFreeSpace { get; }
+        double PieChartOverprovisionedArea { get; }
+        double PieChartRestrictedSpace { get; }
+        double FreeSpaceGB { get; }
+        double RestrictedSpaceGB { get; }
+        double SelectedUopAreaGB { get; set; }
+    }
+}

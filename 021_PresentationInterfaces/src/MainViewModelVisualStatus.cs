@@ -1,0 +1,11 @@
+namespace Presentation.Interfaces
+{
+    public enum MainViewModelVisualStatus
+    {
+        NotSupported,
+        UpToDate,
+        UpdateAvailable,
+        RecommendedUpdateAvailable,
+        ManualUpdateRequired
+    }
+}

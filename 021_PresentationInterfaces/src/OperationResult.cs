@@ -1,0 +1,9 @@
+namespace Presentation.Interfaces
+{
+    public enum OperationResult
+    {
+        Unknown,
+        EnableFailed,
+        DisableFailed
+    }
+}

@@ -1,0 +1,13 @@
+namespace Presentation.Interfaces
+{
+    public enum RaidBootVisualStatus
+    {
+        Disabled,
+        Enabled,
+        PendingEnable,
+        PendingDisable,
+        RevertPending,
+        UnableToProceed,
+        OperationFailed
+    }
+}

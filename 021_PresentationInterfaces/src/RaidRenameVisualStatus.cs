@@ -1,0 +1,11 @@
+namespace Presentation.Interfaces
+{
+    public enum RaidRenameVisualStatus
+    {
+        Clear,
+        Ready,
+        CheckFailed,
+        Error,
+        Warning
+    }
+}

@@ -1,0 +1,9 @@
+namespace Presentation.Interfaces
+{
+    public enum RaidVisualStatus
+    {
+        Normal,
+        Migrating,
+        Unknown
+    }
+}

@@ -1,0 +1,12 @@
+namespace Presentation.Interfaces
+{
+    public enum SecureEraseVisualStatus
+    {
+        Ready,
+        ProcessStarted,
+        ProcessFailed,
+        OsDriveNotSupported,
+        BlockedDueToSameDiskRunningFeature,
+        ResumedExclusiveFeature
+    }
+}

@@ -1,0 +1,8 @@
+namespace Presentation.Interfaces
+{
+    public enum UserOverProvisioningVisualStatus
+    {
+        EnabledPassed,
+        DisabledPassed
+    }
+}

@@ -1,0 +1,9 @@
+namespace Presentation.Interfaces
+{
+    public enum VisualRaidMigrationStatus
+    {
+        Creating,
+        Created,
+        Failed
+    }
+}
