@@ -11,6 +11,6 @@ namespace Domain.Interfaces
         /// Takes a Func, so the operation does not start until the implementation invokes it.
         /// </summary>
         Task<T> RunBlockingOperationAsync<T>(Func<Task<T>> blockingOperation);
-        bool IsCurrentFeatureAffected((FeatureName, bool, List<uint>) args);
+        bool IsCurrentFeatureAffected((FeatureName featureName, bool isStart, List<uint> deviceNumbers) args);
     }
 }

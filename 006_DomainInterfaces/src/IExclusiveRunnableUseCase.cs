@@ -7,6 +7,6 @@ namespace Domain.Interfaces
         /// <summary>
         /// Takes the same tuple that IEventNotifier.ExclusiveFeatureStatusChanged carries.
         /// </summary>
-        bool IsCurrentFeatureAffected((FeatureName, bool, List<uint>) args);
+        bool IsCurrentFeatureAffected((FeatureName featureName, bool isStart, List<uint> deviceNumbers) args);
     }
 }

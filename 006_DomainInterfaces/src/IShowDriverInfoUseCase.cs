@@ -7,6 +7,6 @@ namespace Domain.Interfaces
         /// <summary>
         /// Each device number maps to a pair of IDriverEntity values.
         /// </summary>
-        bool PopulateDriverEntities(out IDictionary<uint, (IDriverEntity, IDriverEntity)> driverEntities);
+        bool PopulateDriverEntities(out IDictionary<uint, (IDriverEntity Installed, IDriverEntity New)> driverEntities);
     }
 }

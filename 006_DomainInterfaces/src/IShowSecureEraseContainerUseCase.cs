@@ -7,6 +7,6 @@ namespace Domain.Interfaces
         /// <summary>
         /// Returns a list of device number and runner pairs, not a dictionary.
         /// </summary>
-        bool PopulateSecureEraseUseCases(out List<(uint, IExclusiveRunnableUseCase)> secureEraseUseCases);
+        bool PopulateSecureEraseUseCases(out List<(uint deviceNumber, IExclusiveRunnableUseCase seUseCases)> secureEraseUseCases);
     }
 }

@@ -7,6 +7,6 @@ namespace Domain.Interfaces
         /// <summary>
         /// Each entry pairs a device number with its trim entity and runner.
         /// </summary>
-        bool PopulateTrimUseCases(out List<(uint, ITrimEntity, IExclusiveRunnableUseCase)> trimUseCases);
+        bool PopulateTrimUseCases(out List<(uint deviceNumber, ITrimEntity trimEntity, IExclusiveRunnableUseCase trimUseCase)> trimUseCases);
     }
 }

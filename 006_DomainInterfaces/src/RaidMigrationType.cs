@@ -22,6 +22,10 @@ namespace Domain.Interfaces
         /// <summary>
         /// Raid General Migration
         /// </summary>
-        GeneralMigration
+        GeneralMigration,
+        /// <summary>
+        /// No migration running
+        /// </summary>
+        NoMigration
     }
 }

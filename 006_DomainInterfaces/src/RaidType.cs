@@ -17,6 +17,12 @@ namespace Domain.Interfaces
         /// Raid 1
         /// </summary>
         [Localization("Raid1")]
-        Raid1
+        Raid1,
+
+        /// <summary>
+        /// No Raid type selected
+        /// </summary>
+        [Localization("Unknown")]
+        Unknown
     }
 }

@@ -49,7 +49,7 @@ namespace Domain.UseCases
         /// </summary>
         public async Task<IToolkitUpdateEntity?> CheckForUpdateAsync(Version currentOsVersion)
         {
-            var status = ToolkitUpdateStatus.Unset;
+            var status = ToolkitUpdateStatus.Unknown;
             IMsixPackageEntity onlineMsixPackageEntity = null;
             string appInstallerUrl = String.Empty;
             string msixUrl = String.Empty;
@@ -66,7 +66,7 @@ namespace Domain.UseCases
                     // update.
                     if (onlineMsixPackageEntity.Publisher == _currentMsixPackageEntity.Publisher)
                     {
-                        status = ToolkitUpdateStatus.New;
+                        status = ToolkitUpdateStatus.Available;
                     }
                     else
                     {
@@ -75,19 +75,19 @@ namespace Domain.UseCases
                         if (currentOsVersion < _firstWin11BuildVersion)
                         {
                             _logger.Info("Publisher information do not match, manual install is needed due to win10 issue: current" + _currentMsixPackageEntity.Publisher + ", online:" + onlineMsixPackageEntity.Publisher);
-                            status = ToolkitUpdateStatus.ManualInstall;
+                            status = ToolkitUpdateStatus.ManualReinstall;
                         }
                         else
                         {
                             _logger.Info("Publisher information do not match, reinstall needed: current:" + _currentMsixPackageEntity.Publisher + ", online:" + onlineMsixPackageEntity.Publisher);
-                            status = ToolkitUpdateStatus.ReinstallNeeded;
+                            status = ToolkitUpdateStatus.AvailableWithReinstall;
                         }
                     }
                 }
                 else
                 {
                     _logger.Info("No updates found");
-                    status = ToolkitUpdateStatus.None;
+                    status = ToolkitUpdateStatus.NoUpdates;
                 }
             }
             catch (Exception e)

@@ -34,11 +34,11 @@ namespace Domain.UseCases
                 {
                     var runner = new Dictionary<DiagnosticScanType, IExclusiveRunnableUseCase>();
 
-                    var shortScanFeatureRunner = _diagnosticScanFeatureRunnerCreator(device, DiagnosticScanType.ShortScan);
-                    runner.Add(DiagnosticScanType.ShortScan, shortScanFeatureRunner);
+                    var shortScanFeatureRunner = _diagnosticScanFeatureRunnerCreator(device, DiagnosticScanType.Short);
+                    runner.Add(DiagnosticScanType.Short, shortScanFeatureRunner);
 
-                    var extendedScanFeatureRunner = _diagnosticScanFeatureRunnerCreator(device, DiagnosticScanType.ExtendedScan);
-                    runner.Add(DiagnosticScanType.ExtendedScan, extendedScanFeatureRunner);
+                    var extendedScanFeatureRunner = _diagnosticScanFeatureRunnerCreator(device, DiagnosticScanType.Extended);
+                    runner.Add(DiagnosticScanType.Extended, extendedScanFeatureRunner);
 
                     // A device is listed only when both runners can be enabled. Otherwise both
                     // runners are created and then discarded.

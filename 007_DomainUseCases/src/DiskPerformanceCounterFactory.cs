@@ -50,7 +50,7 @@ namespace Domain.UseCases
         {
             switch (counterType)
             {
-                case DiskCounterType.Read:
+                case DiskCounterType.ReadSpeed:
                     // A failure is logged and turned into null, so one missing counter does not
                     // stop the other counters from being created.
                     try
@@ -63,7 +63,7 @@ namespace Domain.UseCases
                         _logger.Error($"Cannot get Read Performance Counters for device {diskNumber}, ex: {e.Message}");
                         return null;
                     }
-                case DiskCounterType.Write:
+                case DiskCounterType.WriteSpeed:
                     try
                     {
                         return _featureExecutor

@@ -35,11 +35,11 @@ public class GetSmartStatusUseCase : IGetSmartStatusUseCase
             // the rating is Unsupported.
             if (smart.Name == SmartName.AvailableSpare)
             {
-                if (availableSpareThreshold is null) return SmartStatus.Unsupported;
-                return byte.Parse(smart.RawData) <= availableSpareThreshold ? SmartStatus.Critical : SmartStatus.Good;
+                if (availableSpareThreshold is null) return SmartStatus.Unknown;
+                return byte.Parse(smart.RawData) <= availableSpareThreshold ? SmartStatus.Critical : SmartStatus.Ok;
             }
 
-            if (smart.Name == SmartName.CompositeTemperature)
+            if (smart.Name == SmartName.CompositTemperature)
             {
                 var warningThreshold = _tresholdProvider.GetWarningTemperatureThreshold(_deviceNumber);
                 var criticalThreshold = _tresholdProvider.GetCriticalTemperatureThreshold(_deviceNumber);
@@ -50,14 +50,14 @@ public class GetSmartStatusUseCase : IGetSmartStatusUseCase
 
                 if (temperatureValue >= criticalThreshold) return SmartStatus.Critical;
                 else if (temperatureValue >= warningThreshold && temperatureValue < criticalThreshold) return SmartStatus.Warning;
-                else return SmartStatus.Good;
+                else return SmartStatus.Ok;
             }
 
             // Any other attribute whose raw value is a boolean is treated as a failure flag, where
             // true means Critical.
             if (Boolean.TryParse(smart.RawData, out var outputBoolean))
             {
-                return outputBoolean ? SmartStatus.Critical : SmartStatus.Good;
+                return outputBoolean ? SmartStatus.Critical : SmartStatus.Ok;
             }
 
             return null;

@@ -44,7 +44,7 @@ namespace Domain.UseCases
         {
             try
             {
-                var identity = _featureExecutor.ExectuteIdentify(IdentifyType.IdentifyController, deviceNumber);
+                var identity = _featureExecutor.ExectuteIdentify(IdentifyType.DiskOrController, deviceNumber);
                 // Matched by exact description text, so the name constants must equal the identify
                 // field descriptions character for character.
                 var criticalTempEntity = identity.FirstOrDefault(x => x.Description == identityFieldName);

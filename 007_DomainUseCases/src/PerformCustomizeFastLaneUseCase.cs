@@ -210,7 +210,7 @@ public class PerformCustomizeFastLaneUseCase : BlockingOperationUseCase, IPerfor
     private async Task<(bool, CustomizeFastLaneStatus)> BlockingDisableOperation()
     {
         IOperationStatus? operationStatus = null;
-        CustomizeFastLaneStatus status = CustomizeFastLaneStatus.undefined;
+        CustomizeFastLaneStatus status = CustomizeFastLaneStatus.Unknown;
         await Task.Run(() =>
         {
             try
@@ -243,7 +243,7 @@ public class PerformCustomizeFastLaneUseCase : BlockingOperationUseCase, IPerfor
     private async Task<(bool, CustomizeFastLaneStatus)> BlockingEnableOperation()
     {
         IOperationStatus? operationStatus = null;
-        CustomizeFastLaneStatus status = CustomizeFastLaneStatus.undefined;
+        CustomizeFastLaneStatus status = CustomizeFastLaneStatus.Unknown;
         await Task.Run(() =>
         {
             try

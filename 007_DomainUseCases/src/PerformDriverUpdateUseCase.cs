@@ -44,17 +44,17 @@ public class PerformDriverUpdateUseCase : BlockingOperationUseCase, IPerformDriv
         {
             // Every path ends as OperationCompleted or OperationFailed, so Preparation is never
             // returned.
-            _driverUpdateStatus = DriverUpdateStatus.Preparation;
+            _driverUpdateStatus = DriverUpdateStatus.Updating;
 
             _logger.InfoWithSeparator($"Driver update to version {_targetDriverVersion} has beed started...");
 
             var isSuccess = await _driverApiProvider.InstallDriverAsync(_forceOnDevice);
-            _driverUpdateStatus = isSuccess ? DriverUpdateStatus.OperationCompleted : DriverUpdateStatus.OperationFailed;
+            _driverUpdateStatus = isSuccess ? DriverUpdateStatus.UpdatePass : DriverUpdateStatus.UpdateFail;
         }
         catch (Exception e)
         {
             _logger.Error(e, "Error occurred while performing driver update");
-            _driverUpdateStatus = DriverUpdateStatus.OperationFailed;
+            _driverUpdateStatus = DriverUpdateStatus.UpdateFail;
         }
 
         _logger.Info($"Driver update to version {_targetDriverVersion} finished with status {_driverUpdateStatus}");

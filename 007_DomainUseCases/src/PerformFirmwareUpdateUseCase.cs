@@ -86,7 +86,7 @@ public class PerformFirmwareUpdateUseCase : BlockingOperationUseCase, IPerformFi
     private void SetCompleteStatus()
     {
         OnUpdateCompleted(_diskUpdateState);
-        if (_diskUpdateState == FirmwareUpdateStatus.OperationCompleted)
+        if (_diskUpdateState == FirmwareUpdateStatus.UpdatePass)
         {
             _logger.Info($"Update Firmware for Disk {_diskIndex} Passed");
         }
@@ -105,7 +105,7 @@ public class PerformFirmwareUpdateUseCase : BlockingOperationUseCase, IPerformFi
     {
         // If the disk is not yet reported as in progress, wait one interval and read again. If it
         // is still not in progress, the loop is skipped and no progress event is raised.
-        if (_diskUpdateState != FirmwareUpdateStatus.OperationInProgress)
+        if (_diskUpdateState != FirmwareUpdateStatus.Updating)
         {
             await Task.Delay(interval);
             _diskUpdateState = GetDiskState();
@@ -113,7 +113,7 @@ public class PerformFirmwareUpdateUseCase : BlockingOperationUseCase, IPerformFi
 
         // Each pass reads state, then progress, raises PercentUpdated, then waits. For example,
         // interval 500 and a 10 s update give about 20 events.
-        while (_diskUpdateState == FirmwareUpdateStatus.OperationInProgress)
+        while (_diskUpdateState == FirmwareUpdateStatus.Updating)
         {
             _diskUpdateState = GetDiskState();
             _diskUpdateFirmwareProcess = GetDiskProgress();

@@ -36,14 +36,14 @@ namespace Domain.UseCases
             {
                 // A version mismatch takes its own path. It installs the server package alongside
                 // this one, removes the current app and skips restart registration.
-                if (toolkitUpdateEntity.UpdateStatus == ToolkitUpdateStatus.MismatchVersion)
+                if (toolkitUpdateEntity.UpdateStatus == ToolkitUpdateStatus.AvailableWithReinstall)
                 {
                     return await HandleMismatchVersion(toolkitUpdateEntity);
                 }
 
                 // Restart registration must succeed before the update is installed. If it fails,
                 // nothing is installed and false is returned.
-                if (!_appRestartUseCase.RegisterAppRestart(string.Empty, AppRestartFlags.None, out uint _))
+                if (!_appRestartUseCase.RegisterAppRestart(string.Empty, AppRestartFlags.NONE, out uint _))
                 {
                     return false;
                 }

@@ -19,7 +19,7 @@ namespace Domain.UseCases
         /// disable run through RunBlockingOperationAsync for that device.
         /// </summary>
         public PerformUserOverprovisioningUseCase(IUserOverprovisioningProvider userOverprovisioningProvider, ILogger logger, uint deviceNumber, IEventNotifier eventNotifier)
-            : base(eventNotifier, new List<uint> { deviceNumber }, logger, FeatureName.UserOverprovisioning)
+            : base(eventNotifier, new List<uint> { deviceNumber }, logger, FeatureName.UserOverProvisioning)
         {
             ArgumentNullException.ThrowIfNull(userOverprovisioningProvider);
             ArgumentNullException.ThrowIfNull(logger);

@@ -28,7 +28,7 @@ namespace Domain.UseCases
         public void Clear()
         {
             SelectedRaidType = RaidType.Unknown;
-            SelectedStripSize = RaidStripSize.KB256;
+            SelectedStripSize = RaidStripSize.Size256kB;
             RaidName = null;
             // A new list is assigned, so a list obtained before Clear keeps its contents.
             SelectedMembers = new List<uint>();

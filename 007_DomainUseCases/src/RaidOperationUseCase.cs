@@ -152,7 +152,7 @@ namespace Domain.UseCases
 
             // Names matching an existing volume, ignoring case, are rejected here too, not only
             // malformed ones.
-            if (ValidateRaidName(data.RaidName) != RaidRenameStatus.OK)
+            if (ValidateRaidName(data.RaidName) != RaidRenameStatus.NameValid)
             {
                 _logger.Warn("Invalid Raid name:" + data.RaidName);
                 return (null, null);
@@ -196,7 +196,7 @@ namespace Domain.UseCases
 
                 // An invalid name returns null, the same value returned when the provider call
                 // throws.
-                if (ValidateRaidName(newName) != RaidRenameStatus.OK)
+                if (ValidateRaidName(newName) != RaidRenameStatus.NameValid)
                 {
                     _logger.Warn("Invalid Raid name:" + newName);
                     return null;
@@ -239,7 +239,7 @@ namespace Domain.UseCases
             }
 
             return _raidNameRegex.IsMatch(name)
-                ? RaidRenameStatus.OK
+                ? RaidRenameStatus.NameValid
                 : RaidRenameStatus.InvalidName;
         }
 

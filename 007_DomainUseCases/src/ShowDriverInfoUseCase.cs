@@ -37,7 +37,7 @@ namespace Domain.UseCases
         /// Any exception returns false, and the out dictionary then holds only the devices
         /// processed before it.
         /// </summary>
-        public bool PopulateDriverEntities(out IDictionary<uint, (IDriverEntity driver, IDriverEntity lanbero)> driverEntities)
+        public bool PopulateDriverEntities(out IDictionary<uint, (IDriverEntity Installed, IDriverEntity New)> driverEntities)
         {
             driverEntities = new Dictionary<uint, (IDriverEntity, IDriverEntity)>();
             try

@@ -34,8 +34,8 @@ namespace Domain.UseCases
                 var storageDevice = _deviceMapper.GetStorageDeviceDto(deviceNumber);
                 var identifyTypes = new List<IdentifyType>()
                 {
-                    IdentifyType.IdentifyNamespaceActive,
-                    IdentifyType.IdentifyController,
+                    IdentifyType.Namespace,
+                    IdentifyType.DiskOrController,
                 };
 
                 // Logged before the identify commands run, so it does not mean they succeeded.

@@ -28,7 +28,7 @@ namespace Domain.UseCases
         /// <summary>
         /// Any exception returns false, and the list then keeps only the entries added before it.
         /// </summary>
-        public bool PopulateSecureEraseUseCases(out List<(uint DeviceNumber, IExclusiveRunnableUseCase SecureErase)> secureEraseUseCases)
+        public bool PopulateSecureEraseUseCases(out List<(uint deviceNumber, IExclusiveRunnableUseCase seUseCases)> secureEraseUseCases)
         {
             secureEraseUseCases = new List<(uint DeviceNumber, IExclusiveRunnableUseCase SecureErase)>();
             try

@@ -33,7 +33,7 @@ public class ShowTrimUseCase : IShowTrimUseCase
     /// Lists only devices whose trim use case can be enabled. On an exception the method returns
     /// false, but entries added before the failure stay in the list.
     /// </summary>
-    public bool PopulateTrimUseCases(out List<(uint DeviceNumber, ITrimEntity trimEntity, IExclusiveRunnableUseCase useCase)> trimUseCases)
+    public bool PopulateTrimUseCases(out List<(uint deviceNumber, ITrimEntity trimEntity, IExclusiveRunnableUseCase trimUseCase)> trimUseCases)
     {
         trimUseCases = new List<(uint, ITrimEntity, IExclusiveRunnableUseCase)>();
 

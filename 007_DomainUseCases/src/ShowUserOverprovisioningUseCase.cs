@@ -62,7 +62,7 @@ public class ShowUserOverprovisioningUseCase : IShowUserOverprovisioningUseCase
     {
         // Runs the whole read as a blocking operation scoped to this one device and the UOP
         // feature.
-        var blockingOpUseCase = _blockingOperationUseCaseCreator.Invoke(new(){ deviceNumber }, FeatureName.UOP);
+        var blockingOpUseCase = _blockingOperationUseCaseCreator.Invoke(new(){ deviceNumber }, FeatureName.UserOverProvisioning);
         return await blockingOpUseCase.RunBlockingOperationAsync(async () =>
         {
             _logger.InfoWithSeparator($"Getting Uop Entity for device:{deviceNumber}");

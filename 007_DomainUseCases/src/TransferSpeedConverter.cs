@@ -15,11 +15,11 @@ namespace Domain.UseCases
 
             foreach (var value in historicalValues)
             {
-                if (desirableUnit == TransferSpeedUnit.MB)
+                if (desirableUnit == TransferSpeedUnit.MegabytesPerS)
                 {
                     convertedValues.Add(value.KbToMb());
                 }
-                else if (desirableUnit == TransferSpeedUnit.KB)
+                else if (desirableUnit == TransferSpeedUnit.KilobytesPerS)
                 {
                     convertedValues.Add(value.MbToKb());
                 }

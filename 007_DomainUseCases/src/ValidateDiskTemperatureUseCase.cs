@@ -46,7 +46,7 @@ public class ValidateDiskTemperatureUseCase : IValidateDiskTemperatureUseCase
         
         if (temperatureValueKelvin >= _temperatureCriticalThreshold)
         {
-            return TemperatureState.TooHot;
+            return TemperatureState.Critical;
         }
         
         if (temperatureValueKelvin >= _temperatureWarningThreshold &&
@@ -56,14 +56,14 @@ public class ValidateDiskTemperatureUseCase : IValidateDiskTemperatureUseCase
         }
         
         // The order of checks decides the result. With SATA thresholds, 20 °C (293.15 K) gives
-        // Cool, while 10 °C (283.15 K) falls through to IdealTemperature.
+        // Normal, while 10 °C (283.15 K) falls through to Cold.
         if (temperatureValueKelvin >= DefaultColdTemperatureThreshold && 
             temperatureValueKelvin < _temperatureWarningThreshold)
         {
-            return TemperatureState.Cool;
+            return TemperatureState.Normal;
         }
 
-        return TemperatureState.IdealTemperature;
+        return TemperatureState.Cold;
     }
 
     //Convert Kelvins to Celsius
