@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Domain.DataInterfaces;
+using Domain.Interfaces;
+using Domain.UseCases;
+using Domain.Utils;
+using Xunit;
+
+namespace Tests.Domain
+{
+    public class RaidTests
+    {
+        private readonly EventNotifier _notifier = new();
+        private readonly RaidProvider _provider = new();
+        private readonly RaidOperationUseCase _useCase;
+
+        public RaidTests()
+        {
+            var logger = new NullLogger();
+            var mapper = new FakeDeviceMapper { Raids = { new RaidDto { Name = "Volume", Members = { 5, 6 } } } };
+            // As UseCasesModule builds it.
+            _useCase = new RaidOperationUseCase(logger, new FakeFeatureExecutor { Raid = _provider }, mapper,
+                ids => new BlockingOperationUseCase(_notifier, ids, logger, FeatureName.RAID),
+                (id, progress, type, running) => new RaidMigrationDto(id, progress, type, running));
+        }
+
+        [Fact]
+        public async Task VolumeIsCreatedAndItsMigrationTracked()
+        {
+            var finished = new TaskCompletionSource<IRaidMigrationDto>();
+            _useCase.ProgressUpdated += (s, e) => { if (!e.IsRunning) finished.TrySetResult(e); };
+            var data = new RaidCreationData { SelectedRaidType = RaidType.Raid1, RaidName = "Data 1", SelectedMembers = { 1, 2 } };
+
+            var (status, volumeId) = await _useCase.CreateRaidAsync(data);
+            var last = await finished.Task.WaitAsync(TimeSpan.FromSeconds(10));
+
+            Assert.True(status.IsSuccess);
+            Assert.Equal(_provider.Created, volumeId);
+            Assert.Equal(new List<uint> { 1, 2 }, _provider.Members);
+            Assert.Equal((RaidType.Raid1, RaidStripSize.Size256kB), (_provider.Type, _provider.StripSize));
+            Assert.Equal((volumeId.Value, 100u, RaidMigrationType.Initializing), (last.VolumeId, last.Progress, last.MigrationType));
+        }
+
+        [Fact]
+        public async Task VolumeNamesMustBeNewShortAndPlain()
+        {
+            Assert.Equal("Volume1", _useCase.GetDefaultRaidName("Volume"));
+            Assert.Equal("Data", _useCase.GetDefaultRaidName("Data"));
+            Assert.Equal(RaidRenameStatus.NameAlreadyExists, _useCase.ValidateRaidName("VOLUME"));
+            Assert.Equal(RaidRenameStatus.InvalidName, _useCase.ValidateRaidName("Vol-1"));
+            Assert.Equal(RaidRenameStatus.InvalidName, _useCase.ValidateRaidName(new string('a', 17)));
+            Assert.Equal(RaidRenameStatus.NameValid, _useCase.ValidateRaidName("Data_1 x"));
+            Assert.Null(_useCase.RenameRaid(Guid.NewGuid(), "Volume"));
+            Assert.Equal((null, null), await _useCase.CreateRaidAsync(new RaidCreationData { RaidName = "volume", SelectedMembers = { 1, 2 } }));
+            Assert.Null(_provider.Renamed);
+            Assert.Null(_provider.Members);
+        }
+
+        private class RaidProvider : IRaidProvider
+        {
+            public Guid Created = Guid.NewGuid();
+            public List<uint> Members;
+            public RaidType Type;
+            public RaidStripSize StripSize;
+            public string Renamed;
+            private int _polls;
+
+            public IOperationStatus CreateRaid(List<uint> members, RaidType raidType, RaidStripSize stripSize, out Guid volumeId)
+            {
+                (Members, Type, StripSize, volumeId) = (members, raidType, stripSize, Created);
+                return new OperationStatus(true);
+            }
+
+            public IOperationStatus GetMigrationInfo(Guid volumeId, out bool isRunning, out RaidMigrationType migrationType, out uint progress)
+            {
+                _polls++;
+                (isRunning, migrationType, progress) = (_polls < 2, RaidMigrationType.Initializing, _polls < 2 ? 50u : 100u);
+                return new OperationStatus(true);
+            }
+
+            public IOperationStatus RenameRaid(Guid volumeId, string newName) { Renamed = newName; return new OperationStatus(true); }
+            public IOperationStatus GetSupportedRaidTypes(out IEnumerable<RaidType> raidTypes) => throw new NotImplementedException();
+            public IOperationStatus GetCompatibleDrives(uint deviceId, out IEnumerable<uint> compatibleDrives) => throw new NotImplementedException();
+            public IOperationStatus GetEstimatedSize(List<uint> members, out ulong minSize, out ulong maxSize) => throw new NotImplementedException();
+            public IOperationStatus DeleteRaid(Guid volumeId) => throw new NotImplementedException();
+        }
+    }
+}
