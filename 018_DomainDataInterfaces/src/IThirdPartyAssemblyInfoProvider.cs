@@ -7,6 +7,6 @@ namespace Domain.DataInterfaces
     /// </summary>
     public interface IThirdPartyAssemblyInfoProvider
     {
-        List<ThirdPartyAssemblyJsonDto> GetCopyright();
+        IEnumerable<IThirdPartyAssemblyDto> GetCopyright();
     }
 }

@@ -9,7 +9,7 @@ namespace Domain.Utils
     /// </summary>
     public class StorageToolboxException : Exception, IStorageToolboxException
     {
-        public StorageToolboxException(InternalErrorCode errorCode, string message, bool isCritical = false, Exception innerException = null)
+        public StorageToolboxException(InternalErrorCode errorCode, string message, Exception innerException = null, bool isCritical = false)
             : base(message, innerException)
         {
             ErrorCode = errorCode;
