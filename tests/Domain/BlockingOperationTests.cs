@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Domain.DataInterfaces;
 using Domain.Entities;
 using Domain.Interfaces;
 using Domain.UseCases;
@@ -17,12 +18,13 @@ namespace Tests.Domain
         [Fact]
         public async Task AFeatureOnAnOverlappingDriveBlocksUntilItFinishes()
         {
-            var uop = new BlockingOperationUseCase(_notifier, new List<uint> { 1, 2 }, _logger, FeatureName.UserOverProvisioning);
+            var provider = new UopProvider();
+            var uop = new PerformUserOverprovisioningUseCase(provider, _logger, 2, _notifier);
             var erase = new BlockingOperationUseCase(_notifier, new List<uint> { 2, 3 }, _logger, FeatureName.SecureErase);
             var release = new TaskCompletionSource<bool>();
 
             var running = erase.RunBlockingOperationAsync(() => release.Task);
-            var refused = await Assert.ThrowsAsync<Exception>(() => uop.RunBlockingOperationAsync(() => Task.FromResult(true)));
+            var refused = await Assert.ThrowsAsync<Exception>(() => uop.EnableAsync(100));
             Assert.Equal(FeatureName.SecureErase, uop.OtherRunningFeatureName);
             Assert.Null(erase.OtherRunningFeatureName);
             release.SetResult(true);
@@ -30,7 +32,9 @@ namespace Tests.Domain
 
             Assert.Contains("SecureErase", refused.Message);
             Assert.Null(uop.OtherRunningFeatureName);
-            Assert.True(await uop.RunBlockingOperationAsync(() => Task.FromResult(true)));
+            Assert.Null(provider.Enabled);
+            Assert.True(await uop.EnableAsync(200));
+            Assert.Equal(150ul, provider.Enabled);
         }
 
         [Theory]
@@ -62,6 +66,17 @@ namespace Tests.Domain
             _notifier.RaiseFeatureFinished(FeatureName.FirmwareUpdate, new List<uint> { 0 });
             await runner.RunAsync(5);
             Assert.Equal((1, 1), (feature.Executions, completed));
+        }
+    
+        private class UopProvider : IUserOverprovisioningProvider
+        {
+            public ulong? Enabled;
+            public Task<(ulong? MaxNoShrinkSize, ulong? MaxSize, ulong? MinSize)> GetSizesAsync() => Task.FromResult(((ulong?)120, (ulong?)150, (ulong?)10));
+            public Task<bool> EnableAsync(ulong requestedSize) { Enabled = requestedSize; return Task.FromResult(true); }
+            public bool IsSupported() => true;
+            public bool? IsEnabled() => Enabled.HasValue;
+            public ulong? GetCurrentSize() => Enabled;
+            public Task<bool> DisableAsync(bool extendDataPartition) => throw new NotImplementedException();
         }
     }
 }
