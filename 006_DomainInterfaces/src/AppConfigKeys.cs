@@ -12,6 +12,8 @@ namespace Domain.Interfaces
         LanberoLogo,
         ExportFilter,
         ZipFilter,
-        UseMocks
+        UseMocks,
+        DataSeparator,
+        SupportPackagesPath
     }
 }

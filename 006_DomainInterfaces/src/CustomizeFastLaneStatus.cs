@@ -9,6 +9,7 @@ namespace Domain.Interfaces
         /// </summary>
         [Localization("FailedToEnable")] Failed,
         Shifting,
-        Unknown
+        Unknown,
+        CompletedSuccessfully
     }
 }

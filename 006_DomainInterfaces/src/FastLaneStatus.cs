@@ -13,6 +13,10 @@ namespace Domain.Interfaces {
         [Localization("FailedToEnable")] FailedToInitialize = 6,
         [Localization("FailedToEnable")] FailedToEnable = 7,
         [Localization("RebootRequired")] RebootPendingAfterEnablingInMetadata = 8,
-        [Localization("RebootRequired")] RebootPendingAfterDisablingInMetadata = 9
+        [Localization("RebootRequired")] RebootPendingAfterDisablingInMetadata = 9,
+        DisableFailed = 10,
+        BIOSLocked = 11,
+        NTCBBlocked = 12,
+        NTCBBlockedNeedReboot = 13
     }
 }

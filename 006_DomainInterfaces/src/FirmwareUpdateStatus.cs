@@ -10,6 +10,7 @@ namespace Domain.Interfaces
         [Localization("Updating")] Updating = 3,
         [Localization("Failed")] UpdateFail = 4,
         [Localization("UpdatePass")] UpdatePass = 5,
-        [Localization("OutOfDate")] OutOfDate = 6
+        [Localization("OutOfDate")] OutOfDate = 6,
+        [Localization("UpdatePass")] UpdateSuccess = 7
     }
 }

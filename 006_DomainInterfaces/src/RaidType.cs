@@ -23,6 +23,8 @@ namespace Domain.Interfaces
         /// No Raid type selected
         /// </summary>
         [Localization("Unknown")]
-        Unknown
+        Unknown,
+        StorageSpaces,
+        StorageSpacesDirect
     }
 }

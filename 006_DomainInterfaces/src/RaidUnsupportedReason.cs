@@ -15,6 +15,8 @@ namespace Domain.Interfaces
         /// Unknown Raid Failure Reason
         /// </summary>
         [Localization("RaidUnknown")]
-        Unknown
+        Unknown,
+        ChipUnsupported,
+        DiskTypeUnsupported
     }
 }

@@ -123,19 +123,19 @@ namespace Presentation.ViewModels
             {
                 switch (entityStatus)
                 {
-                    case CustomizeFastLaneStatus.Off:
+                    case CustomizeFastLaneStatus.Disabled:
                         VisualStatus = CustomizeFastLaneVisualStatus.DefaultStandby;
                         break;
-                    case CustomizeFastLaneStatus.On:
+                    case CustomizeFastLaneStatus.Enabled:
                         VisualStatus = CustomizeFastLaneVisualStatus.ActiveOn;
                         break;
                     case CustomizeFastLaneStatus.CompletedSuccessfully:
                         VisualStatus = CustomizeFastLaneVisualStatus.CflRunned;
                         break;
-                    case CustomizeFastLaneStatus.InProgress:
+                    case CustomizeFastLaneStatus.Shifting:
                         VisualStatus = CustomizeFastLaneVisualStatus.InProgress;
                         break;
-                    case CustomizeFastLaneStatus.NotSupported:
+                    case CustomizeFastLaneStatus.Unknown:
                         VisualStatus = CustomizeFastLaneVisualStatus.CFLNotSupported;
                         break;
                 }

@@ -208,14 +208,14 @@ namespace Presentation.ViewModels
                     new List<(FeatureName, IExclusiveFeatureViewModel)>
                     {
                         (FeatureName.SecureErase, diskSecureEraseViewModel),
-                        (FeatureName.UserOverprovisioning, uopViewModel),
-                        (FeatureName.FastLaneHotPlugging, fastLaneViewModel!.StandardFastLaneVM),
-                        (FeatureName.CustomFastLane, fastLaneViewModel.CustomFastLaneVM),
+                        (FeatureName.UserOverProvisioning, uopViewModel),
+                        (FeatureName.FastLane, fastLaneViewModel!.StandardFastLaneVM),
+                        (FeatureName.CustomizeFastLane, fastLaneViewModel.CustomFastLaneVM),
                         (FeatureName.FirmwareUpdate, firmwareUpdateViewModel),
                         (FeatureName.DriverUpdate, driverUpdateViewModel),
                         (FeatureName.DiagnosticScan, diskDiagnosticScanViewModels.extendedTestVM),
                         (FeatureName.DiagnosticScan, diskDiagnosticScanViewModels.quickTestVM),
-                        (FeatureName.ClearDeviceWriteCache, writeCacheViewModel),
+                        (FeatureName.ClearWriteCache, writeCacheViewModel),
                         (FeatureName.Trim, diskTrimViewModel)
                     });
 

@@ -34,8 +34,8 @@ namespace Presentation.ViewModels
             {
                 // Each device's entry must hold both scan types, or the indexer throws
                 // KeyNotFoundException.
-                var dst = _diskDiagnosticScanViewModelCreator(deviceId, DiagnosticScanType.DeviceShortSelfTest, featureUseCases[DiagnosticScanType.DeviceShortSelfTest]);
-                var dlst = _diskDiagnosticScanViewModelCreator(deviceId, DiagnosticScanType.DeviceLongSelfTest, featureUseCases[DiagnosticScanType.DeviceLongSelfTest]);
+                var dst = _diskDiagnosticScanViewModelCreator(deviceId, DiagnosticScanType.Short, featureUseCases[DiagnosticScanType.Short]);
+                var dlst = _diskDiagnosticScanViewModelCreator(deviceId, DiagnosticScanType.Extended, featureUseCases[DiagnosticScanType.Extended]);
 
                 // A device id that appears twice makes Add throw ArgumentException.
                 diagnosticScanViewModelProviderForAllDevices.Add(deviceId, (dst, dlst));

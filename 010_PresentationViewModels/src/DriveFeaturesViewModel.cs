@@ -31,18 +31,18 @@ namespace Presentation.ViewModels
             // is null and the cast leaves the property null. An entry of the wrong type throws
             // InvalidCastException.
             DiskSecureEraseViewModel = (ISecureEraseViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.SecureErase).Item2;
-            UserOverprovisioningViewModel = (IUserOverprovisioningViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.UserOverprovisioning).Item2;
+            UserOverprovisioningViewModel = (IUserOverprovisioningViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.UserOverProvisioning).Item2;
             DriverUpdateViewModel = (IDriverUpdateViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.DriverUpdate).Item2;
             FirmwareUpdateViewModel = (IFirmwareUpdateViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.FirmwareUpdate).Item2;
-            ClearWriteCacheViewModel = (IClearWriteCacheViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.ClearDeviceWriteCache).Item2;
+            ClearWriteCacheViewModel = (IClearWriteCacheViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.ClearWriteCache).Item2;
             TrimViewModel = (ITrimViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.Trim).Item2;
 
             // Both scans share FeatureName.DiagnosticScan and are told apart only by ScanType.
             // Non-scan entries give a null ScanType and never match.
-            var extendedScanViewModel = (IDiagnosticScanViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.DiagnosticScan && (t.Item2 as IDiagnosticScanViewModel)?.ScanType == DiagnosticScanType.ExtendedSelfTest).Item2;
-            var quickScanViewModel = (IDiagnosticScanViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.DiagnosticScan && (t.Item2 as IDiagnosticScanViewModel)?.ScanType == DiagnosticScanType.ShortSelfTest).Item2;
-            var standardFastLaneVM = (IFastLaneViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.FastLaneHotPlugging).Item2;
-            var customFastLaneVM = (ICustomizeFastLaneViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.CustomFastLane).Item2;
+            var extendedScanViewModel = (IDiagnosticScanViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.DiagnosticScan && (t.Item2 as IDiagnosticScanViewModel)?.ScanType == DiagnosticScanType.Extended).Item2;
+            var quickScanViewModel = (IDiagnosticScanViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.DiagnosticScan && (t.Item2 as IDiagnosticScanViewModel)?.ScanType == DiagnosticScanType.Short).Item2;
+            var standardFastLaneVM = (IFastLaneViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.FastLane).Item2;
+            var customFastLaneVM = (ICustomizeFastLaneViewModel)exclusiveFeatureVms.FirstOrDefault(t => t.Item1 == FeatureName.CustomizeFastLane).Item2;
 
             // The container is only built when both the standard and the custom view model are
             // present. Otherwise it is null.
@@ -54,8 +54,8 @@ namespace Presentation.ViewModels
             DiagnosticScanSelector = extendedScanViewModel is null || quickScanViewModel is null ? null : diagnosticScanSelectionVmCreator(((IFeatureRunnerViewModelBase)extendedScanViewModel).DeviceNumber,
                                     new Dictionary<DiagnosticScanType, IDiagnosticScanViewModel>
                                     {
-                                        {DiagnosticScanType.ExtendedSelfTest, extendedScanViewModel },
-                                        {DiagnosticScanType.ShortSelfTest, quickScanViewModel }
+                                        {DiagnosticScanType.Extended, extendedScanViewModel },
+                                        {DiagnosticScanType.Short, quickScanViewModel }
                                     });
         }
 

@@ -29,7 +29,7 @@ namespace Presentation.ViewModels
         /// <summary>
         /// Returns one entry per drive, keyed by DeviceNumber.
         /// </summary>
-        public IDictionary<uint, (IStorageDeviceEntity storageDevice, IDriveViewModel storageDeiceVm)> GetStorageDeviceViewModels()
+        public IDictionary<uint, (IStorageDeviceEntity storageDeviceEntity, IDriveViewModel driveViewModel)> GetStorageDeviceViewModels()
         {
             IDictionary<uint, (IStorageDeviceEntity storageDevice, IDriveViewModel storageDeiceVm)> storageDeviceViewModels
                                 = new Dictionary<uint, (IStorageDeviceEntity storageDevice, IDriveViewModel storageDeiceVm)>();

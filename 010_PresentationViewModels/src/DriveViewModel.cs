@@ -74,8 +74,8 @@ namespace Presentation.ViewModels
 
 
             // Per-drive read and write operations-per-second counters for this device number.
-            PerfReadCounter = diskPerformanceCounterFactory.CreateInstance(storageDeviceEntity.DeviceNumber, DiskCounterType.PhysicalDiskReadOperationsPersec);
-            PerfWriteCounter = diskPerformanceCounterFactory.CreateInstance(storageDeviceEntity.DeviceNumber, DiskCounterType.PhysicalDiskWriteOperationsPersec);
+            PerfReadCounter = diskPerformanceCounterFactory.CreateInstance(storageDeviceEntity.DeviceNumber, DiskCounterType.ReadSpeed);
+            PerfWriteCounter = diskPerformanceCounterFactory.CreateInstance(storageDeviceEntity.DeviceNumber, DiskCounterType.WriteSpeed);
         }
 
         public string ProductName { get; }

@@ -66,7 +66,7 @@ namespace Presentation.ViewModels
             // No info available about new driver
             if (_newDriver == null)
             {
-                SetStatus(DriverUpdateStatus.None, DriverUpdateVisualStatus.None);
+                SetStatus(DriverUpdateStatus.NotAvailable, DriverUpdateVisualStatus.None);
             }
             else if (_saveLoadAppSettingsUse.SettingExists(AppSettingsKeys.LastDriverUpdateTimeStamp) == true)
             {
@@ -76,14 +76,14 @@ namespace Presentation.ViewModels
             else if (_installedDriver.ProviderType == _newDriver.ProviderType && _installedDriver.Version < _newDriver.Version)
             {
                 // Same provider, new version is higher -> update available
-                SetStatus(DriverUpdateStatus.UpdateAvailable, DriverUpdateVisualStatus.UpdateAvailable);
+                SetStatus(DriverUpdateStatus.OutOfDate, DriverUpdateVisualStatus.UpdateAvailable);
                 DriverVersionNew = _newDriver.Version.ToString();
                 NewDriverProvider = _newDriver.ProviderType;
             }
-            else if (_installedDriver.ProviderType != _newDriver.ProviderType && _newDriver.ProviderType == ProviderType.IntelCsme)
+            else if (_installedDriver.ProviderType != _newDriver.ProviderType && _newDriver.ProviderType == ProviderType.Lanbero)
             {
                 // Different providers, new provider is Intel
-                SetStatus(DriverUpdateStatus.ProviderUpdateAvailable, DriverUpdateVisualStatus.ProviderUpdateAvailable);
+                SetStatus(DriverUpdateStatus.InboxDriver, DriverUpdateVisualStatus.ProviderUpdateAvailable);
                 DriverVersionNew = _newDriver.Version?.ToString();
                 NewDriverProvider = _newDriver.ProviderType;
             }
@@ -149,8 +149,8 @@ namespace Presentation.ViewModels
             }
         }
 
-        public bool IsDotUpdateVisible => DriverStatus == DriverUpdateStatus.UpdateAvailable ||
-                                          DriverStatus == DriverUpdateStatus.ProviderUpdateAvailable;
+        public bool IsDotUpdateVisible => DriverStatus == DriverUpdateStatus.OutOfDate ||
+                                          DriverStatus == DriverUpdateStatus.InboxDriver;
 
         public bool ShowRestartPopup
         {
@@ -179,8 +179,8 @@ namespace Presentation.ViewModels
         public override void OnExclusiveFeatureStatusChanged(object? sender,
                                                              (FeatureName FeatureName, bool IsRunning, List<uint>? AffectedFeatureInstances) e)
         {
-            if (DriverStatus == DriverUpdateStatus.ProviderUpdateAvailable ||
-                (DriverStatus == DriverUpdateStatus.UpdateAvailable &&
+            if (DriverStatus == DriverUpdateStatus.InboxDriver ||
+                (DriverStatus == DriverUpdateStatus.OutOfDate &&
                  _performDriverUpdateUseCase.IsCurrentFeatureAffected(e)))
             {
                 InitializeUpdateStatus();
@@ -198,7 +198,7 @@ namespace Presentation.ViewModels
             if (lastUpdateDate == null)
             {
                 _logger.Error("We have detected a key for LastDriverUpdateTimeStamp but value is null. Setting state to out of date");
-                return (DriverUpdateStatus.UpdateAvailable, DriverUpdateVisualStatus.UpdateAvailable);
+                return (DriverUpdateStatus.OutOfDate, DriverUpdateVisualStatus.UpdateAvailable);
             }
 
             if (_restartSystemUseCase.HasRebootOccuredSince((DateTimeOffset)lastUpdateDate))
@@ -208,7 +208,7 @@ namespace Presentation.ViewModels
             }
             else
             {
-                return (DriverUpdateStatus.UpdatingNotInstalled, DriverUpdateVisualStatus.UpdatingNotInstalled);
+                return (DriverUpdateStatus.UpdatePass, DriverUpdateVisualStatus.UpdatingNotInstalled);
             }
         }
 
@@ -220,7 +220,7 @@ namespace Presentation.ViewModels
         {
             DriverStatus = driverStatus;
             VisualStatus = (_performDriverUpdateUseCase.OtherRunningFeatureName != null &&
-                            _performDriverUpdateUseCase.OtherRunningFeatureName != FeatureName.PerformDriverUpdate)
+                            _performDriverUpdateUseCase.OtherRunningFeatureName != FeatureName.DriverUpdate)
                 ? DriverUpdateVisualStatus.BlockedByOtherFeature
                 : visualStatus;
         }
@@ -235,7 +235,7 @@ namespace Presentation.ViewModels
             _eventNotifier.ExclusiveFeatureStatusChanged += OnExclusiveFeatureStatusChanged;
             // Only UpdatingNotInstalled counts as success. Any other returned status is shown as
             // UpdateFailed.
-            if (driverUpdateStatus == DriverUpdateStatus.UpdatingNotInstalled)
+            if (driverUpdateStatus == DriverUpdateStatus.UpdatePass)
             {
                 // Both statuses that offer an update are set only when _newDriver is non-null. The
                 // current version is shown as the new one before the restart.
@@ -245,7 +245,7 @@ namespace Presentation.ViewModels
             }
             else
             {
-                SetStatus(DriverUpdateStatus.UpdateFailed, DriverUpdateVisualStatus.UpdateFailed);
+                SetStatus(DriverUpdateStatus.UpdateFail, DriverUpdateVisualStatus.UpdateFailed);
             }
         }
 
@@ -279,7 +279,7 @@ namespace Presentation.ViewModels
         {
             _saveLoadAppSettingsUse.SaveSetting(AppSettingsKeys.LastDriverUpdateTimeStamp,
                                                 DateTimeOffset.UtcNow);
-            SetStatus(DriverUpdateStatus.UpdatingNotInstalled, DriverUpdateVisualStatus.UpdatingNotInstalled);
+            SetStatus(DriverUpdateStatus.UpdatePass, DriverUpdateVisualStatus.UpdatingNotInstalled);
             ShowRestartPopup = false;
         }
     }

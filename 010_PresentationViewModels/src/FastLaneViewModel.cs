@@ -182,7 +182,7 @@ namespace Presentation.ViewModels
             return isSuccess;
         }
 
-        public override void OnExclusiveFeatureStatusChanged(object sender, (FeatureName featureName, bool isRunning, List<uint> deviceNumbers) e)
+        public override void OnExclusiveFeatureStatusChanged(object sender, (FeatureName FeatureName, bool IsRunning, List<uint> AffectedFeatureInstances) e)
         {
             // Once the device is marked not supported, exclusive-feature changes no longer refresh
             // it. Otherwise only changes that the use case reports as affecting this feature
@@ -218,14 +218,14 @@ namespace Presentation.ViewModels
             // it unchanged, and a null or unlisted status sets it to false.
             switch (status)
             {
-                case FastLaneStatus.ToBeEnabled:
+                case FastLaneStatus.RebootPendingAfterEnablingInMetadata:
                     FastLaneVisualStatus = Interfaces.FastLaneVisualStatus.ToBeEnabled;
                     ToggleState = true;
                     break;
-                case FastLaneStatus.ToBeDisabled:
+                case FastLaneStatus.RebootPendingAfterDisablingInMetadata:
                     FastLaneVisualStatus = Interfaces.FastLaneVisualStatus.ToBeDisabled;
                     break;
-                case FastLaneStatus.EnableFailed:
+                case FastLaneStatus.FailedToEnable:
                     FastLaneVisualStatus = Interfaces.FastLaneVisualStatus.EnableFailed;
                     break;
                 case FastLaneStatus.DisableFailed:
@@ -244,7 +244,7 @@ namespace Presentation.ViewModels
                     FastLaneVisualStatus = Interfaces.FastLaneVisualStatus.Enabled;
                     ToggleState = true;
                     break;
-                case FastLaneStatus.Disabled:
+                case FastLaneStatus.DisabledInMetadata:
                     FastLaneVisualStatus = Interfaces.FastLaneVisualStatus.Disabled;
                     break;
                 default:

@@ -173,7 +173,7 @@ namespace Presentation.ViewModels
 
                 // An update already running when this is built has no command to attach its
                 // handlers, so they are attached here.
-                if (status == FirmwareUpdateStatus.InProgress)
+                if (status == FirmwareUpdateStatus.Updating)
                 {
                     SubscribeRunUpdateFirmwareDiskEvents();
                 }
@@ -192,7 +192,7 @@ namespace Presentation.ViewModels
             if (!lastFirmwareUpdateTimestamp.HasValue)
             {
                 this._logger.Error("We have detected a key for LastFirmwareUpdateTimeStamp but value is null. Setting state to out of date");
-                return FirmwareUpdateStatus.UpdateRequired;
+                return FirmwareUpdateStatus.OutOfDate;
             }
             
             if(this._restartSystemUseCase.HasRebootOccuredSince(lastFirmwareUpdateTimestamp.Value))
@@ -202,14 +202,14 @@ namespace Presentation.ViewModels
             }
             else
             {
-                return FirmwareUpdateStatus.UpdateReadyToReboot;
+                return FirmwareUpdateStatus.UpdatePass;
             }
         }
 
         private async void UpdateFirmwareDiskFirmwareAsync()
         {
             SubscribeRunUpdateFirmwareDiskEvents();
-            SetStatus(FirmwareUpdateStatus.InProgress, FirmwareUpdateVisualStatus.InProgress);
+            SetStatus(FirmwareUpdateStatus.Updating, FirmwareUpdateVisualStatus.InProgress);
             // Handlers are attached and the status set before the call, so no early progress or
             // completion is missed. _interval is 100 and is passed through as is.
             await _performUpdateFirmwareDiskUseCase.UpdateDiskAsync(this._interval);
@@ -228,7 +228,7 @@ namespace Presentation.ViewModels
 
         private void BackToStartViewAfterFail()
         {
-            SetStatus(FirmwareUpdateStatus.UpdateRequired, FirmwareUpdateVisualStatus.UpdateRequired);
+            SetStatus(FirmwareUpdateStatus.OutOfDate, FirmwareUpdateVisualStatus.UpdateRequired);
         }
 
         private void RebootLater()
@@ -236,7 +236,7 @@ namespace Presentation.ViewModels
             // The saved UTC time is compared later with the last restart to tell whether the
             // pending firmware took effect.
             this._saveLoadAppSettingsUse.SaveSetting(AppSettingsKeys.LastFirmwareUpdateTimeStamp, DateTimeOffset.UtcNow, this._deviceNumber);
-            SetStatus(FirmwareUpdateStatus.UpdateReadyToReboot, FirmwareUpdateVisualStatus.UpdateReadyToReboot);
+            SetStatus(FirmwareUpdateStatus.UpdatePass, FirmwareUpdateVisualStatus.UpdateReadyToReboot);
             ShowRestartPopup = false;
         }
         
@@ -260,13 +260,13 @@ namespace Presentation.ViewModels
         /// </summary>
         private void OnCompleted(object sender, FirmwareUpdateStatus status)
         {
-            if (status == FirmwareUpdateStatus.UpdateReadyToReboot)
+            if (status == FirmwareUpdateStatus.UpdatePass)
             {
                 ShowRestartPopup = true;
             }
-            else if (status == FirmwareUpdateStatus.UpdateFailed)
+            else if (status == FirmwareUpdateStatus.UpdateFail)
             {
-                SetStatus(FirmwareUpdateStatus.UpdateFailed, FirmwareUpdateVisualStatus.UpdateFailed);
+                SetStatus(FirmwareUpdateStatus.UpdateFail, FirmwareUpdateVisualStatus.UpdateFailed);
             }
             UnsubscribeRunUpdateFirmwareDiskEvents();
         }
@@ -276,11 +276,11 @@ namespace Presentation.ViewModels
             UpdateFirmwareDiskProgress = progress;
         }
 
-        public override void OnExclusiveFeatureStatusChanged(object sender, (FeatureName featureName, bool isRunning, List<uint> deviceNumbers) e)
+        public override void OnExclusiveFeatureStatusChanged(object sender, (FeatureName FeatureName, bool IsRunning, List<uint> AffectedFeatureInstances) e)
         {
             // Only the two waiting states are re-read. A running, failed or successful update
             // keeps its status when another feature starts or stops.
-            if(FirmwareDiskStatus == FirmwareUpdateStatus.UpdateRequired || FirmwareDiskStatus == FirmwareUpdateStatus.UpdateReadyToReboot)
+            if(FirmwareDiskStatus == FirmwareUpdateStatus.OutOfDate || FirmwareDiskStatus == FirmwareUpdateStatus.UpdatePass)
             {
                 InitializeUpdateStatus();
             }
@@ -311,17 +311,17 @@ namespace Presentation.ViewModels
         {
             switch (status)
             {
-                case FirmwareUpdateStatus.Initial:
+                case FirmwareUpdateStatus.UpToDate:
                     return FirmwareUpdateVisualStatus.Initial;
-                case FirmwareUpdateStatus.UpdateRequired:
+                case FirmwareUpdateStatus.OutOfDate:
                     return FirmwareUpdateVisualStatus.UpdateRequired;
-                case FirmwareUpdateStatus.InProgress:
+                case FirmwareUpdateStatus.Updating:
                     return FirmwareUpdateVisualStatus.InProgress;
                 case FirmwareUpdateStatus.UpdateSuccess:
                     return FirmwareUpdateVisualStatus.UpdateSuccess;
-                case FirmwareUpdateStatus.UpdateReadyToReboot:
+                case FirmwareUpdateStatus.UpdatePass:
                     return FirmwareUpdateVisualStatus.UpdateReadyToReboot;
-                case FirmwareUpdateStatus.UpdateFailed:
+                case FirmwareUpdateStatus.UpdateFail:
                     return FirmwareUpdateVisualStatus.UpdateFailed;
                 default:
                     return FirmwareUpdateVisualStatus.Initial;

@@ -80,7 +80,7 @@ namespace Presentation.ViewModels
                 if (value != _selectedThemeSetting)
                 {
                     _selectedThemeSetting = value;
-                    _saveLoadAppSettingsUseCase.SaveSetting(AppSettingsKeys.ThemeSetting, _selectedThemeSetting);
+                    _saveLoadAppSettingsUseCase.SaveSetting(AppSettingsKeys.ThemeMode, _selectedThemeSetting);
                     OnPropertyChanged(nameof(SelectedThemeSetting));
                 }
             }
@@ -171,7 +171,7 @@ namespace Presentation.ViewModels
                 { TemperatureUnit.Celsius, TemperatureUnit.Fahrenheit };
 
             PossibleThemeSettings = new List<ThemeSetting>
-                { ThemeSetting.Dark, ThemeSetting.Light };
+                { ThemeSetting.DarkMode, ThemeSetting.LightMode };
 
             LoadTemperatureAppSettings();
             LoadThemeAppSettings();
@@ -195,7 +195,7 @@ namespace Presentation.ViewModels
         private void LoadThemeAppSettings()
         {
             // load saved app settings
-            var retrievedThemeSetting = _saveLoadAppSettingsUseCase.LoadSetting<ThemeSetting>(AppSettingsKeys.ThemeSetting);
+            var retrievedThemeSetting = _saveLoadAppSettingsUseCase.LoadSetting<ThemeSetting>(AppSettingsKeys.ThemeMode);
 
             if (retrievedThemeSetting != null)
             {
@@ -210,7 +210,7 @@ namespace Presentation.ViewModels
         /// </summary>
         public async Task SetVisualStatusAsync()
         {
-            var status = ToolkitUpdateStatus.NotSet;
+            var status = ToolkitUpdateStatus.Unknown;
 
             try
             {
@@ -222,19 +222,19 @@ namespace Presentation.ViewModels
 
                 switch (status)
                 {
-                    case ToolkitUpdateStatus.NotSupported:
+                    case ToolkitUpdateStatus.ManualReinstall:
                         VisualStatus = MainViewModelVisualStatus.NotSupported;
                         break;
-                    case ToolkitUpdateStatus.UpdateAvailable:
+                    case ToolkitUpdateStatus.Available:
                     // A version that is no longer supported is shown the same way as an available
                     // update.
-                    case ToolkitUpdateStatus.VersionNotSupported:
+                    case ToolkitUpdateStatus.Required:
                         VisualStatus = MainViewModelVisualStatus.UpdateAvailable;
                         break;
-                    case ToolkitUpdateStatus.UpToDate:
+                    case ToolkitUpdateStatus.NoUpdates:
                         VisualStatus = MainViewModelVisualStatus.UpToDate;
                         break;
-                    case ToolkitUpdateStatus.NotSet:
+                    case ToolkitUpdateStatus.Unknown:
                     default:
                         break;
                 }

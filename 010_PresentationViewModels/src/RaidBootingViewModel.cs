@@ -67,17 +67,17 @@ public class RaidBootingViewModel : NotifyPropertyChanged, IRaidBootingViewModel
 
         switch (status)
         {
-            case RaidBootStatus.RevertNotSupported: 
+            case RaidBootStatus.NotSupported: 
                 return RaidBootVisualStatus.UnableToProceed;
             case RaidBootStatus.Disabled:
                 return RaidBootVisualStatus.Disabled;
             case RaidBootStatus.Enabled:
                 return RaidBootVisualStatus.Enabled;
-            case RaidBootStatus.PendingEnable:
+            case RaidBootStatus.RebootPending:
                 return RaidBootVisualStatus.PendingEnable;
-            case RaidBootStatus.RevertPending:
+            case RaidBootStatus.Failed:
                 return RaidBootVisualStatus.RevertPending;
-            case RaidBootStatus.PendingDisable:
+            case RaidBootStatus.Shifting:
                 return RaidBootVisualStatus.PendingDisable;
             // Any status not listed above, including GetStatusFailed, is shown as OperationFailed.
             default:
@@ -101,13 +101,13 @@ public class RaidBootingViewModel : NotifyPropertyChanged, IRaidBootingViewModel
         var success = _performRaidBootUseCase.GetStatus(out status);
         if (!success)
         {
-            return RaidBootStatus.GetStatusFailed;
+            return RaidBootStatus.Unknown;
         }
         else
         {
             // A pending revert is carried out here. The status is then read again, so the view
             // shows the state after the revert rather than RevertPending.
-            if(status == RaidBootStatus.RevertPending)
+            if(status == RaidBootStatus.Failed)
             {
                 var revertStatus = _performRaidBootUseCase.RevertChanges();
 
@@ -115,13 +115,13 @@ public class RaidBootingViewModel : NotifyPropertyChanged, IRaidBootingViewModel
                 // Thus if revert fails, where are not able to check the current status anyway.
                 if (revertStatus is null || revertStatus.IsSuccess is false)
                 {
-                    return RaidBootStatus.GetStatusFailed;
+                    return RaidBootStatus.Unknown;
                 }
 
                 success = _performRaidBootUseCase.GetStatus(out status);
                 if (!success)
                 {
-                    return RaidBootStatus.GetStatusFailed;
+                    return RaidBootStatus.Unknown;
                 }
             }
         }

@@ -37,11 +37,11 @@ namespace Presentation.ViewModels
 
             _raidStripeSizes =
             [
-                _resourceFetcher.Fetch(RaidStripSize.SS4K.ToString()),
-                _resourceFetcher.Fetch(RaidStripSize.SS8K.ToString()),
-                _resourceFetcher.Fetch(RaidStripSize.SS16K.ToString()),
-                _resourceFetcher.Fetch(RaidStripSize.SS32K.ToString()),
-                _resourceFetcher.Fetch(RaidStripSize.SS64K.ToString())
+                _resourceFetcher.Fetch(RaidStripSize.Size4kB.ToString()),
+                _resourceFetcher.Fetch(RaidStripSize.Size8kB.ToString()),
+                _resourceFetcher.Fetch(RaidStripSize.Size16kB.ToString()),
+                _resourceFetcher.Fetch(RaidStripSize.Size32kB.ToString()),
+                _resourceFetcher.Fetch(RaidStripSize.Size64kB.ToString())
             ];
 
             // Shows only the drives already chosen in the creation data, marked as selected and
@@ -177,13 +177,13 @@ namespace Presentation.ViewModels
 
             switch (status)
             {
-                case RaidRenameStatus.Ok:
+                case RaidRenameStatus.NameValid:
                     RaidConfigurationVisualStatus = RaidConfigurationVisualStatus.Ok;
                     break;
-                case RaidRenameStatus.InvalidCharacters:
+                case RaidRenameStatus.InvalidName:
                     RaidConfigurationVisualStatus = RaidConfigurationVisualStatus.InvalidCharacters;
                     break;
-                case RaidRenameStatus.Duplicate:
+                case RaidRenameStatus.NameAlreadyExists:
                     RaidConfigurationVisualStatus = RaidConfigurationVisualStatus.Duplicate;
                     break;
                 default:

@@ -13,7 +13,7 @@ using Presentation.Interfaces;
 public class RaidMigrationViewModel : NotifyPropertyChanged, IRaidMigrationViewModel
 {
     private IRaidCreationData _creationData;
-    private ThemeSetting _theme = ThemeSetting.Dark;
+    private ThemeSetting _theme = ThemeSetting.DarkMode;
     private IEventNotifier _eventNotifier;
     private IRescanUseCase _rescanUseCase;
     private IRaidOperationUseCase _raidOperationUseCase;

@@ -118,13 +118,13 @@ public class RaidRenameViewModel : NotifyPropertyChanged, IRaidRenameViewModel
 
         switch (nameStatus)
         {
-            case RaidRenameStatus.Ready:
+            case RaidRenameStatus.NameValid:
                 RaidRenameVisualStatus = RaidRenameVisualStatus.Ready;
                 break;
-            case RaidRenameStatus.NameTooLong:
+            case RaidRenameStatus.InvalidName:
                 RaidRenameVisualStatus = RaidRenameVisualStatus.Error;
                 break;
-            case RaidRenameStatus.NameConventionError:
+            case RaidRenameStatus.NameAlreadyExists:
                 RaidRenameVisualStatus = RaidRenameVisualStatus.Warning;
                 break;
             // Any other validation result keeps the previous visual status.

@@ -20,7 +20,7 @@ public class RaidTypeSelectionViewModel : NotifyPropertyChanged, IRaidTypeSelect
     private IRaidOperationUseCase _createRaidUseCase;
     private Func<RaidType, string, string, bool, IRaidTypeViewModel> _raidTypeVmFactory;
     private IRaidTypeViewModel? _selectedRaidType;
-    private ThemeSetting _theme = ThemeSetting.Dark;
+    private ThemeSetting _theme = ThemeSetting.DarkMode;
     public RaidTypeSelectionViewModel(
         IRaidOperationUseCase createRaidUseCase,
         IRaidCreationData creationData,

@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Reflection;
 using Domain.Interfaces;
+using Domain.DataInterfaces;
 using Presentation.Interfaces;
 
 namespace Presentation.ViewModels;

@@ -54,8 +54,8 @@ public class SystemInformationViewModel : RefreshableBase, ISystemInformationVie
     }
     protected override void GetData()
     {
-        // The entity is passed by ref, so the use case may replace it. Properties are read from
+        // The entity is passed by out, so the use case may replace it. Properties are read from
         // the field afterwards.
-        _showInfoUseCase.PopulateSytemInformation(ref _systemInfoEntity);
+        _showInfoUseCase.PopulateSytemInformation(out _systemInfoEntity);
     }
 }
