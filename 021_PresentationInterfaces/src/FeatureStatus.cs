@@ -1,23 +1,29 @@
 namespace Presentation.Interfaces
 {
+    /// <summary>
+    /// State of a feature run shown by a feature view model. Several names stand for one state,
+    /// because each feature view names the states in its own words: a scan that is Running is the
+    /// same as a run InProgress or Started, Completed is Success, Failure is Failed, Stopped is
+    /// Canceled, Faulted is ProgramError, and NotStarted and NotRunning are Ready.
+    /// </summary>
     public enum FeatureStatus
     {
         Ready,
-        NotStarted,
-        Started,
+        NotStarted = Ready,
+        NotRunning = Ready,
         InProgress,
-        Running,
-        NotRunning,
-        Completed,
+        Started = InProgress,
+        Running = InProgress,
         Success,
+        Completed = Success,
         Failed,
-        Failure,
-        Faulted,
+        Failure = Failed,
         Canceled,
+        Stopped = Canceled,
         ManuallyCanceled,
-        Stopped,
-        NotSupported,
         ProgramError,
+        Faulted = ProgramError,
+        NotSupported,
         Unknown,
         Restore,
         RestoreFailed,

@@ -4,6 +4,7 @@ namespace Presentation.Interfaces
 {
     public interface IUserOverprovisioningViewModel : IExclusiveFeatureViewModel
     {
+        uint DeviceNumber { get; }
         IUserOverprovisioningViewModelProperties Properties { get; }
         Task EnableAsync();
         Task DisableAsync();

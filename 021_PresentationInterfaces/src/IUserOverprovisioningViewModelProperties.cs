@@ -4,12 +4,13 @@ namespace Presentation.Interfaces
 {
     public interface IUserOverprovisioningViewModelProperties : INotifyPropertyChanged
     {
-        UserOverProvisioningVisualStatus? VisualStatus { get; }
+        UserOverProvisioningVisualStatus? VisualStatus { get; set; }
         double PieChartFreeSpace { get; }
         double PieChartOverprovisionedArea { get; }
         double PieChartRestrictedSpace { get; }
         double FreeSpaceGB { get; }
         double RestrictedSpaceGB { get; }
         double SelectedUopAreaGB { get; set; }
+        void UpdateVisualStatus(bool isOtherFeatureRunning);
     }
 }

@@ -1,8 +1,23 @@
 namespace Presentation.Interfaces
 {
+    /// <summary>
+    /// The states the over-provisioning view has, one for each of its visual states.
+    /// </summary>
     public enum UserOverProvisioningVisualStatus
     {
+        LoadingDataState,
+        UopNotSupported,
+        UopError,
+        UopNoAvailableSpace,
+        DisabledOtherFeatureIsRunning,
+        EnabledOtherFeatureIsRunning,
+        ReadyEnabled,
+        ReadyDisabled,
+        UopEnablingInProgress,
+        UopDisablingInProgress,
         EnabledPassed,
-        DisabledPassed
+        EnableFailed,
+        DisabledPassed,
+        DisableFailed
     }
 }
