@@ -40,8 +40,9 @@ public class RaidTypeSelectionViewModel : NotifyPropertyChanged, IRaidTypeSelect
         // Lazy, so the supported types are fetched on first access. The next line forces that
         // access.
         _lazyRaidTypeVms = new Lazy<List<IRaidTypeViewModel>>(() => this.GetRaidTypes());
-        // First throws unless the stored type is one of the types that GetRaidTypes returns.
-        this.SelectedRaidType = this.RaidTypes.First(x => x.Type == _creationData.SelectedRaidType);
+        // A stored type the page does not offer (Unknown, the cleared value) selects nothing here;
+        // SelectedRaidType then falls back to the first supported type.
+        this.SelectedRaidType = this.RaidTypes.FirstOrDefault(x => x.Type == _creationData.SelectedRaidType);
     }
 
     public List<IRaidTypeViewModel> RaidTypes
@@ -120,9 +121,9 @@ public class RaidTypeSelectionViewModel : NotifyPropertyChanged, IRaidTypeSelect
     public void ClearCreationData()
     {
         _creationData.Clear();
-        // After Clear, the entry matching the cleared data's type is selected again, so the page
-        // and the data agree.
-        this.SelectedRaidType = this.RaidTypes.First(x => x.Type == _creationData.SelectedRaidType);
+        // After Clear, the entry matching the cleared data's type is selected again when the page
+        // offers it; otherwise the previous selection stays.
+        this.SelectedRaidType = this.RaidTypes.FirstOrDefault(x => x.Type == _creationData.SelectedRaidType);
     }
 
     private void NextAsync()

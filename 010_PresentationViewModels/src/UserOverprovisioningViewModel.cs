@@ -53,11 +53,13 @@ namespace Presentation.ViewModels
         }
 
         /// <summary>
-        /// While this drive's own enable or disable runs, its progress stays on screen.
+        /// While this drive's own enable or disable runs, its progress stays on screen. Reading the
+        /// drive to build Properties is itself an exclusive operation, so its events come before
+        /// Properties exists.
         /// </summary>
         public override void OnExclusiveFeatureStatusChanged(object? sender, (FeatureName FeatureName, bool IsRunning, List<uint>? AffectedFeatureInstances) e)
         {
-            if (Properties.VisualStatus is UserOverProvisioningVisualStatus.UopEnablingInProgress or UserOverProvisioningVisualStatus.UopDisablingInProgress)
+            if (Properties is null || Properties.VisualStatus is UserOverProvisioningVisualStatus.UopEnablingInProgress or UserOverProvisioningVisualStatus.UopDisablingInProgress)
             {
                 return;
             }
