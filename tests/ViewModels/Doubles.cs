@@ -91,7 +91,7 @@ namespace Tests.ViewModels
     /// </summary>
     internal class Firmware : IFirmwareUpdateProvider
     {
-        public readonly TaskCompletionSource<bool> Outcome = new(TaskCreationOptions.RunContinuationsAsynchronously);
+        public TaskCompletionSource<bool> Outcome = new(TaskCreationOptions.RunContinuationsAsynchronously);
         public FirmwareUpdateStatus Status = FirmwareUpdateStatus.OutOfDate;
         public int Updates;
         public async Task ExecuteUpdateAsync()

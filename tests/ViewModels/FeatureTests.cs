@@ -1,0 +1,76 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Domain.Interfaces;
+using Presentation.Interfaces;
+using Presentation.ViewModels;
+using Xunit;
+using static Tests.ViewModels.DriveTests;
+
+namespace Tests.ViewModels
+{
+    public class FeatureTests
+    {
+        [Fact]
+        public async Task ADiagnosticScanRunsShowsItsProgressAndIsStopped()
+        {
+            var rig = new Rig();
+            rig.AddDrive(0, "NVMe drive");
+            var scan = rig.Executor.Scans[0] = new Scan();
+            var selector = rig.DriveContainer().DriveSwitchViewModelList.Single().DriveFeaturesViewModel.DiagnosticScanSelector;
+            var shortScan = selector.DiskDiagnosticScanViewModel;
+
+            Assert.Equal((DiagnosticScanType.Short, DiagnosticScanVisualStatus.NotRunning), (shortScan.ScanType, shortScan.VisualStatus));
+            Assert.Equal("Short & Quick Success", selector.PassMsg);
+
+            shortScan.RunCommand.Execute(null);
+            Assert.Equal((true, DiagnosticScanVisualStatus.Running), (shortScan.IsRunning, shortScan.VisualStatus));
+            scan.Progress = 30;
+            await Until(() => shortScan.CompletionPercent == 30);
+
+            shortScan.CancelCommand.Execute(null);
+            await Until(() => !shortScan.IsRunning && shortScan.Status == FeatureStatus.ManuallyCanceled);
+            Assert.Equal(DiagnosticScanVisualStatus.Stopped, shortScan.VisualStatus);
+            Assert.Equal(30, shortScan.CompletionPercent);
+            Assert.True(scan.IsCanceled);
+        }
+
+        [Fact]
+        public async Task AFirmwareUpdateTheDriveRefusesIsRetriedAndThenWaitsForARestart()
+        {
+            var rig = new Rig();
+            rig.AddDrive(0, "NVMe drive");
+            var drive = rig.Executor.Firmware[0] = new Firmware();
+            var container = rig.DriveContainer();
+            var firmware = (FirmwareUpdateViewModel)container.DriveSwitchViewModelList.Single().DriveFeaturesViewModel.FirmwareUpdateViewModel;
+
+            Assert.Equal((FirmwareUpdateVisualStatus.UpdateRequired, "FW1", "FW2"), (firmware.VisualStatus, firmware.FirmwareVersion, firmware.TargetFirmwareVersion));
+            firmware.UpdateFirmwareDiskCommand.Execute(null);
+            Assert.Equal(FirmwareUpdateVisualStatus.InProgress, firmware.VisualStatus);
+            await Until(() => firmware.UpdateFirmwareDiskProgress == 40);
+            drive.Outcome.SetResult(false);
+            await Until(() => firmware.VisualStatus == FirmwareUpdateVisualStatus.UpdateFailed);
+            Assert.False(firmware.ShowRestartPopup);
+
+            firmware.BackToStartViewAfterFailCommand.Execute(null);
+            Assert.Equal(FirmwareUpdateVisualStatus.UpdateRequired, firmware.VisualStatus);
+            drive.Outcome = new();
+            firmware.UpdateFirmwareDiskCommand.Execute(null);
+            drive.Outcome.SetResult(true);
+            await Until(() => firmware.ShowRestartPopup);
+            Assert.Equal(2, drive.Updates);
+
+            firmware.RebootLaterCommand.Execute(null);
+            Assert.Equal((FirmwareUpdateVisualStatus.UpdateReadyToReboot, false), (firmware.VisualStatus, firmware.ShowRestartPopup));
+            // Until the machine restarts, the drive's rebuilt view keeps asking for it.
+            rig.Notifier.RaiseRescanEvent();
+            await Until(() => !container.IsUpdating);
+            var rebuilt = container.DriveSwitchViewModelList.Single().DriveFeaturesViewModel.FirmwareUpdateViewModel;
+            Assert.NotSame(firmware, rebuilt);
+            Assert.Equal(FirmwareUpdateVisualStatus.UpdateReadyToReboot, rebuilt.VisualStatus);
+
+            rebuilt.RebootCommand.Execute(null);
+            await Until(() => rig.Restarts.Count == 1);
+            Assert.Empty(rig.Settings.Values);
+        }
+    }
+}
