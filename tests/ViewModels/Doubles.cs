@@ -24,7 +24,7 @@ namespace Tests.ViewModels
         public DriverApi DriverApi = new();
 
         public void ExecuteHealthScan(uint deviceNumber, bool useBackgroundWorker, IHealthScanResultDto result)
-            => (result.DeviceHealth, result.DeviceLifeRemaining) = (Health[deviceNumber], Health[deviceNumber]);
+            => (result.DeviceHealth, result.DeviceLifeRemaining) = (Health.GetValueOrDefault(deviceNumber, 100), Health.GetValueOrDefault(deviceNumber, 100));
         public void ExecuteHostMemoryBuffer(uint deviceNumber, bool useBackgroundWorker, IHmbResultDto result) { }
         public List<ISmartEntity> ExecuteSmart(uint deviceNumber) => Smart.TryGetValue(deviceNumber, out var smart) ? smart : new List<ISmartEntity>();
         public List<IIdentifyItemEntity> ExectuteIdentify(IdentifyType identifyType, uint deviceNumber) => new();
@@ -37,7 +37,8 @@ namespace Tests.ViewModels
         public IRaidProvider GetRaidProvider() => Raid;
         public IDriverApiProvider GetDriverApiProvider() => DriverApi;
 
-        public void ExecuteSytemInformation(ISystemInformationEntity systemInformation) => throw new NotSupportedException();
+        public void ExecuteSytemInformation(ISystemInformationEntity systemInformation)
+            => (systemInformation.OsName, systemInformation.OsVersion) = ("Windows 11", "10.0.22631");
         public ITrimDto GetTrimDto(uint deviceNumber) => new TrimDto();
         public bool SetTrimScheduler(string partitionLetter, ScheduleFrequency frequency) => true;
         public IRunningFeature GetClearWriteCacheFeature(IStorageDeviceDto storageDevice) => new Scan { CanEnable = false };
