@@ -20,6 +20,7 @@ namespace Tests.ViewModels
         public Dictionary<uint, List<ISmartEntity>> Smart = new();
         public Dictionary<uint, Scan> Scans = new();
         public Dictionary<uint, Firmware> Firmware = new();
+        public Dictionary<uint, Uop> Uop = new();
         public Raid Raid;
         public DriverApi DriverApi = new();
 
@@ -48,7 +49,7 @@ namespace Tests.ViewModels
         public IDiskTemperatureProvider GetSmartDiskTemperatureProvider(uint deviceNumber) => throw new NotSupportedException();
         public IFastLaneDataProvider GetFastLaneDataProvider(uint deviceNumber) => throw new NotSupportedException();
         public ICustomizeFastLaneDataProvider GetCustomizeFastLaneDataProvider(uint deviceNumber) => throw new NotSupportedException();
-        public IUserOverprovisioningProvider GetUopDataProvider(uint deviceNumber) => new NoUop();
+        public IUserOverprovisioningProvider GetUopDataProvider(uint deviceNumber) => Uop.TryGetValue(deviceNumber, out var uop) ? uop : new NoUop();
         public IRaidBootProvider GetRaidBootProvider() => throw new NotSupportedException();
     }
 
@@ -183,6 +184,29 @@ namespace Tests.ViewModels
         public ScheduleFrequency ScheduleFrequency => default;
         public DateTime? LastTrimRun => null;
         public DateTime? LastTrimScheduledRun => null;
+    }
+
+    /// <summary>
+    /// A 100 GB drive with room for an over-provisioning area of up to 40 GB (30 GB without
+    /// shrinking a partition).
+    /// </summary>
+    internal class Uop : IUserOverprovisioningProvider
+    {
+        public ulong? Size;
+        public bool IsSupported() => true;
+        public bool? IsEnabled() => Size.HasValue;
+        public ulong? GetCurrentSize() => Size;
+        public Task<(ulong? MaxNoShrinkSize, ulong? MaxSize, ulong? MinSize)> GetSizesAsync() => Task.FromResult<(ulong?, ulong?, ulong?)>((30UL << 30, 40UL << 30, 1UL << 30));
+        public Task<bool> EnableAsync(ulong requestedSize)
+        {
+            Size = requestedSize;
+            return Task.FromResult(true);
+        }
+        public Task<bool> DisableAsync(bool extendDataPartition)
+        {
+            Size = null;
+            return Task.FromResult(true);
+        }
     }
 
     internal class NoUop : IUserOverprovisioningProvider

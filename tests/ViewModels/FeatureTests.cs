@@ -72,5 +72,28 @@ namespace Tests.ViewModels
             await Until(() => rig.Restarts.Count == 1);
             Assert.Empty(rig.Settings.Values);
         }
+    
+        [Fact]
+        public async Task AnOverProvisioningAreaOfTheChosenSizeIsEnabledAndTheOutcomeOutlivesTheRescan()
+        {
+            var rig = new Rig();
+            rig.AddDrive(0, "NVMe drive", sizeGb: 100);
+            var drive = rig.Executor.Uop[0] = new Uop();
+            var container = rig.DriveContainer();
+            var uop = container.DriveSwitchViewModelList.Single().DriveFeaturesViewModel.UserOverprovisioningViewModel;
+
+            Assert.Equal(UserOverProvisioningVisualStatus.ReadyDisabled, uop.Properties.VisualStatus);
+            Assert.Equal((30d, 10d, 60d), (uop.Properties.SelectedUopAreaGB, uop.Properties.FreeSpaceGB, uop.Properties.RestrictedSpaceGB));
+            uop.Properties.SelectedUopAreaGB = 50;
+            Assert.Equal((0d, 50d), (uop.Properties.FreeSpaceGB, uop.Properties.PieChartOverprovisionedArea));
+
+            await uop.EnableAsync();
+            await Until(() => !container.IsUpdating);
+
+            Assert.Equal(40UL << 30, drive.Size);
+            var rebuilt = container.DriveSwitchViewModelList.Single().DriveFeaturesViewModel.UserOverprovisioningViewModel;
+            Assert.NotSame(uop, rebuilt);
+            Assert.Equal((UserOverProvisioningVisualStatus.EnabledPassed, 40d), (rebuilt.Properties.VisualStatus, rebuilt.Properties.SelectedUopAreaGB));
+        }
     }
 }
