@@ -132,7 +132,7 @@ namespace SetupCore
             }
             catch (Exception ex)
             {
-                throw new SetupException(InternalErrorCode.SecureDirectoryCreationError, "Creating secure directory failed", ex);
+                throw new SetupException(InternalErrorCode.SecureDirectory_CreatingSecureDirFailed, "Creating secure directory failed", ex);
             }
         }
 
@@ -158,7 +158,7 @@ namespace SetupCore
             }
             catch (Exception ex)
             {
-                throw new SetupException(InternalErrorCode.SecureDirectoryCreationError, "Creating secure directory failed", ex);
+                throw new SetupException(InternalErrorCode.SecureDirectory_CreatingTempDirFailed, "Creating secure directory failed", ex);
             }
         }
 
@@ -170,7 +170,7 @@ namespace SetupCore
             }
             catch (Exception ex)
             {
-                throw new SetupException(InternalErrorCode.SecureDirectoryCreationErrorPath, "Creating secure directory failed", ex);
+                throw new SetupException(InternalErrorCode.SecureDirectory_CreatingSecureDirFailed, "Creating secure directory failed", ex);
             }
         }
 
@@ -214,7 +214,7 @@ namespace SetupCore
 
             // Reached only after all three attempts failed. The exception from the last attempt is
             // kept as the inner exception.
-            throw new SetupException(InternalErrorCode.SecureDirectoryDisposingError,
+            throw new SetupException(InternalErrorCode.SecureDirectory_DeletingSecureDirFailed,
                                      "Disposing secure directory failed after retries. Path: " + SecurePath, lastException);
         }
     }
@@ -251,7 +251,7 @@ namespace SetupCore
             }
             catch (Exception ex)
             {
-                throw new SetupException(InternalErrorCode.SecureDirectoryCreationError, "Creating secure file failed", ex);
+                throw new SetupException(InternalErrorCode.SecureFile_CreatingSecureFileFailed, "Creating secure file failed", ex);
             }
         }
 
@@ -268,7 +268,7 @@ namespace SetupCore
             }
             catch (Exception ex)
             {
-                throw new SetupException(InternalErrorCode.SecureFileCreationErrorPath, "Creating secure file failed", ex);
+                throw new SetupException(InternalErrorCode.SecureFile_CreatingSecureFileFailed, "Creating secure file failed", ex);
             }
         }
 
@@ -294,7 +294,7 @@ namespace SetupCore
             }
             catch (Exception ex)
             {
-                throw new SetupException(InternalErrorCode.SecureFileDisposingError, "Disposing secure file failed", ex);
+                throw new SetupException(InternalErrorCode.SecureFile_DeletingSecureFileFailed, "Disposing secure file failed", ex);
             }
         }
     }

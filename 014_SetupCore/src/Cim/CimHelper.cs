@@ -62,6 +62,11 @@ public class CimHelper : ICimHelper, IDisposable
         return EnumerateCimInstances("Win32_PnPSignedDriver");
     }
 
+    public IEnumerable<CimInstance> EnumerateDiskDrives()
+    {
+        return EnumerateCimInstances("Win32_DiskDrive");
+    }
+
     public Task<IEnumerable<CimInstance>> EnumerablePnPSignedDriversAsync()
     {
         return Task.Run(() => EnumerablePnPSignedDrivers());
@@ -80,7 +85,7 @@ public class CimHelper : ICimHelper, IDisposable
         }
         catch (Exception innerException)
         {
-            throw new SetupException(InternalErrorCode.CimSessionFailed, "Creating CIM session for localhost failed.", innerException);
+            throw new SetupException(InternalErrorCode.CimHelper_CreatingCimSessionFailed, "Creating CIM session for localhost failed.", innerException);
         }
     }
 
@@ -199,7 +204,7 @@ public class CimHelper : ICimHelper, IDisposable
         if (num3 != 0)
         {
             // The failure code is logged in hexadecimal.
-            throw new SetupException(InternalErrorCode.SystemRestartFailed, $"Invoking restart failed with code {num3:X}");
+            throw new SetupException(InternalErrorCode.CimHelper_RestartFailed, $"Invoking restart failed with code {num3:X}");
         }
     }
 
@@ -220,7 +225,7 @@ public class CimHelper : ICimHelper, IDisposable
             }
             Thread.Sleep(5000);
         }
-        throw new SetupException(InternalErrorCode.CimEnumerationFailed, "Failed to enumerate " + className + " classes");
+        throw new SetupException(InternalErrorCode.CimHelper_EnumerationFailed, "Failed to enumerate " + className + " classes");
     }
 
     protected virtual void Dispose(bool disposing)

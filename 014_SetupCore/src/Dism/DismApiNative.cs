@@ -21,7 +21,7 @@ public enum DismMountMode
 /// P/Invoke wrapper over dismapi.dll. Every status result goes through HandleResult, which throws
 /// DismException on anything but S_OK.
 /// </summary>
-internal class DismApiNative
+internal partial class DismApiNative
 {
     /// <summary>
     /// Success code returned by DISM library

@@ -37,19 +37,19 @@ namespace SetupCore.Driver
         {
             WindowsError result = (WindowsError)_nativeDriverInstaller.InstallDriver(infDocument.Path, forceOnDevice, out var needsReboot);
 
-            if (result != WindowsError.ERROR_SUCCESS)
+            if (result != WindowsError.SUCCESS)
             {
                 _logger.Warn($"Native Install Driver failed. ErrorCode: 0x{result:X}. Inf: {infDocument.InfFileName}");
 
                 // ERROR_NO_MORE_ITEMS is treated as success, and needsReboot from that call is
                 // still returned.
-                if (result == WindowsError.ERROR_NO_MORE_ITEMS)
+                if (result == WindowsError.NO_MORE_ITEMS)
                 {
                     _logger.Warn("Same driver is already installed. Ignoring installation return code.");
                 }
                 else
                 {
-                    throw new DriverInstallerException(InternalErrorCode.DRIVER_INSTALLER_ERROR, $"Driver installation failed (0x{result:X}).");
+                    throw new DriverInstallerException(InternalErrorCode.DriverInstaller_DriverInstallFailed, $"Driver installation failed (0x{result:X}).");
                 }
             }
 

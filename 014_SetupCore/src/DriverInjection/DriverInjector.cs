@@ -113,7 +113,7 @@ public class DriverInjector : IDriverInjector
         {
             // DISM must be initialized before any mount or session call. The finally block unloads
             // it even when an injection fails.
-            _dismApi.Initialize(DismLogLevel.DismLogErrorsWarningsInfo, _dismLogPath);
+            _dismApi.Initialize(DismLogLevel.LogErrorsWarningsInfo, _dismLogPath);
 
             var systemPath = GetImageInSystemDirectoryPath();
             if (_fileSystem.File.Exists(systemPath))
@@ -231,7 +231,7 @@ public class DriverInjector : IDriverInjector
         }
         catch (Exception e)
         {
-            throw new DriverInjectorException(InternalErrorCode.DriversInjectionFailed, "Driver injection failed", e);
+            throw new DriverInjectorException(InternalErrorCode.DriverInjector_DriverInjectionFailed, "Driver injection failed", e);
         }
         finally
         {
@@ -292,7 +292,7 @@ public class DriverInjector : IDriverInjector
         {
             // Mount and session errors both become CreatingDismSessionFailed, which the caller
             // rethrows unchanged.
-            throw new DriverInjectorException(InternalErrorCode.CreatingDismSessionFailed, "Creating DISM session failed", e);
+            throw new DriverInjectorException(InternalErrorCode.DriverInjector_CreatingDismSessionFailed, "Creating DISM session failed", e);
         }
 
         return session;

@@ -7,6 +7,11 @@ namespace SetupCore.Hardware
     public class Device : IDevice
     {
         public IEnumerable<string> CompatibleIds { get; set; }
+        /// <summary>
+        /// Models of the disk drives that this device stands for; empty for devices that are not
+        /// disk drives.
+        /// </summary>
+        public IEnumerable<string> ConnectedDrives { get; set; }
         public string DeviceId { get; set; }
         public IEnumerable<string> HardwareIds { get; set; }
         public string Name { get; set; }

@@ -16,7 +16,7 @@ namespace SetupCore.Hardware
     /// Finds devices whose hardware or compatible IDs match the given ones. The sync and async
     /// paths share one device cache.
     /// </summary>
-    public class HardwareChecker : IHardwareChecker
+    public partial class HardwareChecker : IHardwareChecker
     {
         private ICimHelper _cimHelper;
         private ILogger _logger;
@@ -50,6 +50,7 @@ namespace SetupCore.Hardware
             _logger.Info($"Found {drivers?.Count() ?? 0} drivers");
 
             _devices = await Task.Run(() => MapCimInstancesToDevices(entities, drivers));
+            await Task.Run(() => MapConnectedDrives(_devices));
 
             return _devices;
         }
@@ -137,6 +138,7 @@ namespace SetupCore.Hardware
             _logger.Info($"Found {drivers?.Count() ?? 0} drivers");
 
             _devices = MapCimInstancesToDevices(entities, drivers);
+            MapConnectedDrives(_devices);
 
             return _devices;
         }

@@ -13,7 +13,7 @@ namespace SetupCore.Inf
     /// Tells whether any present device matches a hardware ID listed in the INF. The sync and async
     /// paths log the same output.
     /// </summary>
-    public class InfChecker : IInfChecker
+    public partial class InfChecker : IInfChecker
     {
         private readonly ILogger _logger;
         private readonly IHardwareChecker _hardwareChecker;
@@ -43,7 +43,7 @@ namespace SetupCore.Inf
             return matchingCandidates.Any();
         }
 
-        private IEnumerable<IDevice> GetInfMatchingDevices(IInfDocument document)
+        public IEnumerable<IDevice> GetInfMatchingDevices(IInfDocument document)
         {
             _logger.Info($@"Checking if {document.InfFileName} match platform");
 

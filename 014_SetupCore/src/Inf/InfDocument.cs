@@ -82,7 +82,7 @@ namespace SetupCore.Inf
         {
             if (value.IsNull())
             {
-                throw new InfDocumentException(InternalErrorCode.InfInfDocumentNotLoaded, "Content not loaded");
+                throw new InfDocumentException(InternalErrorCode.InfDocument_InvalidAccess, "Content not loaded");
             }
             return value;
         }

@@ -68,7 +68,7 @@ namespace SetupCore.Inf
             catch (Exception ex)
             {
                 throw new InfParserException(
-                    InternalErrorCode.InfParserInfFileReadFailed,
+                    InternalErrorCode.InfParser_ReadingFileFailed,
                     $"Reading the {filePath} file failed.",
                     ex);
             }
@@ -83,7 +83,7 @@ namespace SetupCore.Inf
                 l => (string.IsNullOrEmpty(l) == false) && (string.IsNullOrWhiteSpace(l) == false)))
             {
                 throw new InfParserException(
-                    InternalErrorCode.InfParserInvalidText,
+                    InternalErrorCode.InfParser_TextToParseNullOrEmpty,
                     "Text to parse is null or empty",
                     new ArgumentNullException(nameof(text)));
             }
@@ -91,7 +91,7 @@ namespace SetupCore.Inf
             if (filePath.IsNull())
             {
                 throw new InfParserException(
-                    InternalErrorCode.InfParserMissingPath,
+                    InternalErrorCode.InfParser_ArgumentIsNull,
                     "Provided inf file path is null.");
             }
 
@@ -165,7 +165,7 @@ namespace SetupCore.Inf
             if (!TryGetSection(infSections, sectionName, out var functionReturnValue))
             {
                 throw new InfParserException(
-                    InternalErrorCode.InfParserSectionNotFound,
+                    InternalErrorCode.InfParser_SectionNotFound,
                     $@"Section {sectionName} not found");
             }
 
@@ -181,7 +181,7 @@ namespace SetupCore.Inf
             if ((string.IsNullOrEmpty(sectionName)))
             {
                 throw new InfParserException(
-                    InternalErrorCode.InfParserInvalidSectionName,
+                    InternalErrorCode.InfParser_SectionNameNullOrEmpty,
                     "Section name is null or empty",
                     new ArgumentNullException(nameof(sectionName)));
             }
@@ -228,7 +228,7 @@ namespace SetupCore.Inf
             if (string.IsNullOrEmpty(driverVerLine))
             {
                 throw new InfParserException(
-                    InternalErrorCode.InfParserInvalidDriverVersion,
+                    InternalErrorCode.InfParser_DriverVersionLineNullOrEmpty,
                     "Driver version line is null or empty",
                     new ArgumentNullException(nameof(driverVerLine)));
             }
@@ -246,7 +246,7 @@ namespace SetupCore.Inf
                 catch (Exception ex)
                 {
                     throw new InfParserException(
-                        InternalErrorCode.InfParserDriverVersionDateParseFailed,
+                        InternalErrorCode.InfParser_DriverVersionDateParseFailed,
                         "Driver version date parse failed!",
                         ex);
                 }
@@ -254,7 +254,7 @@ namespace SetupCore.Inf
             else
             {
                 throw new InfParserException(
-                    InternalErrorCode.InfParserDriverVersionDateParseFailed,
+                    InternalErrorCode.InfParser_DriverVersionDateParseFailed,
                     "Driver version date parse failed!");
             }
         }
@@ -264,7 +264,7 @@ namespace SetupCore.Inf
             if (string.IsNullOrEmpty(driverVerLine))
             {
                 throw new InfParserException(
-                    InternalErrorCode.InfParserInvalidDriverVersion,
+                    InternalErrorCode.InfParser_DriverVersionLineNullOrEmpty,
                     "Driver version line is null or empty",
                     new ArgumentNullException(nameof(driverVerLine)));
             }
@@ -281,7 +281,7 @@ namespace SetupCore.Inf
                 catch (Exception ex)
                 {
                     throw new InfParserException(
-                        InternalErrorCode.InfParserDriverVersionParseFailed,
+                        InternalErrorCode.InfParser_DriverVersionParseFailed,
                         "Driver version parse failed!",
                         ex);
                 }
@@ -289,7 +289,7 @@ namespace SetupCore.Inf
             else
             {
                 throw new InfParserException(
-                    InternalErrorCode.InfParserDriverVersionParseFailed,
+                    InternalErrorCode.InfParser_DriverVersionParseFailed,
                     "Driver version parse failed!");
             }
         }
@@ -311,7 +311,7 @@ namespace SetupCore.Inf
                 }
             }
 
-            throw new InfParserException(InternalErrorCode.InfParserClassNameParseFailed, "Failed to match device class entry in Version section");
+            throw new InfParserException(InternalErrorCode.InfParser_DeviceClassEntryNotFound, "Failed to match device class entry in Version section");
         }
 
         private Guid? ParseExtensionId(IEnumerable<string> versionLines)
@@ -378,7 +378,7 @@ namespace SetupCore.Inf
             if (string.IsNullOrEmpty(manufaturerSectionLine))
             {
                 throw new InfParserException(
-                    InternalErrorCode.InfParserInvalidManufacturerSection,
+                    InternalErrorCode.InfParser_ManufacturerSectionLineNullOrEmpty,
                     "Manufacturer section line is null or empty",
                     new ArgumentNullException(nameof(manufaturerSectionLine)));
             }
@@ -454,7 +454,7 @@ namespace SetupCore.Inf
                 }
             }
 
-            throw new InfParserException(InternalErrorCode.InfParserCatalogFileParseFailed, "Could not parse catalog file entry.");
+            throw new InfParserException(InternalErrorCode.InfParser_CatalogFileEntryNotFound, "Could not parse catalog file entry.");
         }
     }
 }

@@ -19,7 +19,7 @@ namespace SetupCore.Inf
             // Fails only when the input contains no "nt" in any case.
             if (!match.Success)
             {
-                throw new InfParserException(InternalErrorCode.INF_PARSER_ERROR, $"Failed to match inf target os version. Input was: {sourceString}");
+                throw new InfParserException(InternalErrorCode.InfParser_TargetOsVersionNotRecognized, $"Failed to match inf target os version. Input was: {sourceString}");
             }
 
             // Without an arch part, Architecture keeps the enum's default value.
@@ -30,22 +30,22 @@ namespace SetupCore.Inf
                 switch (match.Groups["arch"].Value.ToLower().Trim())
                 {
                     case "x86":
-                        Architecture = InfTargetOsArch.X86;
+                        Architecture = InfTargetOsArch.x86;
                         break;
                     case "ia64":
-                        Architecture = InfTargetOsArch.IA64;
+                        Architecture = InfTargetOsArch.ia64;
                         break;
                     case "amd64":
-                        Architecture = InfTargetOsArch.AMD64;
+                        Architecture = InfTargetOsArch.amd64;
                         break;
                     case "arm":
-                        Architecture = InfTargetOsArch.ARM;
+                        Architecture = InfTargetOsArch.arm;
                         break;
                     case "arm64":
-                        Architecture = InfTargetOsArch.ARM64;
+                        Architecture = InfTargetOsArch.arm64;
                         break;
                     default:
-                        throw new InfParserException(InternalErrorCode.INF_PARSER_ERROR, $"Failed to match inf architecture. Input was: {sourceString}");
+                        throw new InfParserException(InternalErrorCode.InfParser_TargetOsVersionNotRecognized, $"Failed to match inf architecture. Input was: {sourceString}");
                 }
             }
 
@@ -82,7 +82,7 @@ namespace SetupCore.Inf
             }
             catch (FormatException e)
             {
-                throw new InfParserException(InternalErrorCode.INF_PARSER_ERROR, $"Failed to parse part of target version string. Input was: {sourceString}", e);
+                throw new InfParserException(InternalErrorCode.InfParser_TargetOsVersionNotRecognized, $"Failed to parse part of target version string. Input was: {sourceString}", e);
             }
         }
 

@@ -13,7 +13,7 @@ namespace SetupCore.Platform
     /// except IsOsSupported's inputs throws PlatformConfigurationNotEvaluated, and IsOsSupported
     /// throws through InfOsVersion.
     /// </summary>
-    public class PlatformConfiguration : IPlatformConfiguration
+    public partial class PlatformConfiguration : IPlatformConfiguration
     {
         private readonly IHardwareChecker _hardwareChecker;
         private bool? _compatibleDeviceFound;
@@ -34,7 +34,7 @@ namespace SetupCore.Platform
                 if (_compatibleDeviceFound.IsNull())
                 {
                     throw new SetupException(
-                        InternalErrorCode.PlatformConfigurationNotEvaluated,
+                        InternalErrorCode.Setup_PlatformSupportNotEvaluated,
                         "Platform support not evaluated");
                 }
 
@@ -56,7 +56,7 @@ namespace SetupCore.Platform
                 if (_infOsVersion.IsNull())
                 {
                     throw new SetupException(
-                        InternalErrorCode.PlatformConfigurationNotEvaluated,
+                        InternalErrorCode.Setup_PlatformSupportNotEvaluated,
                         "Platform support not evaluated");
                 }
 
@@ -71,7 +71,7 @@ namespace SetupCore.Platform
                 if (_baseDriverVersionChange.IsNull())
                 {
                     throw new SetupException(
-                        InternalErrorCode.PlatformConfigurationNotEvaluated,
+                        InternalErrorCode.Setup_PlatformSupportNotEvaluated,
                         "Version change not evaluated");
                 }
 
@@ -95,7 +95,7 @@ namespace SetupCore.Platform
             _compatibleDeviceFound = matchedDevices.Any();
 
             // Only the first matched device decides the version change, and any others are
-            // ignored. If no device matches, the result is NoPreviousInstallation.
+            // ignored. If no device matches, the result is Clean.
             var device = matchedDevices.FirstOrDefault();
             if (device.IsNotNull())
             {
@@ -103,14 +103,14 @@ namespace SetupCore.Platform
             }
             else
             {
-                _baseDriverVersionChange = VersionChange.NoPreviousInstallation;
+                _baseDriverVersionChange = VersionChange.Clean;
             }
         }
 
         /// <summary>
         /// Versions are compared only when the device has an Intel driver. For example, an INF at
         /// 27.20.100.8280 over an installed 26.20.100.7158 is an Upgrade. Equal versions, non-Intel
-        /// drivers and devices with no driver all give NewOldDriverInstalled.
+        /// drivers and devices with no driver all give Unknown.
         /// </summary>
         private VersionChange CompareDeviceAndInfVersions(
             IInfDocument infDocument,
@@ -128,16 +128,16 @@ namespace SetupCore.Platform
                 }
                 else
                 {
-                    return VersionChange.NewOldDriverInstalled;
+                    return VersionChange.Unknown;
                 }
             }
             else if (device.IsNotNull())
             {
-                return VersionChange.NewOldDriverInstalled;
+                return VersionChange.Unknown;
             }
             else
             {
-                return VersionChange.NoPreviousInstallation;
+                return VersionChange.Clean;
             }
         }
     }

@@ -23,7 +23,7 @@ namespace SetupCore.SystemApi
             if (id == 0)
             {
                 int lastWin32Error = Marshal.GetLastWin32Error();
-                throw new SystemApiException(Interfaces.InternalErrorCode.GlobalAtomApiSetAtomFail,
+                throw new SystemApiException(Interfaces.InternalErrorCode.SystemApi_UnexpectedErrorCodeReturned,
                     $"Global add atom failed. Win32 error: {lastWin32Error}");
             }
 
@@ -47,7 +47,7 @@ namespace SetupCore.SystemApi
                     return null;
                 }
 
-                throw new SystemApiException(Interfaces.InternalErrorCode.GlobalAtomApiSetAtomFail,
+                throw new SystemApiException(Interfaces.InternalErrorCode.SystemApi_UnexpectedErrorCodeReturned,
                     $"Global find atom failed. Win32 error: {lastWin32Error}");
             }
 

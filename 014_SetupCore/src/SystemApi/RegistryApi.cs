@@ -61,7 +61,7 @@ namespace SetupCore.SystemApi
                 default:
                     // Reached by enum values outside the listed hives, such as a cast integer.
                     throw new SystemApiException(
-                        InternalErrorCode.RegistryApiUnexpectedRootKeyName,
+                        InternalErrorCode.SystemApi_UnexpectedEnumValue,
                         $"{nameof(RegistryApi)}: unexpected root key name {rootName}");
             }
         }

@@ -178,7 +178,7 @@ namespace SetupCore.Uefi
             }
 
             throw new UefiManagerException(
-                InternalErrorCode.UefiManagerWindowsBootManagerNotFoundError,
+                InternalErrorCode.UefiManager_WindowsBootManagerNotFound,
                 "Windows Boot Manager not found");
         }
     }
