@@ -11,6 +11,6 @@ namespace Interfaces.ViewModels
 
         public bool ShouldPromptOpened { get; set; } = true;
 
-        public WindowsError CloseRetCode { get; set; } = WindowsError.ERROR_INSTALL_USEREXIT;
+        public WindowsError CloseRetCode { get; set; } = WindowsError.INSTALL_USEREXIT;
     }
 }

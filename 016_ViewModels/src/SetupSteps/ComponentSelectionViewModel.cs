@@ -172,21 +172,21 @@ namespace ViewModels.SetupSteps
         }
 
         /// <summary>
-        /// Both checked gives Update, the driver alone gives KernelDriverOnly, and anything else
-        /// gives UiOnly. Next is disabled when nothing is checked, so UiOnly here means the UI
+        /// Both checked gives FullInstallation, the driver alone gives InstallDrivers, and anything else
+        /// gives InstallApp. Next is disabled when nothing is checked, so InstallApp here means the UI
         /// alone.
         /// </summary>
         private SetupMode SelectSetupMode()
         {
             if (IsDriverInstallationChecked && IsUiInstallationChecked)
             {
-                return SetupMode.Update;
+                return SetupMode.FullInstallation;
             }
             if (IsDriverInstallationChecked)
             {
-                return SetupMode.KernelDriverOnly;
+                return SetupMode.InstallDrivers;
             }
-            return SetupMode.UiOnly;
+            return SetupMode.InstallApp;
         }
         #endregion
     }

@@ -23,7 +23,7 @@ namespace ViewModels.SetupSteps
             _systemRestartApi = systemRestartApi;
 
             CloseReason.CloseInformationKey = _closeWarningResourceKey;
-            CloseReason.CloseRetCode = WindowsError.ERROR_SUCCESS_REBOOT_REQUIRED;
+            CloseReason.CloseRetCode = WindowsError.SUCCESS_REBOOT_REQUIRED;
             CloseReason.ShouldPromptOpened = true;
             RestartCommand = new RelayCommand(Restart);
         }
@@ -45,7 +45,7 @@ namespace ViewModels.SetupSteps
                 // Both values change before closing, so a close that consults CloseReason skips
                 // the prompt and reports the restart as initiated.
                 CloseReason.ShouldPromptOpened = false;
-                CloseReason.CloseRetCode = WindowsError.ERROR_SUCCESS_REBOOT_INITIATED;
+                CloseReason.CloseRetCode = WindowsError.SUCCESS_REBOOT_INITIATED;
                 _router.Close();
             }
         }

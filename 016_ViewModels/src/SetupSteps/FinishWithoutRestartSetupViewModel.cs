@@ -18,7 +18,7 @@ namespace ViewModels.SetupSteps
         {
             _router = router;
             CloseReason.ShouldPromptOpened = false;
-            CloseReason.CloseRetCode = WindowsError.ERROR_SUCCESS;
+            CloseReason.CloseRetCode = WindowsError.SUCCESS;
             OkCommand = new RelayCommand(_router.Close);
         }
 

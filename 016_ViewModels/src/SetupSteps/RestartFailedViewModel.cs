@@ -17,7 +17,7 @@ namespace ViewModels.SetupSteps
             // Closing from here skips the close prompt and returns RestartRequired as the exit
             // code.
             CloseReason.ShouldPromptOpened = false;
-            CloseReason.CloseRetCode = WindowsError.RestartRequired;
+            CloseReason.CloseRetCode = WindowsError.SUCCESS_RESTART_REQUIRED;
         }
 
         public string DataTemplate => _dataTemplate;

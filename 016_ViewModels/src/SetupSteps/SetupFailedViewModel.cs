@@ -26,7 +26,7 @@ namespace ViewModels.SetupSteps
             errorCodesHandler.ThrowOnNull(nameof(errorCodesHandler));
             _logger = logger;
             // Closing reports InstallFailed and skips the close prompt.
-            CloseReason.CloseRetCode = WindowsError.InstallFailed;
+            CloseReason.CloseRetCode = WindowsError.INSTALL_FAILURE;
             CloseReason.ShouldPromptOpened = false;
             ErrorMessages = GetErrorMessages(errorCodesHandler, exception);
             QuitCommand = new RelayCommand(cancelAction);
@@ -37,7 +37,7 @@ namespace ViewModels.SetupSteps
             logger.ThrowOnNull(nameof(logger));
             errorCodesHandler.ThrowOnNull(nameof(errorCodesHandler));
             _logger = logger;
-            CloseReason.CloseRetCode = WindowsError.InstallFailed;
+            CloseReason.CloseRetCode = WindowsError.INSTALL_FAILURE;
             CloseReason.ShouldPromptOpened = false;
             ErrorMessages = GetErrorMessages(errorCodesHandler, errorCodes);
             QuitCommand = new RelayCommand(cancelAction);

@@ -88,7 +88,7 @@ namespace ViewModels.SetupSteps
         {
             _router.MoveToStep(_router.ProgressViewModel);
             await _router.AfterSetup(_setupModel.RunSetup(_config));
-            _config.SetupMode = SetupMode.InstallText;
+            _config.SetupMode = SetupMode.ClientAppInstallation;
 
             await _setupModel.RunSetup(_config);
         }

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
-using SetupLanbero.Interfaces;
-using SetupLanbero.Interfaces.EmbeddedResource;
+using Interfaces;
+using Interfaces.EmbeddedResource;
 
 
 namespace SetupLanbero.Tools

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Reflection;
 using System.Text;
-using SetupLanbero.Interfaces.Utils;
+using Interfaces.Utils;
 
 namespace SetupLanbero.Tools
 {

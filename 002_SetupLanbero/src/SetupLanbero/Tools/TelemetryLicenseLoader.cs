@@ -1,5 +1,5 @@
-using SetupLanbero.Interfaces;
-using SetupLanbero.Interfaces.EmbeddedResource;
+using Interfaces;
+using Interfaces.EmbeddedResource;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;

@@ -107,7 +107,7 @@ public class Logger : ILogger, IDisposable
     /// <param name="message">Message that should be logged.</param>
     public void Error(string message)
     {
-        Log(message, LogLevel.Error);
+        Log(message, LogLevel.ERROR);
     }
 
     /// <summary>
@@ -116,7 +116,7 @@ public class Logger : ILogger, IDisposable
     /// <param name="exception">Exception cause of the error.</param>
     public void Error(Exception exception)
     {
-        Log(exception.ToString(), LogLevel.Error);
+        Log(exception.ToString(), LogLevel.ERROR);
     }
 
     /// <summary>
@@ -126,7 +126,7 @@ public class Logger : ILogger, IDisposable
     /// <param name="message">Message that should be logged.</param>
     public void Error(Exception exception, string message)
     {
-        Log(exception + " " + Environment.NewLine + " " + message, LogLevel.Error);
+        Log(exception + " " + Environment.NewLine + " " + message, LogLevel.ERROR);
     }
 
     /// <summary>
@@ -135,7 +135,7 @@ public class Logger : ILogger, IDisposable
     /// <param name="message">Message that should be logged.</param>
     public void Info(string message)
     {
-        Log(message, LogLevel.Info);
+        Log(message, LogLevel.INFO);
     }
 
     /// <summary>
@@ -145,7 +145,7 @@ public class Logger : ILogger, IDisposable
     /// <param name="obj">Object that should be used to creating message string.</param>
     public void Info(string message, object obj)
     {
-        Log(message, LogLevel.Info, obj);
+        Log(message, LogLevel.INFO, obj);
     }
 
     /// <summary>
@@ -154,7 +154,7 @@ public class Logger : ILogger, IDisposable
     /// <param name="message">Message that should be logged.</param>
     public void Warn(string message)
     {
-        Log(message, LogLevel.Warn);
+        Log(message, LogLevel.WARNING);
     }
 
     /// <summary>
@@ -164,7 +164,7 @@ public class Logger : ILogger, IDisposable
     /// <param name="obj">Object that should be used to creating message string.</param>
     public void Warn(string message, object obj)
     {
-        Log(message, LogLevel.Warn, obj);
+        Log(message, LogLevel.WARNING, obj);
     }
 
     /// <summary>
@@ -174,7 +174,7 @@ public class Logger : ILogger, IDisposable
     /// <param name="message">Message that should be logged.</param>
     public void Warn(Exception exception, string message)
     {
-        Log(exception + " " + Environment.NewLine + " " + message, LogLevel.Warn);
+        Log(exception + " " + Environment.NewLine + " " + message, LogLevel.WARNING);
     }
 
     protected virtual void Dispose(bool disposing)
@@ -261,7 +261,7 @@ public class Logger : ILogger, IDisposable
 
         // An empty line separates this session's entries from earlier ones in the same file.
         _logWriter.WriteLine();
-        Log("Logging initiated", LogLevel.Info);
+        Log("Logging initiated", LogLevel.INFO);
     }
 
     private bool TryToArchive()
