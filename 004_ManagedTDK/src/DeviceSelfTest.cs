@@ -27,9 +27,9 @@ namespace ManagedTDK
             // Unknown rather than throwing.
             switch (value)
             {
-                case 1: return DeviceSelfTestBase.TypeEnum.Basic;
+                case 1: return DeviceSelfTestBase.TypeEnum.Short;
                 case 2: return DeviceSelfTestBase.TypeEnum.Extended;
-                case 14: return DeviceSelfTestBase.TypeEnum.Abort;
+                case 14: return DeviceSelfTestBase.TypeEnum.VendorSpecific;
                 default: return DeviceSelfTestBase.TypeEnum.Unknown;
             }
         }
@@ -42,17 +42,17 @@ namespace ManagedTDK
         {
             switch (value)
             {
-                case 0: return DeviceSelfTestBase.ResultEnum.Pass;
-                case 1: return DeviceSelfTestBase.ResultEnum.Abort;
-                case 2: return DeviceSelfTestBase.ResultEnum.Interrupted;
-                case 3: return DeviceSelfTestBase.ResultEnum.FatalError;
-                case 4: return DeviceSelfTestBase.ResultEnum.UnknownError;
-                case 5: return DeviceSelfTestBase.ResultEnum.SegmentFailUnknown;
-                case 6: return DeviceSelfTestBase.ResultEnum.SegmentFail1;
-                case 7: return DeviceSelfTestBase.ResultEnum.SegmentFail2;
-                case 8: return DeviceSelfTestBase.ResultEnum.SegmentFail3;
-                case 9: return DeviceSelfTestBase.ResultEnum.SegmentFail4;
-                case 15: return DeviceSelfTestBase.ResultEnum.InProgress;
+                case 0: return DeviceSelfTestBase.ResultEnum.NoErrors;
+                case 1: return DeviceSelfTestBase.ResultEnum.AbortedCommand;
+                case 2: return DeviceSelfTestBase.ResultEnum.AbortedControllerReset;
+                case 3: return DeviceSelfTestBase.ResultEnum.AbortedRemovalNs;
+                case 4: return DeviceSelfTestBase.ResultEnum.AbortedFormatNvme;
+                case 5: return DeviceSelfTestBase.ResultEnum.TestError;
+                case 6: return DeviceSelfTestBase.ResultEnum.FailedUnknownSegment;
+                case 7: return DeviceSelfTestBase.ResultEnum.FailedSegment;
+                case 8: return DeviceSelfTestBase.ResultEnum.AbortedUnknown;
+                case 9: return DeviceSelfTestBase.ResultEnum.AbortedSanitize;
+                case 15: return DeviceSelfTestBase.ResultEnum.EntryNotUsed;
                 default: return DeviceSelfTestBase.ResultEnum.Unknown;
             }
         }
@@ -75,7 +75,7 @@ namespace ManagedTDK
             }
         }
 
-        public sealed override void Dispose()
+        public void Dispose()
         {
             // SuppressFinalize after the explicit cleanup stops a later finalization from
             // releasing native state a second time. KeepAlive holds this object reachable until

@@ -49,7 +49,7 @@ namespace ManagedTDK
             }
         }
 
-        public sealed override void Dispose()
+        public void Dispose()
         {
             this.Dispose(true);
             GC.SuppressFinalize(this);

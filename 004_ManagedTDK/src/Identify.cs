@@ -39,7 +39,7 @@ namespace ManagedTDK
                 onFinalize();
             }
         }
-        public sealed override void Dispose()
+        public void Dispose()
         {
             this.Dispose(true);
             GC.SuppressFinalize(this);

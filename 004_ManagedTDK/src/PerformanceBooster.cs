@@ -53,7 +53,7 @@ namespace ManagedTDK
         /// <summary>
         /// Release resources associated with this object
         /// </summary>
-        public sealed override void Dispose()
+        public void Dispose()
         {
             // SuppressFinalize prevents a second native release, and KeepAlive holds the object
             // reachable until cleanup ends.

@@ -82,7 +82,7 @@ namespace ManagedTDK
                 onFinalize();
             }
         }
-        public sealed override void Dispose()
+        public void Dispose()
         {
             this.Dispose(true);
             GC.SuppressFinalize(this);

@@ -67,7 +67,7 @@ namespace ManagedTDK
             }
         }
 
-        public sealed override void Dispose()
+        public void Dispose()
         {
             // SuppressFinalize keeps native state from being released twice. KeepAlive keeps the
             // object alive until Dispose returns.

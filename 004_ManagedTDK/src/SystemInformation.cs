@@ -7,7 +7,7 @@ using System.Security.Permissions;
 
 namespace ManagedTDK
 {
-    public class SystemInformation : SystemInformationBase
+    public partial class SystemInformation : SystemInformationBase
     {
         private bool isDisposed = false;
         private BackgroundWorker worker;

@@ -54,7 +54,7 @@ namespace ManagedTDK
             }
         }
 
-        public sealed override void Dispose()
+        public void Dispose()
         {
 
             this.Dispose(true);

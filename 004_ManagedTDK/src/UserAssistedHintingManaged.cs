@@ -73,23 +73,23 @@ namespace ManagedTDK
             switch (nativeResult)
             {
                 case HintingFileResult.end_of_range:
-                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.end_of_range;
+                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.MetadataFull;
                 case HintingFileResult.out_of_order:
-                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.out_of_order;
+                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.InvalidParameter;
                 case HintingFileResult.overlapping:
-                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.overlapping;
+                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.InvalidParameter;
                 case HintingFileResult.access_failure:
-                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.access_failure;
+                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.AccessDenied;
                 case HintingFileResult.bad_input:
-                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.bad_input;
+                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.InvalidParameter;
                 case HintingFileResult.no_file:
-                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.no_file;
+                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.FileNotFound;
                 case HintingFileResult.unknown_failure:
-                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.unknown_failure;
+                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.UnknownError;
                 default:
                     // Any value not listed above, success or otherwise, comes out as success. A
                     // new native code needs its own case here, or callers read it as success.
-                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.success;
+                    return ManagedTDK.Interfaces.UserAssitedHintingFileResult.Success;
 
             }
         }
