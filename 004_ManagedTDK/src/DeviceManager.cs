@@ -18,7 +18,7 @@ namespace ManagedTDK
         private readonly Dictionary<string, SemaphoreSlim> semaphores = new Dictionary<string, SemaphoreSlim>();
         private readonly object scanLock = new object();
 
-        /// <param name="folderPath">The application's data folder.</param>
+        /// <param name="folderPath">The application's data folder, which the toolkit is given on each scan.</param>
         public DeviceManager(string folderPath)
         {
             this.folderPath = folderPath;
@@ -38,7 +38,7 @@ namespace ManagedTDK
                 var drives = new List<Device>();
                 var volumes = new List<Device>();
 
-                foreach (var handle in tdk.core.DeviceScanner.Scan())
+                foreach (var handle in tdk.core.DeviceScanner.Scan(folderPath))
                 {
                     var native = (tdk.core.Device*)handle;
                     var info = native->GetInfo();

@@ -73,34 +73,34 @@ namespace ManagedTDK
             }
         }
 
-        public override StatusBase GetScheduledFrequency(out ScheduleFrequency frequency)
+        public override unsafe StatusBase GetScheduledFrequency(out ScheduleFrequency frequency)
         {
-            frequency = (ScheduleFrequency)tdk.features.trim.Trim.GetSchedule();
+            frequency = (ScheduleFrequency)trim->GetSchedule();
             return new Status();
         }
 
         public override unsafe StatusBase SetScheduledFrequency(ScheduleFrequency frequency)
         {
             var status = new Status();
-            tdk.features.trim.Trim.SetSchedule(status.getStatus(), (int)frequency);
+            trim->SetSchedule(status.getStatus(), (int)frequency);
             return status;
         }
 
         /// <summary>A status of the toolkit's "not enabled" code while trim has never run.</summary>
-        public override StatusBase GetTaskLastTimeRun(out DateTime dateTime)
+        public override unsafe StatusBase GetTaskLastTimeRun(out DateTime dateTime)
         {
             int result;
-            if (tdk.features.trim.Trim.GetLastRun(out dateTime, out result))
+            if (trim->GetLastRun(out dateTime, out result))
             {
                 return new Status();
             }
             return new Status(tdk.core.StatusCategory.Feature, tdk.core.FeatureCode.NotEnabled, "");
         }
 
-        public override StatusBase GetTaskLastResult(out int result)
+        public override unsafe StatusBase GetTaskLastResult(out int result)
         {
             DateTime dateTime;
-            if (tdk.features.trim.Trim.GetLastRun(out dateTime, out result))
+            if (trim->GetLastRun(out dateTime, out result))
             {
                 return new Status();
             }

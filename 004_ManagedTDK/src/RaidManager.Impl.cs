@@ -17,9 +17,11 @@ namespace ManagedTDK
         public unsafe RaidManager(List<Device> devices)
         {
             this.devices = devices ?? new List<Device>();
-            this.createVolume = tdk.features.raid.Raid_CreateVolume.Create();
-            this.deleteVolume = tdk.features.raid.Raid_DeleteVolume.Create();
-            this.manageVolume = tdk.features.raid.Raid_ManageVolume.Create();
+            // The toolkit works on the system the devices were found on.
+            var device = this.devices.Count > 0 ? this.devices[0].getDevice() : null;
+            this.createVolume = tdk.features.raid.Raid_CreateVolume.Create(device);
+            this.deleteVolume = tdk.features.raid.Raid_DeleteVolume.Create(device);
+            this.manageVolume = tdk.features.raid.Raid_ManageVolume.Create(device);
         }
 
         ~RaidManager()

@@ -28,10 +28,11 @@ namespace ManagedTDK
             this.IsComplete = false;
             this.IsRunning = false;
 
-            this.configDefrag = tdk.features.system_tuner.ConfigDefrag.Create();
-            this.configSuperfetch = tdk.features.system_tuner.ConfigSuperFetch.Create();
-            this.configReadyBoost = tdk.features.system_tuner.ConfigReadyBoost.Create();
-            this.configRSTCache = tdk.features.system_tuner.ConfigRSTCache.Create();
+            var device = this.devices.OfType<Device>().FirstOrDefault()?.getDevice();
+            this.configDefrag = tdk.features.system_tuner.ConfigDefrag.Create(device);
+            this.configSuperfetch = tdk.features.system_tuner.ConfigSuperFetch.Create(device);
+            this.configReadyBoost = tdk.features.system_tuner.ConfigReadyBoost.Create(device);
+            this.configRSTCache = tdk.features.system_tuner.ConfigRSTCache.Create(device);
 
             this.worker = new BackgroundWorker();
             this.worker.DoWork += new DoWorkEventHandler(this.doWork);

@@ -98,15 +98,22 @@ namespace tdk.core
     /// </summary>
     public unsafe struct Device
     {
+        private int machine;
         private int driveId;
         private Guid volumeId;
 
-        internal SimulatedDrive Drive => volumeId == Guid.Empty ? Machine.Drive(driveId) : null;
-        internal SimulatedRaidVolume Volume => volumeId == Guid.Empty ? null : Machine.Volume(volumeId);
+        internal int MachineId => machine;
+        internal SimulatedSystem System => Machine.Get(machine);
+        internal SimulatedDrive Drive => volumeId == Guid.Empty ? System.Drive(driveId) : null;
+        internal SimulatedRaidVolume Volume => volumeId == Guid.Empty ? null : System.Volume(volumeId);
 
-        public static Device* Create(int driveId, Guid volumeId)
+        /// <summary>The machine of the given device, or the default one without a device.</summary>
+        internal static int MachineOf(Device* device) => device != null ? device->machine : Machine.Open(null);
+
+        public static Device* Create(int machine, int driveId, Guid volumeId)
         {
             var device = (Device*)NativeMemory.AllocZeroed((nuint)sizeof(Device));
+            device->machine = machine;
             device->driveId = driveId;
             device->volumeId = volumeId;
             return device;
@@ -137,7 +144,7 @@ namespace tdk.core
         {
             lock (Machine.Sync)
             {
-                return IsVolume() ? DeviceInfo.FromVolume(Volume) : DeviceInfo.FromDrive(Drive);
+                return IsVolume() ? DeviceInfo.FromVolume(System, Volume) : DeviceInfo.FromDrive(Drive);
             }
         }
     }
@@ -239,13 +246,13 @@ namespace tdk.core
             };
         }
 
-        internal static DeviceInfo FromVolume(SimulatedRaidVolume v)
+        internal static DeviceInfo FromVolume(SimulatedSystem system, SimulatedRaidVolume v)
         {
             if (v == null)
             {
                 return null;
             }
-            var members = Machine.System.Drives.Where(d => v.Members.Contains(d.Serial)).ToList();
+            var members = system.Drives.Where(d => v.Members.Contains(d.Serial)).ToList();
             RaidVolumes.AdvanceMigration(v);
             return new DeviceInfo
             {
@@ -281,22 +288,23 @@ namespace tdk.core
     public static unsafe class DeviceScanner
     {
         /// <summary>
-        /// Scans the simulated machine. Returns one handle per connected drive, then one per RAID
-        /// volume; the caller destroys them.
+        /// Scans the simulated machine (see Machine for the JSON file a data folder gives). Returns
+        /// one handle per connected drive, then one per RAID volume; the caller destroys them.
         /// </summary>
-        public static List<IntPtr> Scan()
+        public static List<IntPtr> Scan(string dataFolder)
         {
             var handles = new List<IntPtr>();
+            int machine = Machine.Open(dataFolder);
             lock (Machine.Sync)
             {
-                var system = Machine.System;
+                var system = Machine.Get(machine);
                 foreach (var drive in system.Drives.Where(d => d.Connected))
                 {
-                    handles.Add((IntPtr)Device.Create(drive.Id, Guid.Empty));
+                    handles.Add((IntPtr)Device.Create(machine, drive.Id, Guid.Empty));
                 }
                 foreach (var volume in system.RaidVolumes)
                 {
-                    handles.Add((IntPtr)Device.Create(-1, volume.Id));
+                    handles.Add((IntPtr)Device.Create(machine, -1, volume.Id));
                 }
             }
             return handles;

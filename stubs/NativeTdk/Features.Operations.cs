@@ -43,7 +43,7 @@ namespace tdk.features.firmware_update
                     {
                         return null;
                     }
-                    path = Machine.ResolvePath(drive.FirmwareImage);
+                    path = d->System.ResolvePath(drive.FirmwareImage);
                 }
                 var image = ReadImage(status, path, out _);
                 if (image == null)
@@ -72,7 +72,7 @@ namespace tdk.features.firmware_update
                     {
                         return;
                     }
-                    path = Machine.ResolvePath(drive.FirmwareImage);
+                    path = d->System.ResolvePath(drive.FirmwareImage);
                 }
                 var image = ReadImage(status, path, out long length);
                 if (image == null)
@@ -229,7 +229,7 @@ namespace tdk.features.trim
                     if (d->IsVolume())
                     {
                         var volume = d->Volume;
-                        drives = volume == null ? new List<SimulatedDrive>() : Machine.System.Drives.Where(m => volume.Members.Contains(m.Serial)).ToList();
+                        drives = volume == null ? new List<SimulatedDrive>() : d->System.Drives.Where(m => volume.Members.Contains(m.Serial)).ToList();
                         status->Set(drives.Count == 0 ? StatusCategory.Feature : 0, drives.Count == 0 ? FeatureCode.DeviceNotFound : 0);
                     }
                     else
@@ -267,18 +267,19 @@ namespace tdk.features.trim
                 }
                 lock (Machine.Sync)
                 {
-                    Machine.System.TrimLastRun = DateTime.Now;
-                    Machine.System.TrimLastResult = status->GetCode();
+                    d->System.TrimLastRun = DateTime.Now;
+                    d->System.TrimLastResult = status->GetCode();
                 }
             }
         }
 
-        public static int GetSchedule()
+        /// <summary>Trim schedule of the machine, as the values of OptimizerBase.ScheduleFrequency.</summary>
+        public int GetSchedule()
         {
-            lock (Machine.Sync) return Machine.System.TrimSchedule;
+            lock (Machine.Sync) return device.System.TrimSchedule;
         }
 
-        public static void SetSchedule(Status* status, int frequency)
+        public void SetSchedule(Status* status, int frequency)
         {
             status->Clear();
             if (frequency < 0 || frequency > 4)
@@ -286,16 +287,18 @@ namespace tdk.features.trim
                 status->SetFeature(FeatureCode.InvalidParameter);
                 return;
             }
-            lock (Machine.Sync) Machine.System.TrimSchedule = frequency;
+            lock (Machine.Sync) device.System.TrimSchedule = frequency;
         }
 
-        public static bool GetLastRun(out DateTime time, out int result)
+        /// <summary>False while trim has never run on the machine.</summary>
+        public bool GetLastRun(out DateTime time, out int result)
         {
             lock (Machine.Sync)
             {
-                time = Machine.System.TrimLastRun ?? default;
-                result = Machine.System.TrimLastResult;
-                return Machine.System.TrimLastRun != null;
+                var system = device.System;
+                time = system.TrimLastRun ?? default;
+                result = system.TrimLastResult;
+                return system.TrimLastRun != null;
             }
         }
     }

@@ -64,9 +64,15 @@ namespace tdk.features.raid
 {
     public unsafe struct Raid_CreateVolume
     {
-        private int reserved;
+        private int machine;
+        private SimulatedSystem System => Machine.Get(machine);
 
-        public static Raid_CreateVolume* Create() => (Raid_CreateVolume*)NativeMemory.AllocZeroed((nuint)sizeof(Raid_CreateVolume));
+        public static Raid_CreateVolume* Create(Device* device = null)
+        {
+            var block = (Raid_CreateVolume*)NativeMemory.AllocZeroed((nuint)sizeof(Raid_CreateVolume));
+            block->machine = Device.MachineOf(device);
+            return block;
+        }
         public static void Destroy(Raid_CreateVolume* create) => NativeMemory.Free(create);
 
         public void CanRun(Status* status)
@@ -74,7 +80,7 @@ namespace tdk.features.raid
             status->Clear();
             lock (Machine.Sync)
             {
-                if (!Machine.System.Drives.Any(d => d.Connected && d.RaidCapable))
+                if (!System.Drives.Any(d => d.Connected && d.RaidCapable))
                 {
                     status->SetFeature(FeatureCode.NotSupported);
                 }
@@ -91,7 +97,7 @@ namespace tdk.features.raid
             }
             lock (Machine.Sync)
             {
-                int capable = Machine.System.Drives.Count(d => d.Connected && d.RaidCapable);
+                int capable = System.Drives.Count(d => d.Connected && d.RaidCapable);
                 var features = new List<int> { 0, 1 };
                 if (capable >= 3) features.Add(2);
                 if (capable >= 4) features.Add(3);
@@ -105,13 +111,13 @@ namespace tdk.features.raid
             status->Clear();
             lock (Machine.Sync)
             {
-                var first = Machine.System.Drives.FirstOrDefault(d => d.DeviceNumber == deviceNumber);
+                var first = System.Drives.FirstOrDefault(d => d.DeviceNumber == deviceNumber);
                 if (first == null || !RaidVolumes.Available(first))
                 {
                     status->SetFeature(first == null ? FeatureCode.DeviceNotFound : FeatureCode.RaidMemberUnavailable);
                     return new List<uint>();
                 }
-                return Machine.System.Drives
+                return System.Drives
                     .Where(d => d != first && RaidVolumes.Available(d) && string.Equals(d.Bus, first.Bus, StringComparison.OrdinalIgnoreCase))
                     .Select(d => d.DeviceNumber.Value).ToList();
             }
@@ -123,7 +129,7 @@ namespace tdk.features.raid
             lock (Machine.Sync)
             {
                 *minSize = *maxSize = 0;
-                var drives = Members(status, members);
+                var drives = Members(System, status, members);
                 if (drives == null)
                 {
                     return;
@@ -145,7 +151,7 @@ namespace tdk.features.raid
             status->Clear();
             lock (Machine.Sync)
             {
-                var drives = Members(status, members);
+                var drives = Members(System, status, members);
                 if (drives == null)
                 {
                     return Guid.Empty;
@@ -163,8 +169,8 @@ namespace tdk.features.raid
                 var volume = new SimulatedRaidVolume
                 {
                     Id = Guid.NewGuid(),
-                    DeviceNumber = Machine.NextDeviceNumber(),
-                    Name = string.IsNullOrEmpty(name) ? "Volume" + (Machine.System.RaidVolumes.Count + 1) : name,
+                    DeviceNumber = System.NextDeviceNumber(),
+                    Name = string.IsNullOrEmpty(name) ? "Volume" + (System.RaidVolumes.Count + 1) : name,
                     Level = level,
                     StripSizeKb = stripSizeKb,
                     Members = drives.Select(d => d.Serial).ToList(),
@@ -176,17 +182,17 @@ namespace tdk.features.raid
                     drive.Partitions.Clear();
                     drive.PartitionStyle = "UnknownStyle";
                 }
-                Machine.System.RaidVolumes.Add(volume);
+                System.RaidVolumes.Add(volume);
                 return volume.Id;
             }
         }
 
-        private static List<SimulatedDrive> Members(Status* status, uint[] members)
+        private static List<SimulatedDrive> Members(SimulatedSystem system, Status* status, uint[] members)
         {
             var drives = new List<SimulatedDrive>();
             foreach (var number in members.Distinct())
             {
-                var drive = Machine.System.Drives.FirstOrDefault(d => d.DeviceNumber == number);
+                var drive = system.Drives.FirstOrDefault(d => d.DeviceNumber == number);
                 if (drive == null || !RaidVolumes.Available(drive))
                 {
                     status->SetFeature(drive == null ? FeatureCode.DeviceNotFound : FeatureCode.RaidMemberUnavailable);
@@ -200,9 +206,15 @@ namespace tdk.features.raid
 
     public unsafe struct Raid_DeleteVolume
     {
-        private int reserved;
+        private int machine;
+        private SimulatedSystem System => Machine.Get(machine);
 
-        public static Raid_DeleteVolume* Create() => (Raid_DeleteVolume*)NativeMemory.AllocZeroed((nuint)sizeof(Raid_DeleteVolume));
+        public static Raid_DeleteVolume* Create(Device* device = null)
+        {
+            var block = (Raid_DeleteVolume*)NativeMemory.AllocZeroed((nuint)sizeof(Raid_DeleteVolume));
+            block->machine = Device.MachineOf(device);
+            return block;
+        }
         public static void Destroy(Raid_DeleteVolume* delete) => NativeMemory.Free(delete);
 
         public void DeleteVolume(Status* status, Guid id)
@@ -210,26 +222,32 @@ namespace tdk.features.raid
             status->Clear();
             lock (Machine.Sync)
             {
-                var volume = Machine.Volume(id);
+                var volume = System.Volume(id);
                 if (volume == null)
                 {
                     status->SetFeature(FeatureCode.VolumeNotFound);
                     return;
                 }
-                foreach (var drive in Machine.System.Drives.Where(d => d.RaidVolume == id))
+                foreach (var drive in System.Drives.Where(d => d.RaidVolume == id))
                 {
                     drive.RaidVolume = Guid.Empty;
                 }
-                Machine.System.RaidVolumes.Remove(volume);
+                System.RaidVolumes.Remove(volume);
             }
         }
     }
 
     public unsafe struct Raid_ManageVolume
     {
-        private int reserved;
+        private int machine;
+        private SimulatedSystem System => Machine.Get(machine);
 
-        public static Raid_ManageVolume* Create() => (Raid_ManageVolume*)NativeMemory.AllocZeroed((nuint)sizeof(Raid_ManageVolume));
+        public static Raid_ManageVolume* Create(Device* device = null)
+        {
+            var block = (Raid_ManageVolume*)NativeMemory.AllocZeroed((nuint)sizeof(Raid_ManageVolume));
+            block->machine = Device.MachineOf(device);
+            return block;
+        }
         public static void Destroy(Raid_ManageVolume* manage) => NativeMemory.Free(manage);
 
         public void Rename(Status* status, Guid id, string name)
@@ -237,7 +255,7 @@ namespace tdk.features.raid
             status->Clear();
             lock (Machine.Sync)
             {
-                var volume = Machine.Volume(id);
+                var volume = System.Volume(id);
                 if (volume == null)
                 {
                     status->SetFeature(FeatureCode.VolumeNotFound);
@@ -258,7 +276,7 @@ namespace tdk.features.raid
             status->Clear();
             lock (Machine.Sync)
             {
-                var volume = Machine.Volume(id);
+                var volume = System.Volume(id);
                 if (volume == null)
                 {
                     status->SetFeature(FeatureCode.VolumeNotFound);
@@ -275,9 +293,15 @@ namespace tdk.features.raid
     public unsafe struct Raid_BootSupport
     {
         private static readonly string[] names = { "NotSupported", "Enabled", "Disabled", "Failed", "PendingReboot", "Unknown" };
-        private int reserved;
+        private int machine;
+        private SimulatedSystem System => Machine.Get(machine);
 
-        public static Raid_BootSupport* Create() => (Raid_BootSupport*)NativeMemory.AllocZeroed((nuint)sizeof(Raid_BootSupport));
+        public static Raid_BootSupport* Create(Device* device = null)
+        {
+            var block = (Raid_BootSupport*)NativeMemory.AllocZeroed((nuint)sizeof(Raid_BootSupport));
+            block->machine = Device.MachineOf(device);
+            return block;
+        }
         public static void Destroy(Raid_BootSupport* boot) => NativeMemory.Free(boot);
 
         public void CanRun(Status* status)
@@ -285,7 +309,7 @@ namespace tdk.features.raid
             status->Clear();
             lock (Machine.Sync)
             {
-                if (!Machine.System.RaidBootSupported)
+                if (!System.RaidBootSupported)
                 {
                     status->SetFeature(FeatureCode.NotSupported);
                 }
@@ -301,7 +325,7 @@ namespace tdk.features.raid
             }
             lock (Machine.Sync)
             {
-                int state = Array.IndexOf(names, Machine.System.RaidBootState);
+                int state = Array.IndexOf(names, System.RaidBootState);
                 return state < 0 ? 5 : state;
             }
         }
@@ -316,7 +340,7 @@ namespace tdk.features.raid
             }
             lock (Machine.Sync)
             {
-                var system = Machine.System;
+                var system = System;
                 if (system.RaidBootState == names[requested])
                 {
                     status->SetFeature(requested == 1 ? FeatureCode.AlreadyEnabled : FeatureCode.NotEnabled);
@@ -337,7 +361,7 @@ namespace tdk.features.raid
             }
             lock (Machine.Sync)
             {
-                var system = Machine.System;
+                var system = System;
                 if (system.RaidBootState != names[4] || system.RaidBootPrevious == null)
                 {
                     status->SetFeature(FeatureCode.InvalidParameter);
@@ -355,43 +379,67 @@ namespace tdk.features.system_tuner
     /// <summary>One Windows setting the tuner checks and changes; the simulated machine holds its value.</summary>
     public unsafe struct ConfigDefrag
     {
-        private int reserved;
-        public static ConfigDefrag* Create() => (ConfigDefrag*)NativeMemory.AllocZeroed((nuint)sizeof(ConfigDefrag));
+        private int machine;
+        private SimulatedSystem System => Machine.Get(machine);
+        public static ConfigDefrag* Create(Device* device = null)
+        {
+            var block = (ConfigDefrag*)NativeMemory.AllocZeroed((nuint)sizeof(ConfigDefrag));
+            block->machine = Device.MachineOf(device);
+            return block;
+        }
         public static void Destroy(ConfigDefrag* config) => NativeMemory.Free(config);
         /// <summary>Scheduled defragmentation wears SSDs; optimal is off.</summary>
-        public bool IsOptimal() { lock (Machine.Sync) return !Machine.System.DefragScheduled; }
-        public string GetSetting() { lock (Machine.Sync) return Machine.System.DefragScheduled ? "Scheduled" : "Not scheduled"; }
-        public void Optimize(Status* status) { status->Clear(); lock (Machine.Sync) Machine.System.DefragScheduled = false; }
+        public bool IsOptimal() { lock (Machine.Sync) return !System.DefragScheduled; }
+        public string GetSetting() { lock (Machine.Sync) return System.DefragScheduled ? "Scheduled" : "Not scheduled"; }
+        public void Optimize(Status* status) { status->Clear(); lock (Machine.Sync) System.DefragScheduled = false; }
     }
 
     public unsafe struct ConfigSuperFetch
     {
-        private int reserved;
-        public static ConfigSuperFetch* Create() => (ConfigSuperFetch*)NativeMemory.AllocZeroed((nuint)sizeof(ConfigSuperFetch));
+        private int machine;
+        private SimulatedSystem System => Machine.Get(machine);
+        public static ConfigSuperFetch* Create(Device* device = null)
+        {
+            var block = (ConfigSuperFetch*)NativeMemory.AllocZeroed((nuint)sizeof(ConfigSuperFetch));
+            block->machine = Device.MachineOf(device);
+            return block;
+        }
         public static void Destroy(ConfigSuperFetch* config) => NativeMemory.Free(config);
-        public bool IsOptimal() { lock (Machine.Sync) return !Machine.System.SuperfetchEnabled; }
-        public string GetSetting() { lock (Machine.Sync) return Machine.System.SuperfetchEnabled ? "Enabled" : "Disabled"; }
-        public void Optimize(Status* status) { status->Clear(); lock (Machine.Sync) Machine.System.SuperfetchEnabled = false; }
+        public bool IsOptimal() { lock (Machine.Sync) return !System.SuperfetchEnabled; }
+        public string GetSetting() { lock (Machine.Sync) return System.SuperfetchEnabled ? "Enabled" : "Disabled"; }
+        public void Optimize(Status* status) { status->Clear(); lock (Machine.Sync) System.SuperfetchEnabled = false; }
     }
 
     public unsafe struct ConfigReadyBoost
     {
-        private int reserved;
-        public static ConfigReadyBoost* Create() => (ConfigReadyBoost*)NativeMemory.AllocZeroed((nuint)sizeof(ConfigReadyBoost));
+        private int machine;
+        private SimulatedSystem System => Machine.Get(machine);
+        public static ConfigReadyBoost* Create(Device* device = null)
+        {
+            var block = (ConfigReadyBoost*)NativeMemory.AllocZeroed((nuint)sizeof(ConfigReadyBoost));
+            block->machine = Device.MachineOf(device);
+            return block;
+        }
         public static void Destroy(ConfigReadyBoost* config) => NativeMemory.Free(config);
-        public bool IsOptimal() { lock (Machine.Sync) return !Machine.System.ReadyBoostEnabled; }
-        public string GetSetting() { lock (Machine.Sync) return Machine.System.ReadyBoostEnabled ? "Enabled" : "Disabled"; }
-        public void Optimize(Status* status) { status->Clear(); lock (Machine.Sync) Machine.System.ReadyBoostEnabled = false; }
+        public bool IsOptimal() { lock (Machine.Sync) return !System.ReadyBoostEnabled; }
+        public string GetSetting() { lock (Machine.Sync) return System.ReadyBoostEnabled ? "Enabled" : "Disabled"; }
+        public void Optimize(Status* status) { status->Clear(); lock (Machine.Sync) System.ReadyBoostEnabled = false; }
     }
 
     public unsafe struct ConfigRSTCache
     {
-        private int reserved;
-        public static ConfigRSTCache* Create() => (ConfigRSTCache*)NativeMemory.AllocZeroed((nuint)sizeof(ConfigRSTCache));
+        private int machine;
+        private SimulatedSystem System => Machine.Get(machine);
+        public static ConfigRSTCache* Create(Device* device = null)
+        {
+            var block = (ConfigRSTCache*)NativeMemory.AllocZeroed((nuint)sizeof(ConfigRSTCache));
+            block->machine = Device.MachineOf(device);
+            return block;
+        }
         public static void Destroy(ConfigRSTCache* config) => NativeMemory.Free(config);
         /// <summary>Write-back caching of the RAID driver; optimal is on.</summary>
-        public bool IsOptimal() { lock (Machine.Sync) return Machine.System.RstCacheEnabled; }
-        public string GetSetting() { lock (Machine.Sync) return Machine.System.RstCacheEnabled ? "Enabled" : "Disabled"; }
-        public void Optimize(Status* status) { status->Clear(); lock (Machine.Sync) Machine.System.RstCacheEnabled = true; }
+        public bool IsOptimal() { lock (Machine.Sync) return System.RstCacheEnabled; }
+        public string GetSetting() { lock (Machine.Sync) return System.RstCacheEnabled ? "Enabled" : "Disabled"; }
+        public void Optimize(Status* status) { status->Clear(); lock (Machine.Sync) System.RstCacheEnabled = true; }
     }
 }

@@ -171,11 +171,32 @@ namespace tdk.simulation
         public int TrimSchedule { get; set; }
         public DateTime? TrimLastRun { get; set; }
         public int TrimLastResult { get; set; }
+
+        [JsonIgnore] internal string Path;
+
+        internal SimulatedDrive Drive(int id) => id >= 0 && id < Drives.Count ? Drives[id] : null;
+
+        internal SimulatedRaidVolume Volume(Guid id) => RaidVolumes.FirstOrDefault(v => v.Id == id);
+
+        internal uint NextDeviceNumber() =>
+            Drives.Select(d => d.DeviceNumber ?? 0).Concat(RaidVolumes.Select(v => v.DeviceNumber ?? 0)).DefaultIfEmpty(0u).Max() + 1;
+
+        /// <summary>Relative paths start at the JSON file's folder.</summary>
+        internal string ResolvePath(string path)
+        {
+            if (string.IsNullOrEmpty(path))
+            {
+                return path;
+            }
+            return global::System.IO.Path.IsPathRooted(path) ? path : global::System.IO.Path.Combine(global::System.IO.Path.GetDirectoryName(Path), path);
+        }
     }
 
     /// <summary>
-    /// The simulated machine: loaded from the JSON file on the first scan, and loaded again when
-    /// the file named by NATIVETDK_DRIVES changes. Operations change it in memory.
+    /// The simulated machines: each JSON file is loaded once, on the first scan that names it,
+    /// and operations change it in memory. A scan takes NativeTdkDrives.json in the data folder
+    /// it is given, else the file named by NATIVETDK_DRIVES, else NativeTdkDrives.json next to
+    /// the binaries. Device handles keep the machine they were found on.
     /// </summary>
     public static class Machine
     {
@@ -183,10 +204,7 @@ namespace tdk.simulation
         public const string DefaultFileName = "NativeTdkDrives.json";
 
         private static readonly object sync = new object();
-        private static SimulatedSystem system;
-        private static string loadedPath;
-
-        internal static string Folder { get; private set; } = "";
+        private static readonly List<SimulatedSystem> machines = new List<SimulatedSystem>();
 
         internal static readonly JsonSerializerOptions Options = new JsonSerializerOptions
         {
@@ -197,26 +215,40 @@ namespace tdk.simulation
 
         internal static object Sync => sync;
 
-        internal static SimulatedSystem System
+        /// <summary>The machine of the JSON file a scan in the given data folder uses.</summary>
+        internal static int Open(string dataFolder)
         {
-            get
+            string path = null;
+            if (!string.IsNullOrEmpty(dataFolder) && File.Exists(Path.Combine(dataFolder, DefaultFileName)))
             {
-                lock (sync)
+                path = Path.Combine(dataFolder, DefaultFileName);
+            }
+            if (path == null)
+            {
+                path = Environment.GetEnvironmentVariable(PathVariable);
+            }
+            if (string.IsNullOrEmpty(path))
+            {
+                path = Path.Combine(AppContext.BaseDirectory, DefaultFileName);
+            }
+            path = Path.GetFullPath(path);
+            lock (sync)
+            {
+                int id = machines.FindIndex(m => m.Path == path);
+                if (id < 0)
                 {
-                    var path = Environment.GetEnvironmentVariable(PathVariable);
-                    if (string.IsNullOrEmpty(path))
-                    {
-                        path = Path.Combine(AppContext.BaseDirectory, DefaultFileName);
-                    }
-                    path = Path.GetFullPath(path);
-                    if (system == null || path != loadedPath)
-                    {
-                        system = Load(path);
-                        loadedPath = path;
-                        Folder = Path.GetDirectoryName(path);
-                    }
-                    return system;
+                    machines.Add(Load(path));
+                    id = machines.Count - 1;
                 }
+                return id;
+            }
+        }
+
+        internal static SimulatedSystem Get(int id)
+        {
+            lock (sync)
+            {
+                return machines[id];
             }
         }
 
@@ -225,6 +257,7 @@ namespace tdk.simulation
             var loaded = File.Exists(path)
                 ? JsonSerializer.Deserialize<SimulatedSystem>(File.ReadAllText(path), Options) ?? new SimulatedSystem()
                 : new SimulatedSystem();
+            loaded.Path = path;
 
             uint next = 0;
             for (int i = 0; i < loaded.Drives.Count; i++)
@@ -248,30 +281,6 @@ namespace tdk.simulation
                 }
             }
             return loaded;
-        }
-
-        internal static SimulatedDrive Drive(int id)
-        {
-            var drives = System.Drives;
-            return id >= 0 && id < drives.Count ? drives[id] : null;
-        }
-
-        internal static SimulatedRaidVolume Volume(Guid id) => System.RaidVolumes.FirstOrDefault(v => v.Id == id);
-
-        internal static uint NextDeviceNumber()
-        {
-            var s = System;
-            return s.Drives.Select(d => d.DeviceNumber ?? 0).Concat(s.RaidVolumes.Select(v => v.DeviceNumber ?? 0))
-                .DefaultIfEmpty(0u).Max() + 1;
-        }
-
-        internal static string ResolvePath(string path)
-        {
-            if (string.IsNullOrEmpty(path))
-            {
-                return path;
-            }
-            return Path.IsPathRooted(path) ? path : Path.Combine(Folder, path);
         }
     }
 }
