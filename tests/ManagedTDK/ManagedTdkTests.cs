@@ -20,7 +20,7 @@ namespace Tests.ManagedTDK
         private const string Drives = @"{
   ""drives"": [
     { ""model"": ""NV1"", ""serial"": ""S1"", ""firmware"": ""NV100A"", ""capacityBytes"": 1000000000000, ""bus"": ""NVMe"",
-      ""isOsDrive"": true, ""temperatureCelsius"": 41, ""firmwareImage"": ""fw/nv1.fw"", ""firmwareSlotBytes"": 1024,
+      ""isOsDrive"": true, ""temperatureCelsius"": 41, ""untrimmedBytes"": 100000000000, ""overProvisioningSupported"": true, ""firmwareImage"": ""fw/nv1.fw"", ""firmwareSlotBytes"": 1024,
       ""partitions"": [
         { ""label"": ""EFI"", ""fileSystem"": ""FAT32"", ""sizeBytes"": 100000000, ""freeBytes"": 50000000, ""type"": ""GptSystemEfi"" },
         { ""letter"": ""C:"", ""label"": ""OS"", ""sizeBytes"": 900000000000, ""freeBytes"": 400000000000 } ],
@@ -242,6 +242,79 @@ namespace Tests.ManagedTDK
             Assert.False(raid.CreateVolume(new uint[] { 1, 2 }, 5, 64, ref id).IsSuccess);
             Assert.Equal(Guid.Empty, id);
             Assert.DoesNotContain(Scan(), d => d.IntelRAIDArray);
+        }
+
+        [Fact]
+        public void HealthScan_WorksHealthAndLifeOutOfTheSmartLog()
+        {
+            var drive = Drive("S1");
+            var scan = new HealthScan(drive, false);
+
+            scan.execute();
+
+            // Reliability degraded and temperature warnings cost 40 and 10.
+            Assert.Equal((true, 50, 97), (scan.Pass, scan.Health, scan.Life));
+            Assert.Equal(1, drive.getSemaphore().CurrentCount);
+        }
+
+        private string NamespaceUtilization(Device drive)
+        {
+            var identify = new Identify(drive, Identify.IdentifyTarget.NvmeNamespace, false);
+            identify.execute();
+            return identify.DeviceInformationItems.Single(i => i.Description == "Namespace Utilization").Value;
+        }
+
+        [Fact]
+        public void Trim_ReleasesTheBlocksNotInUse()
+        {
+            var drive = Drive("S1");
+            Assert.Equal((600050000000L / 512).ToString(), NamespaceUtilization(drive));
+            var trim = new Optimizer(drive, false);
+            Assert.Null(trim.LastRun);
+
+            trim.execute();
+
+            Assert.True(trim.Pass);
+            Assert.NotNull(trim.LastRun);
+            Assert.Equal((500050000000L / 512).ToString(), NamespaceUtilization(drive));
+        }
+
+        [Fact]
+        public void SecureErase_ErasesADataDriveButNotTheOsDrive()
+        {
+            var os = new SecureErase(Drive("S1"), false, true);
+            os.execute();
+            Assert.True(os.Fail);
+            Assert.True(Drive("S1").HasChildPartitions);
+
+            var data = new SecureErase(Drive("S3"), false, true);
+            data.execute();
+            Assert.True(data.Pass);
+            Assert.Equal(100, data.Progress);
+            Assert.False(Drive("S3").HasChildPartitions);
+        }
+
+        [Fact]
+        public void OverProvisioning_ShrinksThePartitionWhenUnallocatedSpaceIsShort()
+        {
+            var uop = new UserOverProvisioning(Drive("S1"));
+            ulong min = 0, noShrink = 0, max = 0;
+            Assert.True(uop.EstimateAvailableSpace(ref min, ref noShrink, ref max).IsSuccess);
+            Assert.Equal((10000000000UL, 99900000000UL, 499900000000UL), (min, noShrink, max));
+
+            Assert.True(uop.Enable(150000000000).IsSuccess);
+
+            bool enabled = false;
+            ulong size = 0;
+            uop.GetOverProvisioningStatus(ref enabled, ref size);
+            Assert.Equal((true, 150000000000UL), (enabled, size));
+            var partitions = Scan().Where(d => d.SerialNumber == "S1" && d.SubDeviceSub).ToList();
+            Assert.Equal(849900000000L, partitions.Single(p => p.PartitionLetter == "C:").PartitionSize);
+            Assert.Equal(PartitionTypes.GptLanberoUserOverprovisioning, partitions.Last().PartitionType);
+            Assert.False(uop.Enable(max + 1).IsSuccess);
+
+            Assert.True(uop.Disable(true).IsSuccess);
+            Assert.Equal(999900000000L, Scan().Single(d => d.PartitionLetter == "C:").PartitionSize);
         }
     }
 }
