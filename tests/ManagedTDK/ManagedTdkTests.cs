@@ -32,7 +32,7 @@ namespace Tests.ManagedTDK
       ""raidCapable"": true, ""firmwareImage"": ""fw/nv1.fw"",
       ""selfTest"": { ""shortSeconds"": 30, ""extendedSeconds"": 30, ""failingSegment"": 1, ""failingLba"": 4096 } },
     { ""model"": ""NV3"", ""serial"": ""S3"", ""firmware"": ""300A"", ""capacityBytes"": 400000000000, ""bus"": ""NVMe"",
-      ""raidCapable"": true,
+      ""raidCapable"": true, ""hintingSupported"": true, ""hmcSupported"": true, ""hmcState"": ""DisabledInMetadata"",
       ""partitions"": [ { ""letter"": ""E:"", ""sizeBytes"": 400000000000, ""freeBytes"": 1 } ] }
   ]
 }";
@@ -224,6 +224,9 @@ namespace Tests.ManagedTDK
             Assert.True(raid.GetMigrationInfo(id, ref migrating, ref type, ref progress).IsSuccess);
             Assert.Equal((true, RaidMigrationType.Initializing), (migrating, type));
 
+            Assert.True(raid.RenameVolume(id, "Data").IsSuccess);
+            Assert.Equal("Data", Scan().Single(d => d.IntelRAIDArray).ModelNumber);
+
             Assert.True(raid.DeleteVolume(id).IsSuccess);
 
             devices = Scan();
@@ -315,6 +318,39 @@ namespace Tests.ManagedTDK
 
             Assert.True(uop.Disable(true).IsSuccess);
             Assert.Equal(999900000000L, Scan().Single(d => d.PartitionLetter == "C:").PartitionSize);
+        }
+
+        [Fact]
+        public void Hinting_GivesEachPathItsOwnResult()
+        {
+            var hinting = new UserAssistedHintingManaged(Drive("S3"));
+            Assert.True(hinting.Enable().IsSuccess);
+            var file = Path.Combine(folder, "NativeTdkDrives.json");
+            IEnumerable<string> paths = new[] { file, Path.Combine(folder, "missing.bin"), file };
+            var results = new List<UserAssitedHintingRequest>();
+
+            Assert.True(hinting.AddHint(ref paths, ref results).IsSuccess);
+
+            Assert.Equal(new[] { UserAssitedHintingFileResult.Success, UserAssitedHintingFileResult.FileNotFound, UserAssitedHintingFileResult.InvalidParameter },
+                results.Select(r => r.Result));
+            var files = new List<string>();
+            hinting.GetFileHints(ref files);
+            Assert.Equal(new[] { file }, files);
+            Assert.False(new UserAssistedHintingManaged(Drive("S2")).CanRun().IsSuccess);
+        }
+
+        [Fact]
+        public void HostMemoryCache_EnableWaitsForAReboot()
+        {
+            var cache = new HostMemoryCache(Drive("S3"));
+            Assert.True(cache.CanRun().IsSuccess);
+
+            Assert.True(cache.Enable().IsSuccess);
+
+            cache.GetHmcState(out var state);
+            Assert.Equal(HmcStatusEnum.RebootPendingAfterEnablingInMetadata, state);
+            new HostMemoryCache(Drive("S2")).GetHmcState(out state);
+            Assert.Equal(HmcStatusEnum.NotSupportedOrCapableDrive, state);
         }
     }
 }
