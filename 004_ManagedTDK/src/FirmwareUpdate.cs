@@ -49,7 +49,7 @@ namespace ManagedTDK
             }
         }
 
-        public void Dispose()
+        public sealed override void Dispose()
         {
             this.Dispose(true);
             GC.SuppressFinalize(this);

@@ -64,7 +64,7 @@ namespace ManagedTDK
         /// <summary>
         /// Release resources associated with this object
         /// </summary>
-        public void Dispose()
+        public sealed override void Dispose()
         {
             this.Dispose(true);
             GC.SuppressFinalize(this);

@@ -39,7 +39,7 @@ namespace ManagedTDK
                 onFinalize();
             }
         }
-        public void Dispose()
+        public sealed override void Dispose()
         {
             this.Dispose(true);
             GC.SuppressFinalize(this);

@@ -53,7 +53,7 @@ namespace ManagedTDK
         /// <summary>
         /// Release resources associated with this object
         /// </summary>
-        public void Dispose()
+        public sealed override void Dispose()
         {
             // SuppressFinalize prevents a second native release, and KeepAlive holds the object
             // reachable until cleanup ends.

@@ -82,7 +82,7 @@ namespace ManagedTDK
                 onFinalize();
             }
         }
-        public void Dispose()
+        public sealed override void Dispose()
         {
             this.Dispose(true);
             GC.SuppressFinalize(this);

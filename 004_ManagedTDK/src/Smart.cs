@@ -35,7 +35,7 @@ namespace ManagedTDK
             }
         }
 
-        public void Dispose()
+        public sealed override void Dispose()
         {
             this.Dispose(true);
             GC.SuppressFinalize(this);

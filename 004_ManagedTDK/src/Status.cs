@@ -67,7 +67,7 @@ namespace ManagedTDK
             }
         }
 
-        public void Dispose()
+        public sealed override void Dispose()
         {
             // SuppressFinalize keeps native state from being released twice. KeepAlive keeps the
             // object alive until Dispose returns.

@@ -54,7 +54,7 @@ namespace ManagedTDK
             }
         }
 
-        public void Dispose()
+        public sealed override void Dispose()
         {
 
             this.Dispose(true);

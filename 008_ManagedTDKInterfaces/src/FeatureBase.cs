@@ -25,6 +25,10 @@ namespace ManagedTDK.Interfaces
         public event StartedHandler StartedEvent;
         public event StoppedHandler StoppedEvent;
 
+        public virtual void Dispose()
+        {
+        }
+
         public bool CanEnable
         {
             get { return canEnable; }

@@ -9,6 +9,10 @@ namespace ManagedTDK.Interfaces
         public abstract string Message { get; }
         public abstract bool IsSuccess { get; }
 
+        public virtual void Dispose()
+        {
+        }
+
         /// <summary>
         /// Two statuses are equal when Category and Code match, whatever their Message, IsSuccess
         /// or concrete class.
