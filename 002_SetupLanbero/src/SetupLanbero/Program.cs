@@ -4,6 +4,8 @@ using System.IO;
 using System.Reflection;
 using Interfaces;
 using Interfaces.Config;
+using Interfaces.EmbeddedResource;
+using Interfaces.Repositories;
 using Interfaces.SetupProcedures;
 using Interfaces.ViewModels;
 using SetupCore;
@@ -14,6 +16,9 @@ using SetupCore.Driver;
 using SetupCore.DriverInjection;
 using SetupCore.Hardware;
 using SetupCore.Inf;
+using SetupCore.Interfaces.Cim;
+using SetupCore.Interfaces.Hardware;
+using SetupCore.Interfaces.Inf;
 using SetupCore.Interfaces.Logging;
 using SetupCore.Interfaces.Platform;
 using SetupCore.Interfaces.SystemApi;
@@ -77,7 +82,7 @@ namespace SetupLanbero
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine($"Creating the setup log failed: {ex}");
+                Console.Error.WriteLine($"Creating the setup log failed: {ex.Message} ({ex.GetBaseException().Message})");
                 return (int)WindowsError.INSTALL_FAILURE;
             }
 
@@ -213,12 +218,28 @@ namespace SetupLanbero
             return result.NeedReboot ? WindowsError.SUCCESS_REBOOT_REQUIRED : WindowsError.SUCCESS;
         }
 
-        private static WindowsError RunWizard(IConfig config, ILogger logger, EmbeddedResourceExtractor extractor, ISetupModel setupModel,
-            Lazy<IPlatformConfiguration> platformConfiguration, AppRepository appRepository, InfRepository infRepository,
-            InfChecker infChecker, HardwareChecker hardwareChecker, CimHelper cimHelper)
+        private static WindowsError RunWizard(IConfig config, ILogger logger, IEmbeddedResourceExtractor extractor, ISetupModel setupModel,
+            Lazy<IPlatformConfiguration> platformConfiguration, IAppRepository appRepository, IInfRepository infRepository,
+            IInfChecker infChecker, IHardwareChecker hardwareChecker, ICimHelper cimHelper)
         {
             WindowsError? closeCode = null;
-            var mainViewModel = new MainViewModel(code => closeCode = code);
+            var mainViewModel = StartWizard(config, logger, extractor, setupModel, platformConfiguration, appRepository, infRepository,
+                infChecker, hardwareChecker, new Lazy<ISystemRestartApi>(() => new SystemRestartApi(cimHelper, logger)), code => closeCode = code, out _);
+
+            logger.Info($"No setup window in this build; the wizard stands on {mainViewModel.CurrentStep.DataTemplate}");
+            return closeCode ?? mainViewModel.CurrentStep.CloseReason.CloseRetCode;
+        }
+
+        /// <summary>
+        /// Builds the wizard and moves it to the welcome step, or to the failed step when the
+        /// welcome step cannot be built. closeAction receives the exit code when the wizard closes.
+        /// </summary>
+        public static MainViewModel StartWizard(IConfig config, ILogger logger, IEmbeddedResourceExtractor extractor, ISetupModel setupModel,
+            Lazy<IPlatformConfiguration> platformConfiguration, IAppRepository appRepository, IInfRepository infRepository,
+            IInfChecker infChecker, IHardwareChecker hardwareChecker, Lazy<ISystemRestartApi> systemRestartApi,
+            Action<WindowsError> closeAction, out IWizardRouter router)
+        {
+            var mainViewModel = new MainViewModel(closeAction);
             mainViewModel.PropertyChanged += (_, e) =>
             {
                 if (e.PropertyName == nameof(MainViewModel.CurrentStep))
@@ -242,7 +263,7 @@ namespace SetupLanbero
                     loader.LoadLicenseAsync().GetAwaiter().GetResult();
                     return loader;
                 }),
-                new Lazy<ISystemRestartApi>(() => new SystemRestartApi(cimHelper, logger)),
+                systemRestartApi,
                 platformConfiguration,
                 logger,
                 typeof(Program).Assembly.GetName().Version,
@@ -252,19 +273,19 @@ namespace SetupLanbero
                 hardwareChecker,
                 new Lazy<IErrorCodesHandler>(() => errorCodesHandler));
 
-            var router = new WizardRouter(factory, config, errorCodesHandler, mainViewModel.SwitchStep, mainViewModel.InvokeApplicationClose);
+            var wizardRouter = new WizardRouter(factory, config, errorCodesHandler, mainViewModel.SwitchStep, mainViewModel.InvokeApplicationClose);
             try
             {
-                router.MoveToStep(router.WelcomeViewModel);
+                wizardRouter.MoveToStep(wizardRouter.WelcomeViewModel);
             }
             catch (Exception ex)
             {
                 logger.Error(ex, "Starting the wizard failed");
-                router.MoveToErrorStep(ex);
+                wizardRouter.MoveToErrorStep(ex);
             }
 
-            logger.Info($"No setup window in this build; the wizard stands on {mainViewModel.CurrentStep.DataTemplate}");
-            return closeCode ?? mainViewModel.CurrentStep.CloseReason.CloseRetCode;
+            router = wizardRouter;
+            return mainViewModel;
         }
     }
 }
