@@ -93,11 +93,14 @@ namespace Tests.SetupCore
             var withOtherDisk = new InfChecker(logger, new HardwareCheckerDouble(controller, Disk("D1", "Other SSD 1TB")));
             var withLanberoDisk = new InfChecker(logger, new HardwareCheckerDouble(controller, Disk("D2", "LANBERO SSD 2TB")));
             var withoutController = new InfChecker(logger, new HardwareCheckerDouble(Disk("D1", "Other SSD 1TB")));
+            var listedLanberoDisk = new Device { DeviceId = "D3", HardwareIds = new[] { ControllerId }, ConnectedDrives = new[] { "LANBERO SSD 1TB" } };
+            var withListedLanberoDisk = new InfChecker(logger, new HardwareCheckerDouble(listedLanberoDisk));
 
             Assert.True(withOtherDisk.CanBeInstalled(document));
             Assert.False(await withoutController.CanBeInstalledAsync(document));
             Assert.False(await withOtherDisk.UnsupportedByInfLanberoDriveExists(document));
             Assert.True(await withLanberoDisk.UnsupportedByInfLanberoDriveExists(document));
+            Assert.False(await withListedLanberoDisk.UnsupportedByInfLanberoDriveExists(document));
             Assert.Equal(new[] { "D2" }, (await withLanberoDisk.GetNotMatchedByInfDevices(document)).Select(d => d.DeviceId));
         }
 
