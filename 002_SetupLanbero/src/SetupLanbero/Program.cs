@@ -189,7 +189,8 @@ namespace SetupLanbero
                 }
             });
 
-            if (config.SetupMode != SetupMode.ExtractDrivers && config.SetupMode != SetupMode.InstallDrivers)
+            // The wizard shows the app's version on its welcome step, so it always needs the app.
+            if (!config.SilentMode || (config.SetupMode != SetupMode.ExtractDrivers && config.SetupMode != SetupMode.InstallDrivers))
             {
                 appRepository.LoadBundles(bundleDirectory);
             }
