@@ -80,9 +80,9 @@ internal class DataAccessModule
         InstanceProvider<IStreamZipFile>.Initialize(new StreamZipFile());
         _logger.Info("StreamZipFile created");
 
-        ToolkitAppInstallerName = AppConfigProvider.GetAppConfigValue(AppConfigKeys.ToolkitAppInstallerName);
+        ToolkitAppInstallerName = AppConfigProvider.GetAppConfigValue(AppConfigKeys.ToolkitAppIntalerName);
         _logger.Info("ToolkitAppInstallerName:" + ToolkitAppInstallerName);
-        ToolkitInstallerLocation = AppConfigProvider.GetAppConfigValue(AppConfigKeys.ToolkitInstallerLocation);
+        ToolkitInstallerLocation = AppConfigProvider.GetAppConfigValue(AppConfigKeys.ToolkitUpdateUrlProd);
         _logger.Info("ToolkitInstallerLocation:" + ToolkitInstallerLocation);
         ToolkitUpateProvider = new ToolkitUpdateProvider(ToolkitInstallerLocation, ToolkitAppInstallerName);
         _logger.Info("ToolkitUpdateProvider created");
@@ -110,15 +110,15 @@ internal class DataAccessModule
             new DiskPerformanceCounterProvider(counterName, diskIndex));
 
     /// <summary>
-    /// Any IdentifyType other than Ata or Nvme throws ArgumentException when the creator runs, not
+    /// Any IdentifyType other than DiskOrController or Namespace throws ArgumentException when the creator runs, not
     /// when it is assigned.
     /// </summary>
     private Func<IDevice, IdentifyType, IdentifyBase> IdentifyProviderCreator = (device, type) =>
         {
             return type switch
             {
-                IdentifyType.Ata => new Identify((Device)device, Identify.IdentifyTarget.Ata, false),
-                IdentifyType.Nvme => new Identify((Device)device, Identify.IdentifyTarget.Nvme, false),
+                IdentifyType.DiskOrController => new Identify((Device)device, Identify.IdentifyTarget.DiskOrController, false),
+                IdentifyType.Namespace => new Identify((Device)device, Identify.IdentifyTarget.NvmeNamespace, false),
                 _ => throw new ArgumentException("Identify type not matching")
             };
         };
