@@ -27,6 +27,8 @@ namespace ManagedTDK
             this.IsCanceled = false;
             this.IsComplete = false;
             this.IsRunning = false;
+            // The self-test and its log are the NVMe Device Self-test command's.
+            this.CanEnable = device.IsNVMe;
 
             this.driveSelfTest = tdk.features.drive_self_test.DriveSelfTest.Create(device.getDevice());
 

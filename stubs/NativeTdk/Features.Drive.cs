@@ -337,7 +337,7 @@ namespace tdk.features.drive_self_test
                         entry[1] = e.Segment;
                         entry[2] = (byte)(e.FailingLba != null ? 0x03 : 0x00);
                         Native.Put64(entry, 4, e.PowerOnHours);
-                        Native.Put32(entry, 8, 1);
+                        Native.Put32(entry, 12, 1);                 // namespace 1
                         if (e.FailingLba != null)
                         {
                             Native.Put64(entry, 16, (ulong)e.FailingLba.Value);
