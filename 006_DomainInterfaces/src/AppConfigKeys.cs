@@ -12,8 +12,6 @@ namespace Domain.Interfaces
         LanberoLogo,
         ExportFilter,
         ZipFilter,
-        UseMocks,
-        DataSeparator,
-        SupportPackagesPath
+        UseMocks
     }
 }

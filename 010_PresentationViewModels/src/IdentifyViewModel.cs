@@ -137,7 +137,7 @@ namespace Presentation.ViewModels
         public void PerformSave(string path)
         {
             var tableCollections = GetTables();
-            _exportDataUseCase.PerformSave(path, _appConfigProvider.GetAppConfigValue(AppConfigKeys.SupportPackagesPath), tableCollections);
+            _exportDataUseCase.PerformSave(path, _appConfigProvider.GetAppConfigValue(AppConfigKeys.LanberoLogo), tableCollections);
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ public class SmartInformationViewModel : NotifyPropertyChanged, ISmartInformatio
     {
         // IsVisible is view state, so it is left out of the exported columns.
         IEnumerable<PropertyInfo> smartProps = typeof(ISmartViewModel).GetProperties().Where(x => x.Name != "IsVisible");
-        return _exportDataUseCase.PerformSave<ISmartViewModel>(path, _appConfigProvider.GetAppConfigValue(AppConfigKeys.DataSeparator), smartData, smartProps);
+        return _exportDataUseCase.PerformSave<ISmartViewModel>(path, _appConfigProvider.GetAppConfigValue(AppConfigKeys.LanberoLogo), smartData, smartProps);
     }
 
     protected void GetData()
