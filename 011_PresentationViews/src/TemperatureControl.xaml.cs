@@ -176,7 +176,7 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 
 	private double ConvertTemperatureToCurrentUnit(double temperature)
 	{
-		if (CurrentTemperatureUnit == TemperatureUnit.Celcius)
+		if (CurrentTemperatureUnit == TemperatureUnit.Celsius)
 		{
 			return temperature;
 		}
@@ -195,7 +195,7 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 
 	private double ConvertToCurrentUnit(double value)
 	{
-		if (CurrentTemperatureUnit == TemperatureUnit.Celcius)
+		if (CurrentTemperatureUnit == TemperatureUnit.Celsius)
 		{
 			return value;
 		}
@@ -211,7 +211,7 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 		tempControl.DispatcherTickAsync(null, null);
 		var temperatureunit = (TemperatureUnit)e.NewValue;
 		var _resourceFetcher = InstanceProvider<IResourceFetcher>.Instance;
-		var resource = temperatureunit == TemperatureUnit.Celcius ?
+		var resource = temperatureunit == TemperatureUnit.Celsius ?
 			_resourceFetcher.Fetch(ResourceKeys.TemperatureUnitCelsius) : 
 			_resourceFetcher.Fetch(ResourceKeys.TemperatureUnitFahrenheit);
 		tempControl.TempUnit.Text = resource;
@@ -235,7 +235,7 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 			nameof(CurrentTemperatureUnit),
 			typeof(TemperatureUnit),
 			typeof(TemperatureControl),
-			new PropertyMetadata(TemperatureUnit.Celcius, TemperatureUnitCallBack));
+			new PropertyMetadata(TemperatureUnit.Celsius, TemperatureUnitCallBack));
 
 	public static readonly DependencyProperty TemperatureCtrlVmProperty =
 		DependencyProperty.Register(
