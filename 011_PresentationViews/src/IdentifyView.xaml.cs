@@ -36,7 +36,7 @@ public sealed partial class IdentifyView : Page
 
     public void SaveIdentityButton(object sender, RoutedEventArgs e)
     {
-        var filepath = FileDialogAdapter.OpenSaveDialog($"{DateTime.Now:yyyyMMddHHmm}_IdentifyDataInformation",AppConfigKeys.Identify);
+        var filepath = FileDialogAdapter.OpenSaveDialog($"{DateTime.Now:yyyyMMddHHmm}_IdentifyDataInformation",AppConfigKeys.ExportFilter);
         // An empty path skips the export.
         if (filepath != string.Empty)
         {

@@ -36,7 +36,7 @@ namespace Presentation.Views
             // Theme changes can fire before Loaded assigns the view model, so skip until it
             // exists.
             if (RaidMigrationViewModel is not null)
-                RaidMigrationViewModel.Theme = ActualTheme;
+                RaidMigrationViewModel.Theme = (Domain.Interfaces.ThemeSetting)ActualTheme;
         }
     }
 }

@@ -40,7 +40,7 @@ public sealed partial class RaidTypeSelectionView : Page, INotifyPropertyChanged
         // ActualThemeChanged can fire before Loaded has assigned the view model.
         if (RaidTypeSelectionViewModel != null)
         {
-            RaidTypeSelectionViewModel.Theme = ActualTheme;
+            RaidTypeSelectionViewModel.Theme = (Domain.Interfaces.ThemeSetting)ActualTheme;
         }
     }
 }

@@ -37,7 +37,7 @@ namespace Presentation.Views
         /// <param name="e">A routed event.</param>
         public void SaveSmartButton(object sender, RoutedEventArgs e)
         {
-            string fullPath = FileDialogAdapter.OpenSaveDialog($"{DateTime.Now:yyyyMMddHHmm}_SmartDataInformation", Domain.Interfaces.AppConfigKeys.TXTFileType);
+            string fullPath = FileDialogAdapter.OpenSaveDialog($"{DateTime.Now:yyyyMMddHHmm}_SmartDataInformation", Domain.Interfaces.AppConfigKeys.ExportFilter);
             // An empty path means no file was chosen, and then nothing is written.
             if (fullPath != string.Empty)
             {

@@ -55,7 +55,7 @@ public class TransferSpeedChart : ChartControl
     {
         var val = await series.GetCurrentValueAsync();
 
-        if (_currentTransferSpeedUnit == TransferSpeedUnit.MbPerSec)
+        if (_currentTransferSpeedUnit == TransferSpeedUnit.MegabytesPerS)
             return val.KbToMb();
 
         return val;
@@ -64,16 +64,16 @@ public class TransferSpeedChart : ChartControl
     private bool IsConversionNeeded(IEnumerable<double> allSeriesValues)
     {
         if (allSeriesValues.All(x => x < MinMbThreshold) &&
-            _currentTransferSpeedUnit == TransferSpeedUnit.MbPerSec)
+            _currentTransferSpeedUnit == TransferSpeedUnit.MegabytesPerS)
         {
-            _currentTransferSpeedUnit = TransferSpeedUnit.KbPerSec;
+            _currentTransferSpeedUnit = TransferSpeedUnit.KilobytesPerS;
             return true;
         }
 
         if (allSeriesValues.Any(x => x >= MaxKbThreshold) &&
-            _currentTransferSpeedUnit == TransferSpeedUnit.KbPerSec)
+            _currentTransferSpeedUnit == TransferSpeedUnit.KilobytesPerS)
         {
-            _currentTransferSpeedUnit = TransferSpeedUnit.MbPerSec;
+            _currentTransferSpeedUnit = TransferSpeedUnit.MegabytesPerS;
             return true;
         }
 

@@ -69,12 +69,12 @@ public sealed partial class UserOverProvisioningView : Page, INotifyPropertyChan
     }
     private async void UopEnablePopupShowAsync()
     {
-        await XamlHelpers.ShowPopup(XamlRoot, ActualTheme, Localization.Languages.Resources.Warning, Localization.Languages.Resources.Enable, EnableAsync, Localization.Languages.Resources.Cancel, messageContent: Localization.Languages.Resources.UopEnablePopupMessage);
+        await XamlHelpers.ShowPopup(XamlRoot, ActualTheme, Localization.Languages.Resources.Warning, Localization.Languages.Resources.Enable, EnableAsync, Localization.Languages.Resources.Cancel, closeButtonCommand: null, content: Localization.Languages.Resources.UopEnablePopupMessage);
     }
 
     private async void UopDisablePopupShowAsync()
     {
-        await XamlHelpers.ShowPopup(XamlRoot, ActualTheme, Localization.Languages.Resources.Warning, Localization.Languages.Resources.Disable, DisableAsync, Localization.Languages.Resources.Cancel, messageContent: Localization.Languages.Resources.UopDisablePopupMessage);
+        await XamlHelpers.ShowPopup(XamlRoot, ActualTheme, Localization.Languages.Resources.Warning, Localization.Languages.Resources.Disable, DisableAsync, Localization.Languages.Resources.Cancel, closeButtonCommand: null, content: Localization.Languages.Resources.UopDisablePopupMessage);
     }
     #endregion
 }

@@ -129,6 +129,12 @@ namespace XamlStub
             List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
             List<string> modifiers = new List<string>();
             HashSet<string> seen = new HashSet<string>();
+            string rootName = (string)root.Attribute(XName.Get("Name", XamlXmlns)) ?? (string)root.Attribute("Name");
+            if (!string.IsNullOrEmpty(rootName) && baseType != null && seen.Add(rootName))
+            {
+                fields.Add(new KeyValuePair<string, string>(rootName, "global::" + baseType.ToDisplayString()));
+                modifiers.Add("private");
+            }
             CollectNames(compilation, root, fields, modifiers, seen);
 
             StringBuilder builder = new StringBuilder();

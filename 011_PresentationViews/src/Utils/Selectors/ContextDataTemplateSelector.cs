@@ -11,7 +11,7 @@ namespace Presentation.Views.Utils.Selectors
         {
             // The first match in merged-dictionary order wins.
             if (item != null)
-                foreach (ResourceDictionary rd in App.Current.Resources.MergedDictionaries)
+                foreach (ResourceDictionary rd in Application.Current.Resources.MergedDictionaries)
                     if (TryFindDataTemplateForContext(rd, item.GetType(), out DataTemplate foundDataTemplate))
                         return foundDataTemplate;
 

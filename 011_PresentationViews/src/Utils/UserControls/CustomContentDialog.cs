@@ -1,6 +1,5 @@
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
-using Presentation.Localization.Languages;
 
 namespace Presentation.Views.Utils.UserControls
 {
@@ -14,7 +13,7 @@ namespace Presentation.Views.Utils.UserControls
         {
             Style = Application.Current.Resources["CustomContentDialog"] as Style;
             Content = message;
-            CloseButtonText = Resources.Ok;
+            CloseButtonText = Presentation.Localization.Languages.Resources.Ok;
         }
     }
 }
