@@ -99,10 +99,10 @@ namespace StorageToolbox
 
         private void LogFeatureSupportInfo(IDriveFeaturesViewModel featuresVM) 
         {
-            bool firmwareSupported = featuresVM.FirmwareUpdateViewModel.FirmwareDiskStatus != FirmwareUpdateStatus.NotSupported;
+            bool firmwareSupported = featuresVM.FirmwareUpdateViewModel.FirmwareDiskStatus != FirmwareUpdateStatus.Unknown;
             string firmwareStatus = featuresVM.FirmwareUpdateViewModel?.FirmwareDiskStatus.ToString();
 
-            bool driverSupported = featuresVM.DriverUpdateViewModel.DriverStatus != DriverUpdateStatus.NotApplicable;
+            bool driverSupported = featuresVM.DriverUpdateViewModel.DriverStatus != DriverUpdateStatus.NotAvailable;
             string driverStatus = featuresVM.DriverUpdateViewModel?.DriverStatus.ToString();
 
             // The && short-circuits, so the inner scan view model is only read when a selector

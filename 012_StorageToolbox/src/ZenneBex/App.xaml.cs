@@ -42,7 +42,7 @@ namespace ZenneBex
             {
                 // Every launch uses the same key, so the first process registers it and any later
                 // process finds that first instance instead.
-                AppInstance mainInstance = Microsoft.Windows.AppLifecycle.AppInstance.FindOrRegisterForKey("StorgeToolboxSingleInstanceKey");
+                Microsoft.Windows.AppLifecycle.AppInstance mainInstance = Microsoft.Windows.AppLifecycle.AppInstance.FindOrRegisterForKey("StorgeToolboxSingleInstanceKey");
                 if (!mainInstance.IsCurrent)
                 {
                     Process currentProcess = Process.GetCurrentProcess();
