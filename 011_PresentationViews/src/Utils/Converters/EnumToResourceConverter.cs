@@ -1,14 +1,13 @@
 using System;
-using System.Reflection;
-using Domain.Interfaces;
 using Microsoft.UI.Xaml.Data;
-using Presentation.Localization.Languages;
+using Presentation.Interfaces;
+using Presentation.ViewModels;
 
 namespace Presentation.Views.Utils.Converters
 {
     /// <summary>
-    /// Shows an enum member as the localized text its [Localization] key names. A member without the
-    /// attribute shows its own name; no value shows nothing.
+    /// Shows an enum member as its localized text (the string its [Localization] key names); no
+    /// value shows nothing.
     /// </summary>
     public class EnumToResourceConverter : IValueConverter
     {
@@ -19,13 +18,7 @@ namespace Presentation.Views.Utils.Converters
                 return string.Empty;
             }
 
-            LocalizationAttribute localization = member.GetType().GetField(member.ToString())?.GetCustomAttribute<LocalizationAttribute>();
-            if (localization == null)
-            {
-                return member.ToString();
-            }
-
-            return Resources.ResourceManager.GetString(localization.Key, Resources.Culture) ?? member.ToString();
+            return InstanceProvider<IResourceFetcher>.Instance.GetEnumString(member);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, string language)
