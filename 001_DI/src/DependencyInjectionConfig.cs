@@ -7,6 +7,10 @@ using Domain.UseCases;
 using Domain.Utils;
 using Presentation.Interfaces;
 using Presentation.ViewModels;
+using Presentation.Localization;
+using SetupCore;
+using SetupLanbero.Tools;
+using SetupLanbero.Tools.Logging;
 
 namespace DI
 {
@@ -84,14 +88,12 @@ namespace DI
       new[] {
         LogOutputField.UtcDateTime,
         LogOutputField.Module,
-        LogOutputField.Message
+        LogOutputField.MESSAGE
       },
       new TimeWrapper(),
       "yyyy/MM/dd HH:mm:ss",
       "|");
-      var fileSystem = new FileSystem(
-        path => new FileSystemInfoWrapper(new FileInfo(path),
-        new FileInfoWrapper(path)));
+      var fileSystem = new SetupCore.SystemApi.FileSystem();
 
       return new Logger(
         loggerConfig,
@@ -124,7 +126,7 @@ namespace DI
     /// <summary>
     /// Returns <see cref="ILoggerConfig"/> object for logger config.
     /// </summary>
-    private static ILoggerConfig GetLoggerConfig(string logDirPath)
+    private static LoggerConfig GetLoggerConfig(string logDirPath)
     {
       // The archive threshold is 10 * 1024 * 1024 = 10,485,760 bytes, and the archive file is
       // named SynergyToolkit.log.old.

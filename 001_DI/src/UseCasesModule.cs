@@ -220,7 +220,7 @@ namespace DI
 
             RaidOperationUseCase = new RaidOperationUseCase(logger, _dataAccessModule.FeatureExecutor,
                 _dataAccessModule.DeviceMapper,
-                     (driveIds) => new BlockingOperationUseCase(InstanceProvider<IEventNotifier>.Instance, driveIds, InstanceProvider<ILogger>.Instance, FeatureName.RaidMigration),
+                     (driveIds) => new BlockingOperationUseCase(InstanceProvider<IEventNotifier>.Instance, driveIds, InstanceProvider<ILogger>.Instance, FeatureName.RAID),
                   (volumeId, progress, migrationType, isComplete) => new RaidMigrationDto(volumeId, progress, migrationType, isComplete));
         }
 

@@ -322,22 +322,22 @@ namespace DI
                     _useCasesModule.ShowRaidUseCase,
                     _useCasesModule.RaidOperationUseCase,
                     _useCasesModule.RescanUseCase,
-                    raidVmFactory: new RaidVmFactory(
+                    raidVolumeVmFactory: new RaidVmFactory(
                         raidEntity => new RaidViewModel(raidEntity),
                         (raidVm, raidEntity) => new RaidSwitchViewModel
                         (collapsedVm: new RaidCollapsedViewModel
                             (raidVm, _useCasesModule.RaidOperationUseCase),
                             featuresVm: new RaidFeaturesViewModel(
-                                raidVm: raidVm,
-                                deleteVm: new RaidDeleteViewModel
-                                (raidEntity: raidEntity,
-                                    raidOperationUseCase: _useCasesModule.RaidOperationUseCase,
-                                    rescanUseCase: _useCasesModule.RescanUseCase,
+                                raidVolumeVm: raidVm,
+                                deleteVolumeVm: new RaidDeleteViewModel
+                                (raidVolumeEntity: raidEntity,
+                                    raidOperation: _useCasesModule.RaidOperationUseCase,
+                                    rescan: _useCasesModule.RescanUseCase,
                                     eventNotifier: _eventNotifier),
-                                renameVm: new RaidRenameViewModel(
-                                    raid: raidEntity,
-                                    raidOperationUseCase: _useCasesModule.RaidOperationUseCase,
-                                    rescanUseCase: _useCasesModule.RescanUseCase,
+                                renameVolumeVm: new RaidRenameViewModel(
+                                    raidVolumeEntity: raidEntity,
+                                    raidOperation: _useCasesModule.RaidOperationUseCase,
+                                    rescan: _useCasesModule.RescanUseCase,
                                     eventNotifier: _eventNotifier)))));
 
             Func<IRaidBootingViewModel> bootingCreator = () =>
@@ -431,7 +431,7 @@ namespace DI
                     performHmbUseCase,
                     temperatureCtrlVm,
                     InstanceProvider<IResourceFetcher>.Instance,
-                    partitionViewModelCreator: (letter, totalSize, usedSize, freeSize, label, partitionType) =>
+                    partitionVmCreator: (letter, totalSize, usedSize, freeSize, label, partitionType) =>
                         new PartitionViewModel(letter, totalSize, usedSize, freeSize, label, partitionType),
                     driverEntity);
 

@@ -43,7 +43,7 @@ namespace Presentation.ViewModels
             _tempCounter = temperatureCounter;
             _timeWrapper = timeWrapper;
             // Compared with ElapsedMilliseconds below, so it is used as a millisecond count.
-            _TempDefaultReadInterval = _timeWrapper.GetTime(TimeUnit.Seconds, 2000);
+            _TempDefaultReadInterval = _timeWrapper.GetTime(TimeUnit.Milliseconds, 2000);
             _tempNextRetryInterval = _TempDefaultReadInterval;
         }
 

@@ -8,5 +8,13 @@ namespace SetupLanbero.Tools.Logging
         LEVEL,
         DATE_TIME,
         MESSAGE,
+        /// <summary>
+        /// The time of the entry in UTC, from the formatter's time wrapper.
+        /// </summary>
+        UtcDateTime,
+        /// <summary>
+        /// The module (assembly) whose code wrote the entry.
+        /// </summary>
+        Module,
     }
 }

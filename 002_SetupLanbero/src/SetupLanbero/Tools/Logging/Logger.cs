@@ -14,7 +14,7 @@ using SetupCore.Interfaces.SystemApi;
 /// </summary>
 /// <seealso cref="ILogger"/>
 /// <seealso cref="IDisposable"/>
-public class Logger : ILogger, IDisposable
+public partial class Logger : ILogger, IDisposable
 {
     /// <summary>
     /// Default log file name.
