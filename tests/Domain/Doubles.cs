@@ -140,7 +140,14 @@ namespace Tests.Domain
         public bool IsComplete { get; private set; }
         public bool IsCanceled { get; private set; }
         public bool Pass { get; private set; }
-        public int Progress { get; private set; }
+        // Half way, the feature waits until its progress has been read once (or half a second).
+        private readonly TaskCompletionSource _halfWayRead = new(TaskCreationOptions.RunContinuationsAsynchronously);
+        private int _progress;
+        public int Progress
+        {
+            get { if (_progress == 50) _halfWayRead.TrySetResult(); return _progress; }
+            private set => _progress = value;
+        }
         public int StatusCategory => 0;
         public int StatusCode => 0;
         public int Executions;
@@ -150,7 +157,7 @@ namespace Tests.Domain
             Executions++;
             IsRunning = true;
             Progress = 50;
-            await Task.Delay(50);
+            await Task.WhenAny(_halfWayRead.Task, Task.Delay(500));
             Progress = 100;
             Pass = true;
             IsComplete = true;

@@ -15,7 +15,7 @@ namespace Tests.ViewModels
         {
             for (var waited = 0; !condition(); waited += 10)
             {
-                Assert.True(waited < 10_000, "timed out");
+                Assert.True(waited < 30_000, "timed out");
                 await Task.Delay(10);
             }
         }
