@@ -3,8 +3,8 @@ namespace Presentation.Interfaces
     /// <summary>
     /// State of a feature run shown by a feature view model. Several names stand for one state,
     /// because each feature view names the states in its own words: a scan that is Running is the
-    /// same as a run InProgress or Started, Completed is Success, Failure is Failed, Stopped is
-    /// Canceled, Faulted is ProgramError, and NotStarted and NotRunning are Ready.
+    /// same as a run InProgress or Started, Completed is Success, Failure is Failed, Stopped (by
+    /// the user) is ManuallyCanceled, Faulted is ProgramError, and NotStarted and NotRunning are Ready.
     /// </summary>
     public enum FeatureStatus
     {
@@ -19,8 +19,8 @@ namespace Presentation.Interfaces
         Failed,
         Failure = Failed,
         Canceled,
-        Stopped = Canceled,
         ManuallyCanceled,
+        Stopped = ManuallyCanceled,
         ProgramError,
         Faulted = ProgramError,
         NotSupported,
