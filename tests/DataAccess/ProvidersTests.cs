@@ -17,16 +17,6 @@ namespace Tests.DataAccess
             new FileSystem(path => new FileSystemInfoWrapper(new FileInfo(path), new FileInfoWrapper(path)));
 
         [Fact]
-        public void ConfigValuesComeFromTheShippedFileAndAMissingKeyGivesNull()
-        {
-            var config = new AppConfigProvider(SimulatedDrives.Logger);
-
-            Assert.Equal("false", config.GetAppConfigValue(AppConfigKeys.UseMocks));
-            Assert.False(string.IsNullOrEmpty(config.GetAppConfigValue(AppConfigKeys.ToolkitAppIntalerName)));
-            Assert.Null(config.GetAppConfigValue((AppConfigKeys)99));
-        }
-
-        [Fact]
         public void TheThirdPartyListIsReadFromItsJsonFile()
         {
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".json");

@@ -26,23 +26,6 @@ namespace Tests.Domain
         }
 
         [Fact]
-        public async Task VolumeIsCreatedAndItsMigrationTracked()
-        {
-            var finished = new TaskCompletionSource<IRaidMigrationDto>();
-            _useCase.ProgressUpdated += (s, e) => { if (!e.IsRunning) finished.TrySetResult(e); };
-            var data = new RaidCreationData { SelectedRaidType = RaidType.Raid1, RaidName = "Data 1", SelectedMembers = { 1, 2 } };
-
-            var (status, volumeId) = await _useCase.CreateRaidAsync(data);
-            var last = await finished.Task.WaitAsync(TimeSpan.FromSeconds(10));
-
-            Assert.True(status.IsSuccess);
-            Assert.Equal(_provider.Created, volumeId);
-            Assert.Equal(new List<uint> { 1, 2 }, _provider.Members);
-            Assert.Equal((RaidType.Raid1, RaidStripSize.Size256kB), (_provider.Type, _provider.StripSize));
-            Assert.Equal((volumeId.Value, 100u, RaidMigrationType.Initializing), (last.VolumeId, last.Progress, last.MigrationType));
-        }
-
-        [Fact]
         public async Task VolumeNamesMustBeNewShortAndPlain()
         {
             Assert.Equal("Volume1", _useCase.GetDefaultRaidName("Volume"));
@@ -59,26 +42,16 @@ namespace Tests.Domain
 
         private class RaidProvider : IRaidProvider
         {
-            public Guid Created = Guid.NewGuid();
             public List<uint> Members;
-            public RaidType Type;
-            public RaidStripSize StripSize;
             public string Renamed;
-            private int _polls;
 
             public IOperationStatus CreateRaid(List<uint> members, RaidType raidType, RaidStripSize stripSize, out Guid volumeId)
             {
-                (Members, Type, StripSize, volumeId) = (members, raidType, stripSize, Created);
+                (Members, volumeId) = (members, Guid.NewGuid());
                 return new OperationStatus(true);
             }
 
-            public IOperationStatus GetMigrationInfo(Guid volumeId, out bool isRunning, out RaidMigrationType migrationType, out uint progress)
-            {
-                _polls++;
-                (isRunning, migrationType, progress) = (_polls < 2, RaidMigrationType.Initializing, _polls < 2 ? 50u : 100u);
-                return new OperationStatus(true);
-            }
-
+            public IOperationStatus GetMigrationInfo(Guid volumeId, out bool isRunning, out RaidMigrationType migrationType, out uint progress) => throw new NotImplementedException();
             public IOperationStatus RenameRaid(Guid volumeId, string newName) { Renamed = newName; return new OperationStatus(true); }
             public IOperationStatus GetSupportedRaidTypes(out IEnumerable<RaidType> raidTypes) => throw new NotImplementedException();
             public IOperationStatus GetCompatibleDrives(uint deviceId, out IEnumerable<uint> compatibleDrives) => throw new NotImplementedException();

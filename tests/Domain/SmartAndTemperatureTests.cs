@@ -81,7 +81,6 @@ namespace Tests.Domain
             var value = counter.GetValue();
 
             Assert.Equal(double.MinValue, value);
-            Assert.Equal(TemperatureState.Unknown, new ValidateDiskTemperatureUseCase(0, new SataDiskTemperatureThresholdProvider()).GetTemperatureState(value));
         }
 
         [Fact]

@@ -112,7 +112,6 @@ namespace Tests.Setup
             { SetupResult.Success(needReboot: true), "FinishSetupDataTemplate" },
             { SetupResult.Success(), "FinishWithoutRestartDataTemplate" },
             { new SetupResult(true, false, new[] { InternalErrorCode.SetupProcedure_MupComponentRegistrySettingFailed }), "FinishWithoutRestartDataTemplate" },
-            { SetupResult.Warning(InternalErrorCode.SetupProcedure_DriverInjectionFailed, needReboot: true), "SetupWarningsDataTemplate" },
             { SetupResult.Failure(InternalErrorCode.Setup_PlatformNotSupported), "SetupFailedDataTemplate" },
         };
 

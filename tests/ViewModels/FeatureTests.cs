@@ -27,11 +27,10 @@ namespace Tests.ViewModels
             scan.Progress = 30;
             await Until(() => shortScan.CompletionPercent == 30);
 
-            // The stop and the run's own end race: either may come last, and a run ending after the
-            // stop has let go of it is not heard (IsRunning stays set), so only the stop is awaited.
+            // A run ending after the stop has let go of it is not heard (IsRunning stays set), so only the stop is awaited.
             shortScan.CancelCommand.Execute(null);
             await Until(() => shortScan.VisualStatus == DiagnosticScanVisualStatus.Stopped);
-            Assert.Contains(shortScan.Status, new[] { FeatureStatus.Stopped, FeatureStatus.Canceled });
+            Assert.Equal(FeatureStatus.Stopped, shortScan.Status);
             Assert.Equal(30, shortScan.CompletionPercent);
             Assert.True(scan.IsCanceled);
         }

@@ -36,7 +36,7 @@ namespace Tests.ViewModels
                 rig.DriveContainer(),
                 new AboutInformationViewModel(new ShowAboutInfoUseCase(logger, web, (name, copyright, url, version) => new ThirdPartyInfoEntity(name, copyright, url, version),
                         typeof(Rig).Assembly, (product, copyright, components, build) => new ApplicationInfoEntity(product, copyright, components, build), "1.0", Assembly.Load),
-                    notifier, new FeedbackAddress(rig.Fetcher)),
+                    notifier, rig.Fetcher),
                 new RaidContainerViewModel(() => throw new NotSupportedException(), () => throw new NotSupportedException(), () => throw new NotSupportedException(), () => throw new NotSupportedException(), notifier),
                 notifier, rig.SettingsUseCase, rig.RescanUseCase,
                 new PerformToolkitUpdateUseCase(web, web, logger, new AppRestartUseCase(logger, web)),
@@ -60,18 +60,6 @@ namespace Tests.ViewModels
             Assert.NotSame(drive, main.DiskContainerViewModel.DriveSwitchViewModelList.Single().DriveFeaturesViewModel);
             Assert.Equal("NVMe drive", main.SystemContainerViewModel.SystemDrive.ProductName);
             Assert.Equal(MainViewModelVisualStatus.UpdateAvailable, main.VisualStatus);
-        }
-
-        /// <summary>
-        /// The language resources hold a placeholder where the feedback address goes; the about
-        /// page needs an address it can open.
-        /// </summary>
-        private class FeedbackAddress : IResourceFetcher
-        {
-            private readonly IResourceFetcher _strings;
-            public FeedbackAddress(IResourceFetcher strings) => _strings = strings;
-            public string Fetch(string key) => key == ResourceKeys.URL_FEEDBACK ? "mailto:feedback@vendor.example?subject=Feedback for build" : _strings.Fetch(key);
-            public string GetEnumString(Enum value) => _strings.GetEnumString(value);
         }
 
         /// <summary>
