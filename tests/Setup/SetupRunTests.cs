@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Interfaces;
@@ -75,21 +76,21 @@ namespace Tests.Setup
             public List<string> GetOldToolkitAppsExcluding(string excludedAppPackageFamiliyName)
             {
                 Calls.Add("keep " + excludedAppPackageFamiliyName);
-                return new List<string> { "Lanbero.SynergyToolkit_2.0.0.0_x64__8wekyb3d8bbwe" };
+                return new List<string> { "Lanbero.SynergyToolkit_2.0.0.0_x64__3aj5vxw0sad08" };
             }
 
             public Task<bool> InstallRedistAsync(string redistPath) => throw new NotSupportedException();
         }
 
         /// <summary>
-        /// The setup model with the start's procedures for a full installation, over the test bundle
-        /// and one device the INF lists.
+        /// The setup model with the start's procedures for a full installation and for extracting the
+        /// drivers, over the bundle in the setup's own assembly and one device the INF lists.
         /// </summary>
         private static (SetupModel Model, List<int> Progress) CreateModel(Installers installers, string installedIntelDriver = null)
         {
             var logger = SetupTestEnvironment.CreateLogger();
             var fileSystem = new FileSystem();
-            var extractor = new EmbeddedResourceExtractor(typeof(SetupRunTests).Assembly);
+            var extractor = new EmbeddedResourceExtractor(typeof(Program).Assembly);
             var bundle = new PlainDirectory(SetupTestEnvironment.NewTempDirectory());
             var driverRepository = new DriverRepository(extractor, fileSystem, logger);
             var infRepository = new InfRepository(new InfParser(fileSystem, s => new InfTargetOsVersion(s)), logger);
@@ -114,6 +115,10 @@ namespace Tests.Setup
                 {
                     new DriverSetupProcedure(logger, driverRepository, infRepository, platform, methods),
                     new AppSetupProcedure(logger, appRepository, methods)
+                },
+                [SetupMode.ExtractDrivers] = c => new ISetupProcedure[]
+                {
+                    new ExtractDriversSetupProcedure(logger, driverRepository) { DestinationRootDirectory = c.ExtractDriversRootPath }
                 }
             });
             var progress = new List<int>();
@@ -137,7 +142,7 @@ namespace Tests.Setup
             Assert.Equal(new[]
             {
                 "driver lanbero.inf force=True", "inject",
-                "keep Lanbero.SynergyToolkit_8wekyb3d8bbwe", "uninstall Lanbero.SynergyToolkit_2.0.0.0_x64__8wekyb3d8bbwe",
+                "keep Lanbero.SynergyToolkit_3aj5vxw0sad08", "uninstall Lanbero.SynergyToolkit_2.0.0.0_x64__3aj5vxw0sad08",
                 "app Tool.msix", "provision Lanbero.SynergyToolkit 3.1.0.0"
             }, installers.Calls);
             Assert.Equal(progress.OrderBy(p => p), progress);
@@ -179,11 +184,24 @@ namespace Tests.Setup
         }
 
         [Fact]
+        public async Task ExtractDrivers_CopiesTheSetupsDriverPackage()
+        {
+            var (model, progress) = CreateModel(new Installers());
+            var destination = SetupTestEnvironment.NewTempDirectory();
+
+            var result = await model.RunSetup(Config("-extract", destination));
+
+            Assert.True(result.IsSuccessful);
+            Assert.Equal(new[] { "lanbero.cat", "lanbero.inf", "lanbero.sys" }, Directory.GetFiles(destination).Select(Path.GetFileName).Order());
+            Assert.Equal(100, progress.Last());
+        }
+
+        [Fact]
         public async Task UnexpectedMode_FailsWithItsCode()
         {
             var (model, _) = CreateModel(new Installers());
 
-            var result = await model.RunSetup(Config("-extract", SetupTestEnvironment.NewTempDirectory()));
+            var result = await model.RunSetup(Config("-onlyapp"));
 
             Assert.Equal(new[] { InternalErrorCode.SetupProcedure_UnexpectedSetupMode }, result.Errors);
             Assert.False(result.IsSuccessful);

@@ -51,14 +51,14 @@ namespace Tests.Setup
         }
 
         /// <summary>
-        /// The wizard as the setup's start builds it, over the test bundle (a driver whose INF lists
-        /// ControllerId, and an app package) and the given devices.
+        /// The wizard as the setup's start builds it, over the setup's own bundle (a driver whose INF
+        /// lists ControllerId, and an app package) and licences, and the given devices.
         /// </summary>
         private static Wizard Start(params IDevice[] devices)
         {
             var logger = SetupTestEnvironment.CreateLogger();
             var fileSystem = new FileSystem();
-            var extractor = new EmbeddedResourceExtractor(typeof(WizardTests).Assembly);
+            var extractor = new EmbeddedResourceExtractor(typeof(Program).Assembly);
             var bundle = new PlainDirectory(SetupTestEnvironment.NewTempDirectory());
             var hardwareChecker = new HardwareCheckerDouble(devices);
             var driverRepository = new DriverRepository(extractor, fileSystem, logger);
