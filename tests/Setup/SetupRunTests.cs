@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -38,6 +39,7 @@ namespace Tests.Setup
             public Exception DriverFailure;
             public Exception InjectionFailure;
             public Exception AppFailure;
+            public Exception RedistFailure;
             public readonly List<string> Calls = new();
 
             public Task<bool> InstallDriverAsync(IInfDocument infDocument, bool forceOnDevice)
@@ -79,14 +81,19 @@ namespace Tests.Setup
                 return new List<string> { "Lanbero.SynergyToolkit_2.0.0.0_x64__3aj5vxw0sad08" };
             }
 
-            public Task<bool> InstallRedistAsync(string redistPath) => throw new NotSupportedException();
+            public Task<bool> InstallRedistAsync(string redistPath)
+            {
+                Calls.Add("redist " + redistPath);
+                return RedistFailure == null ? Task.FromResult(true) : Task.FromException<bool>(RedistFailure);
+            }
         }
 
         /// <summary>
         /// The setup model with the start's procedures for a full installation and for extracting the
-        /// drivers, over the bundle in the setup's own assembly and one device the INF lists.
+        /// drivers, over the bundle in the setup's own assembly and one device the INF lists. A given
+        /// redistPath stands for a redistributables installer in the bundle.
         /// </summary>
-        private static (SetupModel Model, List<int> Progress) CreateModel(Installers installers, string installedIntelDriver = null)
+        private static (SetupModel Model, List<int> Progress) CreateModel(Installers installers, string installedIntelDriver = null, string redistPath = null)
         {
             var logger = SetupTestEnvironment.CreateLogger();
             var fileSystem = new FileSystem();
@@ -98,6 +105,7 @@ namespace Tests.Setup
             driverRepository.LoadPackages(bundle);
             infRepository.Load(driverRepository);
             appRepository.LoadBundles(bundle);
+            appRepository.AppPackage.RedistPath = redistPath;
 
             var device = new Device { DeviceId = "C1", HardwareIds = new[] { @"PCI\VEN_1E0F&DEV_0001" } };
             if (installedIntelDriver != null)
@@ -131,17 +139,24 @@ namespace Tests.Setup
         [Fact]
         public async Task FullInstallation_RunsDriverThenAppAndKeepsWarnings()
         {
-            var installers = new Installers { InjectionFailure = new InvalidOperationException("no recovery partition") };
-            var (model, progress) = CreateModel(installers, installedIntelDriver: "2.6.0.0");
+            var installers = new Installers
+            {
+                InjectionFailure = new InvalidOperationException("no recovery partition"),
+                RedistFailure = new Win32Exception(193, "not a valid application")
+            };
+            var (model, progress) = CreateModel(installers, installedIntelDriver: "2.6.0.0", redistPath: "VC_redist.x64.exe");
 
             var result = await model.RunSetup(Config());
 
             Assert.True(result.IsSuccessful);
             Assert.True(result.NeedReboot);
-            Assert.Equal(new[] { InternalErrorCode.SetupProcedure_DriverInjectionFailed, InternalErrorCode.Ui_UninstallationFailed }, result.Errors);
             Assert.Equal(new[]
             {
-                "driver lanbero.inf force=True", "inject",
+                InternalErrorCode.SetupProcedure_DriverInjectionFailed, InternalErrorCode.AppInstaller_RedistributablesUnknownError, InternalErrorCode.Ui_UninstallationFailed
+            }, result.Errors);
+            Assert.Equal(new[]
+            {
+                "driver lanbero.inf force=True", "inject", "redist VC_redist.x64.exe",
                 "keep Lanbero.SynergyToolkit_3aj5vxw0sad08", "uninstall Lanbero.SynergyToolkit_2.0.0.0_x64__3aj5vxw0sad08",
                 "app Tool.msix", "provision Lanbero.SynergyToolkit 3.1.0.0"
             }, installers.Calls);

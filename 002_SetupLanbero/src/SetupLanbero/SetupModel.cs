@@ -55,10 +55,10 @@ namespace SetupLanbero
                     }
                 }
             }
-            catch (SetupException ex)
+            catch (Exception ex)
             {
                 _logger.Error(ex, "Setup failed");
-                results.Add(SetupResult.Failure(ex.InternalErrorCode));
+                results.Add(SetupResult.Failure((ex as SetupException)?.InternalErrorCode ?? InternalErrorCode.Setup_InstallationFailed));
             }
 
             ProgressChanged?.Invoke(this, 100);

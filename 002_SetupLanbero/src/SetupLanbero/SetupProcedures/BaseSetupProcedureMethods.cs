@@ -15,7 +15,7 @@ namespace SetupLanbero.SetupProcedures
     /// <summary>
     /// The setup steps over SetupCore's installers, each turned into a result. A SetupException
     /// becomes a result carrying its code; whether the code is fatal or a warning is the error
-    /// codes handler's to say.
+    /// codes handler's to say. Any other failure of a step gives the step's own code.
     /// </summary>
     public class BaseSetupProcedureMethods : IBaseSetupProcedureMethods
     {
@@ -42,10 +42,10 @@ namespace SetupLanbero.SetupProcedures
                 var needReboot = await InstallDriver(infDocument, progress, forceOnDevice);
                 return SetupResult.Success(needReboot);
             }
-            catch (SetupException ex)
+            catch (Exception ex)
             {
                 _logger.Error(ex, "Driver installation failed");
-                return SetupResult.Failure(ex.InternalErrorCode);
+                return SetupResult.Failure((ex as SetupException)?.InternalErrorCode ?? InternalErrorCode.DriverInstaller_DriverInstallFailed);
             }
         }
 
@@ -74,9 +74,7 @@ namespace SetupLanbero.SetupProcedures
         public async Task<ISetupResult> InstallApp(string msixPath)
         {
             _logger.Info($"Installing {msixPath}");
-            return await _appInstaller.InstallAppAsync(msixPath)
-                ? SetupResult.Success()
-                : SetupResult.Warning(InternalErrorCode.Ui_InstallationFailed);
+            return await SucceedsOrWarns(() => _appInstaller.InstallAppAsync(msixPath), InternalErrorCode.Ui_InstallationFailed, $"Installing {msixPath}");
         }
 
         public async Task<ISetupResult> UninstallOldApps(string packageFamilyName)
@@ -95,16 +93,30 @@ namespace SetupLanbero.SetupProcedures
 
         public async Task<ISetupResult> ProvisionPackageForAllUsers(string packageName, Version version)
         {
-            return await _appInstaller.ProvisionAppAsync(packageName, version)
-                ? SetupResult.Success()
-                : SetupResult.Warning(InternalErrorCode.Ui_InstallationFailed);
+            return await SucceedsOrWarns(() => _appInstaller.ProvisionAppAsync(packageName, version), InternalErrorCode.Ui_InstallationFailed,
+                $"Provisioning {packageName} {version}");
         }
 
         public async Task<ISetupResult> TryInstallRedist(string redistPath)
         {
-            return await _redistInstaller.InstallRedistAsync(redistPath)
-                ? SetupResult.Success()
-                : SetupResult.Warning(InternalErrorCode.AppInstaller_RedistributablesUnknownError);
+            return await SucceedsOrWarns(() => _redistInstaller.InstallRedistAsync(redistPath), InternalErrorCode.AppInstaller_RedistributablesUnknownError,
+                $"Installing the redistributables {redistPath}");
+        }
+
+        /// <summary>
+        /// The warning's result when the step returns false or fails with anything but a SetupException.
+        /// </summary>
+        private async Task<ISetupResult> SucceedsOrWarns(Func<Task<bool>> step, InternalErrorCode warning, string description)
+        {
+            try
+            {
+                return await step() ? SetupResult.Success() : SetupResult.Warning(warning);
+            }
+            catch (Exception ex) when (ex is not SetupException)
+            {
+                _logger.Warn(ex, $"{description} failed");
+                return SetupResult.Warning(warning);
+            }
         }
     }
 }
