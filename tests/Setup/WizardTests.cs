@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using Interfaces;
 using Interfaces.Config;
 using Interfaces.SetupProcedures;
@@ -45,7 +46,14 @@ namespace Tests.Setup
             /// <summary>
             /// What a window's Next button does on the current step.
             /// </summary>
-            public void Next() => Step<System.Windows.Input.ICommand>("NextCommand").Execute(null);
+            public void Next()
+            {
+                var next = Step<ICommand>("NextCommand");
+                if (next.CanExecute(null))
+                {
+                    next.Execute(null);
+                }
+            }
 
             public T Step<T>(string property) => (T)Main.CurrentStep.GetType().GetProperty(property).GetValue(Main.CurrentStep);
         }
@@ -105,6 +113,26 @@ namespace Tests.Setup
 
             Assert.Equal(SetupMode.FullInstallation, wizard.Config.SetupMode);
             Assert.Equal(afterComponents, wizard.Main.CurrentStep.DataTemplate);
+        }
+
+        [Theory]
+        [InlineData(nameof(IWizardRouter.LicenseStepViewModel), nameof(LicenseStepViewModel.IsLicenseAccepted))]
+        [InlineData(nameof(IWizardRouter.TelemetryViewModel), nameof(TelemetryViewModel.IsAcceptTheNoticeChecked))]
+        public void LicenceAndTelemetryNotice_RefuseNextUntilAccepted(string step, string acceptance)
+        {
+            var wizard = Start(Controller());
+            var stepViewModel = (ISetupStepViewModel)typeof(IWizardRouter).GetProperty(step).GetValue(wizard.Router);
+            wizard.Router.MoveToStep(stepViewModel);
+            var nextEnabledChanged = false;
+            wizard.Step<ICommand>("NextCommand").CanExecuteChanged += (_, _) => nextEnabledChanged = true;
+
+            wizard.Next();
+            Assert.Same(stepViewModel, wizard.Main.CurrentStep);
+
+            stepViewModel.GetType().GetProperty(acceptance).SetValue(stepViewModel, true);
+            Assert.True(nextEnabledChanged);
+            wizard.Next();
+            Assert.NotSame(stepViewModel, wizard.Main.CurrentStep);
         }
 
         public static TheoryData<SetupResult, string> SetupResults => new()

@@ -23,7 +23,7 @@ namespace ViewModels.SetupSteps
             LicenseContent = licenseLoader.LicenseContent;
             _router = router;
             _platformConfiguration = platformConfiguration;
-            NextCommand = new RelayCommand(Next);
+            NextCommand = new RelayCommand(Next, () => IsNextEnabled);
             BackCommand = new RelayCommand(Back);
             CancelCommand = new RelayCommand(_router.Close);
         }
@@ -42,6 +42,7 @@ namespace ViewModels.SetupSteps
                 {
                     _isNextEnabled = value;
                     OnPropertyChanged();
+                    ((RelayCommand)NextCommand).RefreshCanExecute();
                 }
             }
         }

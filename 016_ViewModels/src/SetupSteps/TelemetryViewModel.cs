@@ -32,7 +32,7 @@ namespace ViewModels.SetupSteps
             _infDocument = infRepository;
             _infChecker =infChecker;
 
-            NextCommand = new RelayCommand(Next);
+            NextCommand = new RelayCommand(Next, () => IsNextEnabled);
             BackCommand = new RelayCommand(Back);
             CancelCommand = new RelayCommand(_router.Close);
         }
@@ -50,6 +50,7 @@ namespace ViewModels.SetupSteps
                 {
                     _isNextEnabled = value;
                     OnPropertyChanged(nameof(IsNextEnabled));
+                    ((RelayCommand)NextCommand).RefreshCanExecute();
                 }
             }
         }
