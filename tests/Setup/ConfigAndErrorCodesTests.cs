@@ -55,11 +55,13 @@ namespace Tests.Setup
                 InternalErrorCode.DriverInstaller_DriverInstallFailed,
                 InternalErrorCode.SetupProcedure_MupComponentRegistrySettingFailed,
                 InternalErrorCode.Ui_InstallationFailed,
-                InternalErrorCode.Setup_OsNotSupported
+                InternalErrorCode.Setup_OsNotSupported,
+                InternalErrorCode.Ui_InstallationFailed
             };
 
             Assert.Equal(new[] { InternalErrorCode.DriverInstaller_DriverInstallFailed, InternalErrorCode.Setup_OsNotSupported }, handler.GetFatalErrors(codes));
-            Assert.Equal(new[] { InternalErrorCode.SetupProcedure_DriverInjectionFailed, InternalErrorCode.Ui_InstallationFailed }, handler.GetWarningCodesForUser(codes));
+            Assert.Equal(new[] { InternalErrorCode.SetupProcedure_DriverInjectionFailed, InternalErrorCode.Ui_InstallationFailed, InternalErrorCode.Ui_InstallationFailed },
+                handler.GetWarningCodesForUser(codes));
             Assert.Equal(new[] { "DriverInjectionFailedDataTemplate", "ApplicationInstallationFailedDataTemplate" }, handler.GetFilteredWarningsDataTemplates(codes));
         }
 

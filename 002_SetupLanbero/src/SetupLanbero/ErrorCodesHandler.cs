@@ -34,7 +34,7 @@ namespace SetupLanbero
 
         public IEnumerable<string> GetFilteredWarningsDataTemplates(IEnumerable<InternalErrorCode> warnings)
         {
-            return GetWarningCodesForUser(warnings).Select(code => GetAttribute<WarningAttribute>(code).ResourceKey).ToList();
+            return GetWarningCodesForUser(warnings).Select(code => GetAttribute<WarningAttribute>(code).ResourceKey).Distinct().ToList();
         }
 
         public IEnumerable<InternalErrorCode> GetFatalErrors(IEnumerable<InternalErrorCode> errors)
