@@ -37,9 +37,7 @@ namespace SetupLanbero
     /// <summary>
     /// The setup's start. Reads and validates the command line, builds the setup's classes and
     /// either runs the setup silently, exiting with the result's code, or starts the wizard on its
-    /// welcome step. The setup's window is not part of this build: the wizard's MainViewModel is
-    /// what a window would show, and without one the start ends on the step the wizard stands on,
-    /// with that step's close code.
+    /// welcome step in its window, exiting with the code the wizard closes with.
     /// </summary>
     public static class Program
     {
@@ -53,6 +51,7 @@ namespace SetupLanbero
             new PathsRule()
         };
 
+        [STAThread]
         public static int Main(string[] args)
         {
             IConfig config;
@@ -225,9 +224,14 @@ namespace SetupLanbero
         {
             WindowsError? closeCode = null;
             var mainViewModel = StartWizard(config, logger, extractor, setupModel, platformConfiguration, appRepository, infRepository,
-                infChecker, hardwareChecker, new Lazy<ISystemRestartApi>(() => new SystemRestartApi(cimHelper, logger)), code => closeCode = code, out _);
+                infChecker, hardwareChecker, new Lazy<ISystemRestartApi>(() => new SystemRestartApi(cimHelper, logger)), code =>
+                {
+                    closeCode = code;
+                    Microsoft.UI.Xaml.Application.Current.Exit();
+                }, out _);
 
-            logger.Info($"No setup window in this build; the wizard stands on {mainViewModel.CurrentStep.DataTemplate}");
+            logger.Info($"Setup window opens on {mainViewModel.CurrentStep.DataTemplate}");
+            App.Run(mainViewModel);
             return closeCode ?? mainViewModel.CurrentStep.CloseReason.CloseRetCode;
         }
 

@@ -9,7 +9,7 @@ using ViewModels.Base;
 
 namespace ViewModels.SetupSteps
 {
-    internal class SetupWarningsViewModel : StepViewModelBase, ISetupStepViewModel
+    public class SetupWarningsViewModel : StepViewModelBase, ISetupStepViewModel
     {
         private const string _dataTemplate = "SetupWarningsDataTemplate";
         private readonly IWizardRouter _router;
