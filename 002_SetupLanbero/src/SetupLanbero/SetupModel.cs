@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Interfaces;
 using Interfaces.Config;
@@ -42,7 +43,20 @@ namespace SetupLanbero
                 }
 
                 var procedures = createProcedures(config).ToList();
-                var progress = new CumulatedProgress(procedures.Count, p => ProgressChanged?.Invoke(this, p));
+                // Procedures may report from worker threads (DISM's callbacks); ProgressChanged is raised
+                // on the context the run started on (the wizard window's UI thread), where one is.
+                var context = SynchronizationContext.Current;
+                var progress = new CumulatedProgress(procedures.Count, p =>
+                {
+                    if (context == null || context == SynchronizationContext.Current)
+                    {
+                        ProgressChanged?.Invoke(this, p);
+                    }
+                    else
+                    {
+                        context.Post(_ => ProgressChanged?.Invoke(this, p), null);
+                    }
+                });
                 foreach (var procedure in procedures)
                 {
                     _logger.Info($"Running {procedure.GetType().Name}");
