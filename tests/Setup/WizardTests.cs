@@ -158,6 +158,34 @@ namespace Tests.Setup
             Assert.Equal(WindowsError.INSTALL_FAILURE, wizard.ClosedWith);
         }
 
+        /// <summary>
+        /// The window shows each step, warning and close prompt through the template its name names;
+        /// a name without one in StepTemplates.xaml fails the window when it comes up.
+        /// </summary>
+        [Fact]
+        public async Task Templates_EveryStepWarningAndClosePromptNameHasOne()
+        {
+            var wizard = Start(Controller());
+            var steps = typeof(IWizardRouter).GetProperties().Select(p => (ISetupStepViewModel)p.GetValue(wizard.Router)).ToList();
+            wizard.Router.MoveToErrorStep(new InvalidOperationException("broken"));
+            steps.Add(wizard.Main.CurrentStep);
+            await wizard.Router.AfterSetup(Task.FromResult<ISetupResult>(SetupResult.Warning(InternalErrorCode.SetupProcedure_DriverInjectionFailed)));
+            steps.Add(wizard.Main.CurrentStep);
+            var warnings = new ErrorCodesHandler().GetFilteredWarningsDataTemplates(Enum.GetValues<InternalErrorCode>());
+            var names = steps.Select(s => s.DataTemplate).Concat(warnings).Concat(steps.Select(s => s.CloseReason.CloseInformationKey)).Distinct().ToList();
+
+            var directory = new System.IO.DirectoryInfo(AppContext.BaseDirectory);
+            while (!System.IO.File.Exists(System.IO.Path.Combine(directory.FullName, "StorageTool.sln")))
+            {
+                directory = directory.Parent;
+            }
+
+            var templates = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(directory.FullName, "002_SetupLanbero", "src", "SetupLanbero", "StepTemplates.xaml"));
+            var keys = templates.Root.Elements().Select(e => (string)e.Attribute(System.Xml.Linq.XName.Get("Key", "http://schemas.microsoft.com/winfx/2006/xaml"))).ToHashSet();
+            Assert.Equal(4, warnings.Count());
+            Assert.Empty(names.Where(n => !keys.Contains(n)));
+        }
+
         [Theory]
         [InlineData("fr-FR", "<p>Licence (fr)</p>")]
         [InlineData("de-DE", "<p>Licence (neutral)</p>")]
