@@ -4,7 +4,7 @@ using Domain.Utils;
 namespace Domain.UseCases;
 /// <summary>
 /// SATA thresholds are in Kelvin and are the same for every device, since the device number is
-/// ignored. 343 K is 69.85 °C and 338 K is 64.85 °C.
+/// ignored. 343 K is 70 °C and 338 K is 65 °C.
 /// </summary>
 public class SataDiskTemperatureThresholdProvider : IDiskTemperatureThresholdProvider
 {
@@ -17,7 +17,7 @@ public class SataDiskTemperatureThresholdProvider : IDiskTemperatureThresholdPro
 public class ValidateDiskTemperatureUseCase : IValidateDiskTemperatureUseCase
 {
     /// <summary>
-    /// 288 K is 14.85 °C.
+    /// 288 K is 15 °C.
     /// </summary>
     private const int DefaultColdTemperatureThreshold = 288; //Kelvin
     private double _temperatureWarningThreshold;
@@ -55,8 +55,8 @@ public class ValidateDiskTemperatureUseCase : IValidateDiskTemperatureUseCase
             return TemperatureState.Warning;
         }
         
-        // The order of checks decides the result. With SATA thresholds, 20 °C (293.15 K) gives
-        // Normal, while 10 °C (283.15 K) falls through to Cold.
+        // The order of checks decides the result. With SATA thresholds, 20 °C (293 K) gives
+        // Normal, while 10 °C (283 K) falls through to Cold.
         if (temperatureValueKelvin >= DefaultColdTemperatureThreshold && 
             temperatureValueKelvin < _temperatureWarningThreshold)
         {
@@ -69,7 +69,7 @@ public class ValidateDiskTemperatureUseCase : IValidateDiskTemperatureUseCase
     //Convert Kelvins to Celsius
     public double GetWarningTemperatureThreshold()
     {
-        // For example, 338 K from the SATA provider gives 64.85.
+        // For example, 338 K from the SATA provider gives 65.
         return _temperatureWarningThreshold.KelvinToCelsius();
     }
 

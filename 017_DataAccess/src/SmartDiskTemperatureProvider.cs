@@ -9,7 +9,7 @@ namespace Data.Access
     /// </summary>
     public class SmartDiskTemperatureProvider : IDiskTemperatureProvider
     {
-        private const double KelvinOffset = 273.15;
+        private const double KelvinOffset = 273;
         private readonly SmartBase _smart;
 
         public SmartDiskTemperatureProvider(SmartBase smart)

@@ -22,7 +22,7 @@ namespace Tests.DataAccess
             Assert.Equal(("True", "False"), (smart[SmartName.TemperaturePassedThreshold], smart[SmartName.AvailableSpaceBelowThreshold]));
             Assert.Equal((78 + 273).ToString(), smart[SmartName.CompositTemperature]);
 
-            Assert.Equal(78, machine.Executor.GetSmartDiskTemperatureProvider(0).GetDiskTemperatureCelsius(), 0);
+            Assert.Equal(78, machine.Executor.GetSmartDiskTemperatureProvider(0).GetDiskTemperatureCelsius());
 
             // The rating compares the SMART temperature with the identify thresholds, both in Kelvin.
             var thresholds = new NvmeDiskTemperatureThresholdProvider(SimulatedDrives.Logger, machine.Executor);

@@ -49,7 +49,7 @@ namespace Tests.Domain
 
         [Theory]
         [InlineData(70, TemperatureState.Critical)]
-        [InlineData(66, TemperatureState.Warning)]
+        [InlineData(65, TemperatureState.Warning)]
         [InlineData(20, TemperatureState.Normal)]
         [InlineData(10, TemperatureState.Cold)]
         [InlineData(double.MinValue, TemperatureState.Unknown)]
@@ -58,8 +58,8 @@ namespace Tests.Domain
             var validate = new ValidateDiskTemperatureUseCase(0, new SataDiskTemperatureThresholdProvider());
 
             Assert.Equal(expected, validate.GetTemperatureState(celsius));
-            Assert.Equal(64.85, validate.GetWarningTemperatureThreshold(), 6);
-            Assert.Equal(69.85, validate.GetCriticalTemperatureThreshold(), 6);
+            Assert.Equal(65, validate.GetWarningTemperatureThreshold());
+            Assert.Equal(70, validate.GetCriticalTemperatureThreshold());
         }
 
         [Fact]
@@ -68,8 +68,8 @@ namespace Tests.Domain
             var fromIdentify = new ValidateDiskTemperatureUseCase(1, new NvmeDiskTemperatureThresholdProvider(new NullLogger(), ExecutorWithThresholds("358", "363")));
             var unreadable = new ValidateDiskTemperatureUseCase(1, new NvmeDiskTemperatureThresholdProvider(new NullLogger(), new FakeFeatureExecutor { Identify = (t, d) => throw new InvalidOperationException() }));
 
-            Assert.Equal((84.85, 89.85), (Math.Round(fromIdentify.GetWarningTemperatureThreshold(), 2), Math.Round(fromIdentify.GetCriticalTemperatureThreshold(), 2)));
-            Assert.Equal((74.85, 79.85), (Math.Round(unreadable.GetWarningTemperatureThreshold(), 2), Math.Round(unreadable.GetCriticalTemperatureThreshold(), 2)));
+            Assert.Equal((85d, 90d), (fromIdentify.GetWarningTemperatureThreshold(), fromIdentify.GetCriticalTemperatureThreshold()));
+            Assert.Equal((75d, 80d), (unreadable.GetWarningTemperatureThreshold(), unreadable.GetCriticalTemperatureThreshold()));
             Assert.Equal(TemperatureState.Warning, unreadable.GetTemperatureState(76));
         }
 

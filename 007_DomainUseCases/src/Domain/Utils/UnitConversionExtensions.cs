@@ -9,7 +9,7 @@ namespace Domain.Utils
     public static class UnitConversionExtensions
     {
         private const double BytesInKb = 1024;
-        private const double KelvinAtZeroCelsius = 273.15;
+        private const double KelvinAtZeroCelsius = 273;
 
         public static double BytesToKb(this ulong bytes) => bytes / BytesInKb;
 
