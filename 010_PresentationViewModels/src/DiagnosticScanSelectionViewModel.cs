@@ -150,15 +150,15 @@ namespace Presentation.ViewModels
         }
 
         /// <summary>
-        /// This keeps only the text before the first space of the enum string. If that string
-        /// contains no space, IndexOf returns -1 and Substring throws ArgumentOutOfRangeException.
+        /// This keeps only the text before the first space of the enum string, or the whole string
+        /// when it contains no space.
         /// </summary>
         public string ProgressStatus
         {
             get
             {
                 string enumStr = _resourceFether.GetEnumString(SelectedDiagnosticScanType);
-                return enumStr.Substring(0, enumStr.IndexOf(" ")) + " " + _resourceFether.Fetch(ResourceKeys.InProcess);
+                return enumStr.Split(' ')[0] + " " + _resourceFether.Fetch(ResourceKeys.InProcess);
             }
         }
 

@@ -16,7 +16,7 @@ namespace Tests.ViewModels
             var rig = new Rig();
             rig.AddDrive(0, "NVMe drive");
             var scan = rig.Executor.Scans[0] = new Scan();
-            var selector = rig.DriveContainer().DriveSwitchViewModelList.Single().DriveFeaturesViewModel.DiagnosticScanSelector;
+            var selector = (DiagnosticScanSelectionViewModel)rig.DriveContainer().DriveSwitchViewModelList.Single().DriveFeaturesViewModel.DiagnosticScanSelector;
             var shortScan = selector.DiskDiagnosticScanViewModel;
 
             Assert.Equal((DiagnosticScanType.Short, DiagnosticScanVisualStatus.NotRunning), (shortScan.ScanType, shortScan.VisualStatus));
@@ -34,6 +34,23 @@ namespace Tests.ViewModels
             Assert.Contains(shortScan.Status, new[] { FeatureStatus.Stopped, FeatureStatus.Canceled });
             Assert.Equal(30, shortScan.CompletionPercent);
             Assert.True(scan.IsCanceled);
+
+            selector.SelectedDiagnosticScanType = DiagnosticScanType.Extended;
+            Assert.Equal("Extended Task is in progress.", selector.ProgressStatus);
+        }
+
+        [Fact]
+        public async Task AWriteCacheFlushShowsItsOutcome()
+        {
+            var rig = new Rig();
+            rig.AddDrive(0, "NVMe drive");
+            var flush = rig.Executor.Flushes[0] = new Scan();
+            var clearWriteCache = rig.DriveContainer().DriveSwitchViewModelList.Single().DriveFeaturesViewModel.ClearWriteCacheViewModel;
+
+            Assert.Equal(ClearWriteCacheVisualStatus.ClearWriteCacheOn, clearWriteCache.VisualStatus);
+            clearWriteCache.RunCommand.Execute(null);
+            flush.Finish(true);
+            await Until(() => clearWriteCache.VisualStatus == ClearWriteCacheVisualStatus.CleanSuccess);
         }
 
         [Fact]
