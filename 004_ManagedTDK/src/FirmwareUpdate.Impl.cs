@@ -7,7 +7,8 @@ namespace ManagedTDK
 {
     /// <summary>
     /// Updates the drive's firmware with the image the toolkit holds for it. FirmwareAvailable
-    /// tells whether that image carries other firmware than the drive runs.
+    /// tells whether that image fits the drive (its model, within its firmware slot) and carries
+    /// other firmware than the drive runs.
     /// </summary>
     public partial class FirmwareUpdate
     {

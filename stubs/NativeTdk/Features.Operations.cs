@@ -29,7 +29,7 @@ namespace tdk.features.firmware_update
 
         public bool RequiresReboot() => rebootRequired != 0;
 
-        /// <summary>Target firmware of the drive's image ("FIRMWARE=x BOOTLOADER=y"), or null.</summary>
+        /// <summary>Target firmware of the drive's image ("FIRMWARE=x BOOTLOADER=y") when the image fits the drive, or null.</summary>
         public string GetAvailableFirmware(Status* status)
         {
             fixed (Device* d = &device)
@@ -45,8 +45,8 @@ namespace tdk.features.firmware_update
                     }
                     path = d->System.ResolvePath(drive.FirmwareImage);
                 }
-                var image = ReadImage(status, path, out _);
-                if (image == null)
+                var image = ReadImage(status, path, out long length);
+                if (image == null || !Fits(status, image, length, drive))
                 {
                     return null;
                 }
@@ -75,18 +75,8 @@ namespace tdk.features.firmware_update
                     path = d->System.ResolvePath(drive.FirmwareImage);
                 }
                 var image = ReadImage(status, path, out long length);
-                if (image == null)
+                if (image == null || !Fits(status, image, length, drive))
                 {
-                    return;
-                }
-                if (!string.Equals(image.GetValueOrDefault("model", ""), drive.Model, StringComparison.OrdinalIgnoreCase))
-                {
-                    status->SetFeature(FeatureCode.ImageModelMismatch);
-                    return;
-                }
-                if (length > drive.FirmwareSlotBytes)
-                {
-                    status->SetFeature(FeatureCode.ImageTooLarge);
                     return;
                 }
                 var firmware = image.GetValueOrDefault("firmware", "");
@@ -107,6 +97,22 @@ namespace tdk.features.firmware_update
                 }
                 rebootRequired = string.Equals(image.GetValueOrDefault("reboot", "false"), "true", StringComparison.OrdinalIgnoreCase) ? (byte)1 : (byte)0;
             }
+        }
+
+        /// <summary>Whether the image is for the drive's model and within its firmware slot; sets the refusal when not.</summary>
+        private static bool Fits(Status* status, Dictionary<string, string> image, long length, SimulatedDrive drive)
+        {
+            if (!string.Equals(image.GetValueOrDefault("model", ""), drive.Model, StringComparison.OrdinalIgnoreCase))
+            {
+                status->SetFeature(FeatureCode.ImageModelMismatch);
+                return false;
+            }
+            if (length > drive.FirmwareSlotBytes)
+            {
+                status->SetFeature(FeatureCode.ImageTooLarge);
+                return false;
+            }
+            return true;
         }
 
         private static Dictionary<string, string> ReadImage(Status* status, string path, out long length)

@@ -186,6 +186,7 @@ namespace Tests.ManagedTDK
         {
             // The image is made for NV1; NV2 refuses it and keeps its firmware.
             var otherModel = new FirmwareUpdate(Drive("S2"), false);
+            Assert.False(otherModel.FirmwareAvailable);
             otherModel.execute();
             Assert.True(otherModel.Fail);
             Assert.Equal("ImageModelMismatch", otherModel.Status.Message);
@@ -194,6 +195,7 @@ namespace Tests.ManagedTDK
             // An image larger than the firmware slot is refused too.
             File.AppendAllText(Path.Combine(folder, "fw", "nv1.fw"), new string('x', 2048));
             var tooLarge = new FirmwareUpdate(Drive("S1"), false);
+            Assert.False(tooLarge.FirmwareAvailable);
             tooLarge.execute();
             Assert.Equal("ImageTooLarge", tooLarge.Status.Message);
             Assert.Equal("NV100A", Drive("S1").Firmware);
