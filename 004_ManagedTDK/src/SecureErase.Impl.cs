@@ -25,7 +25,7 @@ namespace ManagedTDK
             this.IsCanceled = false;
             this.IsComplete = false;
             this.IsRunning = false;
-            this.CanEnable = !device.IsOsDrive && !device.SecurityFrozen;
+            this.CanEnable = !device.SecurityFrozen;
 
             this.deleteFeature = tdk.features.format.Delete.Create(device.getDevice());
 

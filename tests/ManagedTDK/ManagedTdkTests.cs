@@ -288,6 +288,7 @@ namespace Tests.ManagedTDK
         public void SecureErase_ErasesADataDriveButNotTheOsDrive()
         {
             var os = new SecureErase(Drive("S1"), false, true);
+            Assert.True(os.CanEnable);
             os.execute();
             Assert.True(os.Fail);
             Assert.True(Drive("S1").HasChildPartitions);
