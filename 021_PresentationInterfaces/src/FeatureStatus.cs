@@ -4,7 +4,8 @@ namespace Presentation.Interfaces
     /// State of a feature run shown by a feature view model. Several names stand for one state,
     /// because each feature view names the states in its own words: a scan that is Running is the
     /// same as a run InProgress or Started, Completed is Success, Failure is Failed, Stopped (by
-    /// the user) is ManuallyCanceled, Faulted is ProgramError, and NotStarted and NotRunning are Ready.
+    /// the user) is ManuallyCanceled, Faulted is ProgramError, NotStarted and NotRunning are Ready,
+    /// and a write-cache flush's CleanSuccess and CleanFailed are Success and Failed.
     /// </summary>
     public enum FeatureStatus
     {
@@ -28,7 +29,7 @@ namespace Presentation.Interfaces
         Restore,
         RestoreFailed,
         CleanInvalid,
-        CleanFailed,
-        CleanSuccess
+        CleanFailed = Failed,
+        CleanSuccess = Success
     }
 }

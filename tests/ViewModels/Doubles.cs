@@ -19,6 +19,7 @@ namespace Tests.ViewModels
         public Dictionary<uint, int> Health = new();
         public Dictionary<uint, List<ISmartEntity>> Smart = new();
         public Dictionary<uint, Scan> Scans = new();
+        public Dictionary<uint, Scan> Flushes = new();
         public Dictionary<uint, Firmware> Firmware = new();
         public Dictionary<uint, Uop> Uop = new();
         public Raid Raid;
@@ -42,7 +43,8 @@ namespace Tests.ViewModels
             => (systemInformation.OsName, systemInformation.OsVersion) = ("Windows 11", "10.0.22631");
         public ITrimDto GetTrimDto(uint deviceNumber) => new TrimDto();
         public bool SetTrimScheduler(string partitionLetter, ScheduleFrequency frequency) => true;
-        public IRunningFeature GetClearWriteCacheFeature(IStorageDeviceDto storageDevice) => new Scan { CanEnable = false };
+        public IRunningFeature GetClearWriteCacheFeature(IStorageDeviceDto storageDevice)
+            => Flushes.TryGetValue(storageDevice.DeviceNumber, out var flush) ? flush : new Scan { CanEnable = false };
         public IRunningFeature GetSecureEraseFeature(IStorageDeviceDto storageDevice) => new Scan { CanEnable = false };
         public IRunningFeature GetTrimFeature(uint deviceNumber) => new Scan { CanEnable = false };
         public IDiskPerformanceCounter GetDiskPerformanceCounter(string counterName, uint diskNumber) => throw new NotSupportedException();
