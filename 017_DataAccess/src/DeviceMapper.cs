@@ -66,13 +66,12 @@ namespace Data.Access
         }
 
         /// <summary>
-        /// Partitions of a drive that is behind the Intel driver are listed only with
-        /// withIntelDrivePresent.
+        /// The drive's partitions, whoever made the drive.
         /// </summary>
         public IEnumerable<IPartitionDto> GetPartitionsDto(uint deviceNumber, bool withIntelDrivePresent = false)
         {
             return _deviceManager.GetDevices()
-                .Where(d => d.SubDeviceSub && d.DeviceNumber == deviceNumber && (withIntelDrivePresent || !d.Intel))
+                .Where(d => d.SubDeviceSub && d.DeviceNumber == deviceNumber)
                 .Select(_partitionDtoCreator)
                 .ToList();
         }

@@ -17,7 +17,7 @@ namespace Domain.DataInterfaces
         IEnumerable<IStorageDeviceDto> GetStorageNvmeDevicesDto();
         IStorageDeviceDto GetStorageDeviceDto(uint deviceNumber);
         /// <summary>
-        /// withIntelDrivePresent also lists partitions that sit on a drive behind the Intel driver.
+        /// Lists the partitions of every drive, whoever made it; withIntelDrivePresent changes nothing.
         /// </summary>
         IEnumerable<IPartitionDto> GetPartitionsDto(uint deviceNumber, bool withIntelDrivePresent = false);
         IEnumerable<IRaidDto> GetRaidDtos();

@@ -10,7 +10,7 @@ namespace Tests.DataAccess
         private const string Machine = @"{
           ""drives"": [
             { ""deviceNumber"": 0, ""model"": ""NV1"", ""serial"": ""S-NV1"", ""firmware"": ""002C"", ""capacityBytes"": 1000000000000,
-              ""bus"": ""NVMe"", ""pciLinkGen"": 4, ""pciLinkWidth"": 4, ""isOsDrive"": true,
+              ""bus"": ""NVMe"", ""pciLinkGen"": 4, ""pciLinkWidth"": 4, ""isOsDrive"": true, ""identify"": { ""vendorId"": 32902 },
               ""partitions"": [
                 { ""label"": ""SYSTEM"", ""sizeBytes"": 104857600, ""freeBytes"": 70000000, ""type"": ""GptSystemEfi"" },
                 { ""letter"": ""C:"", ""label"": ""Windows"", ""sizeBytes"": 900000000000, ""freeBytes"": 500000000000, ""type"": ""GptBasicData"" } ] },
