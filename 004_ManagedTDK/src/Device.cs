@@ -134,7 +134,8 @@ namespace ManagedTDK
 
         public string PartitionLabel => partition?.Label ?? "";
 
-        public string PartitionLetter => partition?.Letter ?? "";
+        /// <summary>The drive letter without its colon, e.g. "D", as the views and FastLane's paths take it.</summary>
+        public string PartitionLetter => partition?.Letter?.TrimEnd(':') ?? "";
 
         public string PartitionFileSystem => partition?.FileSystem ?? "";
 

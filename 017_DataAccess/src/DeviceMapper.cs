@@ -134,7 +134,7 @@ namespace Data.Access
         }
 
         /// <summary>
-        /// The partition with this drive letter, e.g. "C:".
+        /// The partition with this drive letter, e.g. "C".
         /// </summary>
         internal IDevice GetTdkPartition(string partitionLetter)
         {

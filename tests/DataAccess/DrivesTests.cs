@@ -35,10 +35,10 @@ namespace Tests.DataAccess
             Assert.Equal("SA1", machine.Mapper.GetStorageDeviceDto(1).ModelNumber);
 
             var partitions = machine.Mapper.GetPartitionsDto(0).ToList();
-            Assert.Equal(new[] { ("", "SYSTEM", PartitionType.GptSystemEfi), ("C:", "Windows", PartitionType.GptBasicData) },
+            Assert.Equal(new[] { ("", "SYSTEM", PartitionType.GptSystemEfi), ("C", "Windows", PartitionType.GptBasicData) },
                 partitions.Select(p => (p.PartitionLetter, p.PartitionLabel, p.PartitionType.Value)));
             Assert.Equal((900000000000L, 500000000000L), (partitions[1].PartitionSize, partitions[1].PartitionFreeSpace));
-            Assert.Equal("D:", machine.Mapper.GetPartitionsDto(1).Single().PartitionLetter);
+            Assert.Equal("D", machine.Mapper.GetPartitionsDto(1).Single().PartitionLetter);
         }
 
         [Fact]

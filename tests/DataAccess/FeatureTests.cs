@@ -28,7 +28,7 @@ namespace Tests.DataAccess
             Assert.Equal(ScheduleFrequency.Weekly, after.ScheduleFrequency);
             Assert.NotNull(after.LastTrimRun);
             Assert.Equal(after.LastTrimRun, after.LastTrimScheduledRun);
-            Assert.Throws<ArgumentException>(() => machine.Executor.SetTrimScheduler("Z:", ScheduleFrequency.Daily));
+            Assert.Throws<ArgumentException>(() => machine.Executor.SetTrimScheduler("Z", ScheduleFrequency.Daily));
         }
 
         [Fact]

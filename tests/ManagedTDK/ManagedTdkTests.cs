@@ -76,7 +76,7 @@ namespace Tests.ManagedTDK
             Assert.True(drive.HasChildPartitions && drive.IsOsDrive);
             var os = devices[2];
             Assert.True(os.SubDeviceSub);
-            Assert.Equal((0u, "C:", 900000000000L, 400000000000L, PartitionTypes.GptBasicData), (os.DeviceNumber, os.PartitionLetter, os.PartitionSize, os.PartitionFreeSpace, os.PartitionType));
+            Assert.Equal((0u, "C", 900000000000L, 400000000000L, PartitionTypes.GptBasicData), (os.DeviceNumber, os.PartitionLetter, os.PartitionSize, os.PartitionFreeSpace, os.PartitionType));
             Assert.Equal(PartitionTypes.GptSystemEfi, devices[1].PartitionType);
             Assert.False(devices[3].HasChildPartitions);
         }
@@ -219,7 +219,7 @@ namespace Tests.ManagedTDK
             Assert.Equal(new[] { "S2", "S3" }, volume.Members.Select(m => m.SerialNumber));
             Assert.True(volume.Members.All(m => m.RAIDMember));
             // The member's partition went with the volume.
-            Assert.DoesNotContain(devices, d => d.PartitionLetter == "E:");
+            Assert.DoesNotContain(devices, d => d.PartitionLetter == "E");
             bool migrating = false;
             var type = RaidMigrationType.Unknown;
             uint progress = 0;
@@ -315,12 +315,12 @@ namespace Tests.ManagedTDK
             uop.GetOverProvisioningStatus(ref enabled, ref size);
             Assert.Equal((true, 150000000000UL), (enabled, size));
             var partitions = Scan().Where(d => d.SerialNumber == "S1" && d.SubDeviceSub).ToList();
-            Assert.Equal(849900000000L, partitions.Single(p => p.PartitionLetter == "C:").PartitionSize);
+            Assert.Equal(849900000000L, partitions.Single(p => p.PartitionLetter == "C").PartitionSize);
             Assert.Equal(PartitionTypes.GptLanberoUserOverprovisioning, partitions.Last().PartitionType);
             Assert.False(uop.Enable(max + 1).IsSuccess);
 
             Assert.True(uop.Disable(true).IsSuccess);
-            Assert.Equal(999900000000L, Scan().Single(d => d.PartitionLetter == "C:").PartitionSize);
+            Assert.Equal(999900000000L, Scan().Single(d => d.PartitionLetter == "C").PartitionSize);
         }
 
         [Fact]
