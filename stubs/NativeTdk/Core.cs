@@ -107,8 +107,8 @@ namespace tdk.core
         internal SimulatedDrive Drive => volumeId == Guid.Empty ? System.Drive(driveId) : null;
         internal SimulatedRaidVolume Volume => volumeId == Guid.Empty ? null : System.Volume(volumeId);
 
-        /// <summary>The machine of the given device, or the default one without a device.</summary>
-        internal static int MachineOf(Device* device) => device != null ? device->machine : Machine.Open(null);
+        /// <summary>The machine of the given device, or without a device that of the data folder the last scan was given.</summary>
+        internal static int MachineOf(Device* device) => device != null ? device->machine : Machine.Open(Machine.ScannedFolder);
 
         public static Device* Create(int machine, int driveId, Guid volumeId)
         {
@@ -294,6 +294,7 @@ namespace tdk.core
         public static List<IntPtr> Scan(string dataFolder)
         {
             var handles = new List<IntPtr>();
+            Machine.ScannedFolder = dataFolder;
             int machine = Machine.Open(dataFolder);
             lock (Machine.Sync)
             {

@@ -294,12 +294,13 @@ namespace tdk.features.raid
     {
         private static readonly string[] names = { "NotSupported", "Enabled", "Disabled", "Failed", "PendingReboot", "Unknown" };
         private int machine;
-        private SimulatedSystem System => Machine.Get(machine);
+        /// <summary>Made without a device, it follows the machine of the drives' latest scan.</summary>
+        private SimulatedSystem System => Machine.Get(machine < 0 ? Device.MachineOf(null) : machine);
 
         public static Raid_BootSupport* Create(Device* device = null)
         {
             var block = (Raid_BootSupport*)NativeMemory.AllocZeroed((nuint)sizeof(Raid_BootSupport));
-            block->machine = Device.MachineOf(device);
+            block->machine = device != null ? Device.MachineOf(device) : -1;
             return block;
         }
         public static void Destroy(Raid_BootSupport* boot) => NativeMemory.Free(boot);

@@ -1,7 +1,8 @@
 // Stand-in for the native drive toolkit (tdk.*, Module1): not the toolkit itself. It simulates the
 // drives, partitions and RAID volumes described in a JSON file, so ManagedTDK can run without the
-// native library and without real drives. The file is named by the NATIVETDK_DRIVES environment
-// variable; without it, NativeTdkDrives.json next to the binaries is used.
+// native library and without real drives. The file is NativeTdkDrives.json in the data folder a scan
+// is given, else the one named by the NATIVETDK_DRIVES environment variable, else the one next to
+// the binaries (see Machine).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -173,6 +174,8 @@ namespace tdk.simulation
         public int TrimLastResult { get; set; }
 
         [JsonIgnore] internal string Path;
+        /// <summary>The file's text when it was read; null when there was no file.</summary>
+        [JsonIgnore] internal string Text;
 
         internal SimulatedDrive Drive(int id) => id >= 0 && id < Drives.Count ? Drives[id] : null;
 
@@ -193,8 +196,9 @@ namespace tdk.simulation
     }
 
     /// <summary>
-    /// The simulated machines: each JSON file is loaded once, on the first scan that names it,
-    /// and operations change it in memory. A scan takes NativeTdkDrives.json in the data folder
+    /// The simulated machines: each JSON file is loaded on the first scan that names it, and again
+    /// on a scan after the file changed, as a toolkit enumerates the drives afresh; operations change
+    /// the loaded machine in memory. A scan takes NativeTdkDrives.json in the data folder
     /// it is given, else the file named by NATIVETDK_DRIVES, else NativeTdkDrives.json next to
     /// the binaries. Device handles keep the machine they were found on.
     /// </summary>
@@ -215,6 +219,12 @@ namespace tdk.simulation
 
         internal static object Sync => sync;
 
+        /// <summary>
+        /// The data folder the last scan was given. A feature made without a device (such as RAID boot)
+        /// works on its machine, as the toolkit works on the one system it enumerated.
+        /// </summary>
+        internal static string ScannedFolder;
+
         /// <summary>The machine of the JSON file a scan in the given data folder uses.</summary>
         internal static int Open(string dataFolder)
         {
@@ -232,12 +242,13 @@ namespace tdk.simulation
                 path = Path.Combine(AppContext.BaseDirectory, DefaultFileName);
             }
             path = Path.GetFullPath(path);
+            string text = File.Exists(path) ? File.ReadAllText(path) : null;
             lock (sync)
             {
-                int id = machines.FindIndex(m => m.Path == path);
-                if (id < 0)
+                int id = machines.FindLastIndex(m => m.Path == path);
+                if (id < 0 || machines[id].Text != text)
                 {
-                    machines.Add(Load(path));
+                    machines.Add(Load(path, text));
                     id = machines.Count - 1;
                 }
                 return id;
@@ -252,12 +263,13 @@ namespace tdk.simulation
             }
         }
 
-        private static SimulatedSystem Load(string path)
+        private static SimulatedSystem Load(string path, string text)
         {
-            var loaded = File.Exists(path)
-                ? JsonSerializer.Deserialize<SimulatedSystem>(File.ReadAllText(path), Options) ?? new SimulatedSystem()
+            var loaded = text != null
+                ? JsonSerializer.Deserialize<SimulatedSystem>(text, Options) ?? new SimulatedSystem()
                 : new SimulatedSystem();
             loaded.Path = path;
+            loaded.Text = text;
 
             uint next = 0;
             for (int i = 0; i < loaded.Drives.Count; i++)

@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Tests.DataAccess
 {
+    [Collection(SimulatedDrives.Collection)]
     public class DrivesTests
     {
         private const string Machine = @"{
@@ -39,6 +40,12 @@ namespace Tests.DataAccess
                 partitions.Select(p => (p.PartitionLetter, p.PartitionLabel, p.PartitionType.Value)));
             Assert.Equal((900000000000L, 500000000000L), (partitions[1].PartitionSize, partitions[1].PartitionFreeSpace));
             Assert.Equal("D", machine.Mapper.GetPartitionsDto(1).Single().PartitionLetter);
+
+            // A rescan sees the machine as its file describes it now: a drive gone, new firmware.
+            System.IO.File.WriteAllText(System.IO.Path.Combine(machine.Folder, "NativeTdkDrives.json"),
+                @"{ ""drives"": [ { ""deviceNumber"": 1, ""model"": ""SA1"", ""serial"": ""S-SA1"", ""firmware"": ""SA03"", ""bus"": ""SATA"" } ] }");
+            machine.Mapper.Scan();
+            Assert.Equal(("SA1", "SA03"), machine.Mapper.GetStorageDevicesDto().Select(d => (d.ModelNumber, d.Firmware)).Single());
         }
 
         [Fact]

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Tests.DataAccess
 {
+    [Collection(SimulatedDrives.Collection)]
     public class FeatureTests
     {
         [Fact]
@@ -72,7 +73,7 @@ namespace Tests.DataAccess
         [Fact]
         public void ARaidVolumeIsCreatedRenamedAndListed()
         {
-            using var machine = new SimulatedDrives(@"{ ""drives"": [
+            using var machine = new SimulatedDrives(@"{ ""raidBootSupported"": true, ""drives"": [
               { ""deviceNumber"": 0, ""model"": ""NV1"", ""serial"": ""S1"", ""bus"": ""NVMe"", ""capacityBytes"": 1000000000, ""raidCapable"": true },
               { ""deviceNumber"": 1, ""model"": ""NV2"", ""serial"": ""S2"", ""bus"": ""NVMe"", ""capacityBytes"": 2000000000, ""raidCapable"": true } ] }");
             var raid = machine.Executor.GetRaidProvider();
@@ -90,6 +91,12 @@ namespace Tests.DataAccess
             Assert.Equal(new uint[] { 0, 1 }, volume.Members.OrderBy(m => m));
             Assert.Equal(new uint[] { 0, 1 }, machine.Mapper.GetStorageDevicesDto().Select(d => d.DeviceNumber));
             Assert.Throws<ArgumentException>(() => raid.CreateRaid(new List<uint> { 0, 1 }, RaidType.Unknown, RaidStripSize.Size64kB, out _));
+
+            // RAID boot works on the machine of these drives.
+            var boot = machine.Executor.GetRaidBootProvider();
+            Assert.True(boot.Enable().IsSuccess);
+            Assert.True(boot.GetStatus(out var bootStatus).IsSuccess);
+            Assert.Equal(RaidBootStatus.RebootPending, bootStatus);
         }
     }
 }

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Tests.DataAccess
 {
+    [Collection(SimulatedDrives.Collection)]
     public class ProvidersTests
     {
         private static readonly Func<string, List<ThirdPartyAssemblyJsonDto>> JsonCopyrigthDeserializer =

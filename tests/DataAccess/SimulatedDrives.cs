@@ -16,6 +16,12 @@ namespace Tests.DataAccess
     // them, over the drive stand-in reading a machine this test writes as JSON into its own folder.
     internal sealed class SimulatedDrives : IDisposable
     {
+        /// <summary>
+        /// The tests over the stand-in run one at a time: a feature made without a drive (RAID
+        /// boot) works on the machine of the latest scan, whichever test made it.
+        /// </summary>
+        public const string Collection = "Drive stand-in";
+
         public SimulatedDrives(string machineJson)
         {
             Folder = Path.Combine(Path.GetTempPath(), "dataaccess-" + Guid.NewGuid().ToString("N"));

@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Tests.DataAccess
 {
+    [Collection(SimulatedDrives.Collection)]
     public class SmartTests
     {
         [Fact]

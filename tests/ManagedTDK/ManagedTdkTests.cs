@@ -13,6 +13,7 @@ namespace Tests.ManagedTDK
     /// ManagedTDK over the NativeTdk stand-in: each test gets its own data folder holding the
     /// NativeTdkDrives.json the scan reads, so each works on its own simulated machine.
     /// </summary>
+    [Collection(Tests.DataAccess.SimulatedDrives.Collection)]
     public class ManagedTdkTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "ManagedTdkTests", Guid.NewGuid().ToString("N"));
