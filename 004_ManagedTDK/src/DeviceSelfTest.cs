@@ -75,7 +75,7 @@ namespace ManagedTDK
             }
         }
 
-        public void Dispose()
+        public sealed override void Dispose()
         {
             // SuppressFinalize after the explicit cleanup stops a later finalization from
             // releasing native state a second time. KeepAlive holds this object reachable until
