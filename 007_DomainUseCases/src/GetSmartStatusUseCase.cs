@@ -32,7 +32,7 @@ public class GetSmartStatusUseCase : IGetSmartStatusUseCase
 
             // Available spare is Critical when its raw value is at or below the drive's threshold.
             // For example, a spare of 10 with a threshold of 10 is Critical. Without a threshold
-            // the rating is Unsupported.
+            // the rating is Unknown.
             if (smart.Name == SmartName.AvailableSpare)
             {
                 if (availableSpareThreshold is null) return SmartStatus.Unknown;

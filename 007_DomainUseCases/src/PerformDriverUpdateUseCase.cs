@@ -42,7 +42,7 @@ public class PerformDriverUpdateUseCase : BlockingOperationUseCase, IPerformDriv
     {
         try
         {
-            // Every path ends as OperationCompleted or OperationFailed, so Preparation is never
+            // Every path ends as UpdatePass or UpdateFail, so Updating is never
             // returned.
             _driverUpdateStatus = DriverUpdateStatus.Updating;
 

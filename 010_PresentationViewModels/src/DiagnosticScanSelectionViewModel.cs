@@ -40,7 +40,7 @@ namespace Presentation.ViewModels
             _getDiagnosticScanResultsUseCase = performDeviceSelfTestUseCase;
             _performDeviceSmartUseCase = performDeviceSmartUseCase;
             // The default selection must be set before the lookup below. The dictionary must
-            // contain DeviceShortSelfTest, or construction throws KeyNotFoundException.
+            // contain DiagnosticScanType.Short, or construction throws KeyNotFoundException.
             _diagnosticScanEnum = DiagnosticScanType.Short;
             // The order follows the dictionary's enumeration order.
             PossibleDiagScans = _diagnosticScansPerType.Select(x => x.Key).ToList();

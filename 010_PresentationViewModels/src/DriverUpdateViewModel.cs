@@ -58,7 +58,7 @@ namespace Presentation.ViewModels
         /// <summary>
         /// The order of checks matters. A missing new driver ends the check, and a stored update
         /// timestamp takes priority over comparing versions. An equal or lower version, or a switch
-        /// to any provider other than IntelCsme, ends as UpToDate. DriverVersionNew and
+        /// to any provider other than Lanbero, ends as UpToDate. DriverVersionNew and
         /// NewDriverProvider are set only in the two update branches.
         /// </summary>
         private void InitializeUpdateStatus()
@@ -82,7 +82,7 @@ namespace Presentation.ViewModels
             }
             else if (_installedDriver.ProviderType != _newDriver.ProviderType && _newDriver.ProviderType == ProviderType.Lanbero)
             {
-                // Different providers, new provider is Intel
+                // Different providers, new provider is Lanbero
                 SetStatus(DriverUpdateStatus.InboxDriver, DriverUpdateVisualStatus.ProviderUpdateAvailable);
                 DriverVersionNew = _newDriver.Version?.ToString();
                 NewDriverProvider = _newDriver.ProviderType;
@@ -233,7 +233,7 @@ namespace Presentation.ViewModels
             var driverUpdateStatus = await _performDriverUpdateUseCase.UpdateDriverAsync(_forceUpdateOnDevice);
 
             _eventNotifier.ExclusiveFeatureStatusChanged += OnExclusiveFeatureStatusChanged;
-            // Only UpdatingNotInstalled counts as success. Any other returned status is shown as
+            // Only UpdatePass counts as success. Any other returned status is shown as
             // UpdateFailed.
             if (driverUpdateStatus == DriverUpdateStatus.UpdatePass)
             {

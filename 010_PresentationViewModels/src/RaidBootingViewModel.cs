@@ -79,7 +79,7 @@ public class RaidBootingViewModel : NotifyPropertyChanged, IRaidBootingViewModel
                 return RaidBootVisualStatus.RevertPending;
             case RaidBootStatus.Shifting:
                 return RaidBootVisualStatus.PendingDisable;
-            // Any status not listed above, including GetStatusFailed, is shown as OperationFailed.
+            // Any status not listed above, such as Unknown, is shown as OperationFailed.
             default:
                 return RaidBootVisualStatus.OperationFailed;
         }
