@@ -4,6 +4,7 @@ using Xunit;
 
 namespace Tests.DataAccess
 {
+    [Collection(SimulatedDrives.Collection)]
     public class SmartTests
     {
         [Fact]
@@ -20,7 +21,7 @@ namespace Tests.DataAccess
             Assert.Equal(("True", "False"), (smart[SmartName.TemperaturePassedThreshold], smart[SmartName.AvailableSpaceBelowThreshold]));
             Assert.Equal((78 + 273).ToString(), smart[SmartName.CompositTemperature]);
 
-            Assert.Equal(78, machine.Executor.GetSmartDiskTemperatureProvider(0).GetDiskTemperatureCelsius(), 0);
+            Assert.Equal(78, machine.Executor.GetSmartDiskTemperatureProvider(0).GetDiskTemperatureCelsius());
         }
     }
 }

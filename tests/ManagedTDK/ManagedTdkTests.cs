@@ -13,6 +13,7 @@ namespace Tests.ManagedTDK
     /// ManagedTDK over the NativeTdk stand-in: each test gets its own data folder holding the
     /// NativeTdkDrives.json the scan reads, so each works on its own simulated machine.
     /// </summary>
+    [Collection(Tests.DataAccess.SimulatedDrives.Collection)]
     public class ManagedTdkTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "ManagedTdkTests", Guid.NewGuid().ToString("N"));
@@ -129,7 +130,7 @@ namespace Tests.ManagedTDK
             Assert.Equal(new[] { "S2", "S3" }, volume.Members.Select(m => m.SerialNumber));
             Assert.True(volume.Members.All(m => m.RAIDMember));
             // The member's partition went with the volume.
-            Assert.DoesNotContain(devices, d => d.PartitionLetter == "E:");
+            Assert.DoesNotContain(devices, d => d.PartitionLetter == "E");
             bool migrating = false;
             var type = RaidMigrationType.Unknown;
             uint progress = 0;
@@ -160,8 +161,10 @@ namespace Tests.ManagedTDK
         }
 
         [Fact]
-        public void SecureErase_ErasesADataDrive()
+        public void SecureErase_ErasesADataDriveAndOffersTheOsDrive()
         {
+            Assert.True(new SecureErase(Drive("S1"), false, true).CanEnable);
+
             var data = new SecureErase(Drive("S3"), false, true);
             data.execute();
             Assert.True(data.Pass);
