@@ -12,6 +12,13 @@ public sealed partial class ClearWriteCacheView : Page
     }
 
     /// <summary>
+    /// Bound to the Run button's Click through x:Bind. DataContext must implement
+    /// IDriveFeaturesViewModel or the cast throws.
+    /// </summary>
+    private void ClearWriteCacheRun()
+        => ((IDriveFeaturesViewModel)DataContext).ClearWriteCacheViewModel.RunCommand.Execute(null);
+
+    /// <summary>
     /// Bound to the Stop button's Click through x:Bind, hence async void with no parameters.
     /// </summary>
     private async void ClearWriteCacheCancelPopupShowAsync()

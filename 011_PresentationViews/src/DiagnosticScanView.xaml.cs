@@ -11,6 +11,12 @@ namespace Presentation.Views
             => InitializeComponent();
 
         /// <summary>
+        /// Bound to RunScanButton's Click; runs the scan the selector currently holds.
+        /// </summary>
+        private void DiagnosticScanRun()
+            => ((IDriveFeaturesViewModel)DataContext).DiagnosticScanSelector.DiskDiagnosticScanViewModel.RunCommand.Execute(null);
+
+        /// <summary>
         /// Bound to CancelScanButton's Click, so it stays void-returning; nothing awaits it.
         /// </summary>
         private async void DiagnosticScanCancelPopupShowAsync()

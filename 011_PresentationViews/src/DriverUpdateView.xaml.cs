@@ -2,6 +2,7 @@ using System.ComponentModel;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Presentation.Interfaces;
+using Presentation.ViewModels;
 
 namespace Presentation.Views;
 
@@ -24,6 +25,19 @@ public sealed partial class DriverUpdateView : Page
             viewModel.DriverUpdateViewModel.PropertyChanged += this.DriverUpdateViewModel_PropertyChanged;
         }
     }
+
+    /// <summary>
+    /// Bound to UpdateButton's Click. UpdateDriverCommand is on the view model's class, not on
+    /// IDriverUpdateViewModel.
+    /// </summary>
+    private void UpdateDriver()
+        => ((DriverUpdateViewModel)((IDriveFeaturesViewModel)this.DataContext).DriverUpdateViewModel).UpdateDriverCommand.Execute(null);
+
+    /// <summary>
+    /// Bound to RebootNowButton's Click.
+    /// </summary>
+    private void RebootNow()
+        => ((IDriveFeaturesViewModel)this.DataContext).DriverUpdateViewModel.RebootCommand.Execute(null);
 
     /// <summary>
     /// Only ever set to true in this class, so the restart popup appears at most once per view

@@ -35,6 +35,19 @@ namespace Presentation.Views
         }
 
         /// <summary>
+        /// Bound to UpdateButton's Click. UpdateFirmwareDiskCommand is on the view model's class, not
+        /// on IFirmwareUpdateViewModel.
+        /// </summary>
+        private void UpdateFirmware()
+            => ((FirmwareUpdateViewModel)((IDriveFeaturesViewModel)DataContext).FirmwareUpdateViewModel).UpdateFirmwareDiskCommand.Execute(null);
+
+        /// <summary>
+        /// Bound to the reboot reminder's Reboot now button.
+        /// </summary>
+        private void RebootNow()
+            => ((IDriveFeaturesViewModel)DataContext).FirmwareUpdateViewModel.RebootCommand.Execute(null);
+
+        /// <summary>
         /// Runs on every property change of the update view model, hence the ShowRestartPopup
         /// check. As async void, its failures are logged below rather than thrown.
         /// </summary>

@@ -1,4 +1,6 @@
 using Microsoft.UI.Xaml.Controls;
+using Presentation.Interfaces;
+using Presentation.ViewModels;
 
 namespace Presentation.Views
 {
@@ -8,5 +10,13 @@ namespace Presentation.Views
         {
             InitializeComponent();
         }
+
+        // Bound to the buttons' Click. RaidContainerView makes the page's DataContext the RAID
+        // boot view model; the enable and disable commands are on its class, not its interface.
+        private void RaidBootEnable() => ((RaidBootingViewModel)DataContext).RaidBootEnableCommand.Execute(null);
+
+        private void RaidBootDisable() => ((RaidBootingViewModel)DataContext).RaidBootDisableCommand.Execute(null);
+
+        private void RebootNow() => ((IRaidBootingViewModel)DataContext).RebootCommand.Execute(null);
     }
 }

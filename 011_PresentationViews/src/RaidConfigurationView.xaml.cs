@@ -1,4 +1,5 @@
 using Microsoft.UI.Xaml.Controls;
+using Presentation.Interfaces;
 
 namespace Presentation.Views;
 
@@ -11,4 +12,11 @@ public sealed partial class RaidConfigurationView : Page
     {
         InitializeComponent();
     }
+
+    private void Back() => ((IRaidConfigurationViewModel)DataContext).BackCommand.Execute(null);
+
+    /// <summary>
+    /// The wizard's next step creates the volume.
+    /// </summary>
+    private void Create() => ((IRaidConfigurationViewModel)DataContext).NextCommand.Execute(null);
 }

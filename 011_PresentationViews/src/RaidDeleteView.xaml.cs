@@ -7,6 +7,7 @@ using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Media.Animation;
 using Microsoft.UI.Xaml.Input;
 using Domain.Utils;
+using Presentation.ViewModels;
 
 namespace Presentation.Views;
 
@@ -17,4 +18,10 @@ public sealed partial class RaidDeleteView
         // Builds the consent checkbox, delete button and error bar declared in XAML.
         InitializeComponent();
     }
+
+    /// <summary>
+    /// RaidFeaturesView makes the page's DataContext the delete view model; DeleteRaidCommand is on
+    /// its class, not its interface.
+    /// </summary>
+    private void DeleteRaid() => ((RaidDeleteViewModel)DataContext).DeleteRaidCommand.Execute(null);
 }

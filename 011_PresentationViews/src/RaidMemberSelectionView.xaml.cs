@@ -1,6 +1,7 @@
 using Domain.Utils;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
+using Presentation.Interfaces;
 
 
 namespace Presentation.Views
@@ -12,5 +13,9 @@ namespace Presentation.Views
             // Builds the XAML tree, including the named InfoBar, BackButton and NextButton.
             this.InitializeComponent();
         }
+
+        private void Back() => ((IRaidMembersSelectionViewModel)this.DataContext).BackCommand.Execute(null);
+
+        private void Next() => ((IRaidMembersSelectionViewModel)this.DataContext).NextCommand.Execute(null);
     }
 }

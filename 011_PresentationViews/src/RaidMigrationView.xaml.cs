@@ -1,6 +1,7 @@
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Presentation.Interfaces;
+using Presentation.ViewModels;
 using System.ComponentModel;
 
 namespace Presentation.Views
@@ -31,6 +32,12 @@ namespace Presentation.Views
         {
             UpdateImagePath();
         }
+        /// <summary>
+        /// Bound to ActionButton's Click: goes to the created volume. GoToRaidCommand is on the view
+        /// model's class, not its interface.
+        /// </summary>
+        private void GoToRaid() => ((RaidMigrationViewModel)RaidMigrationViewModel).GoToRaidCommand.Execute(null);
+
         public void UpdateImagePath()
         {
             // Theme changes can fire before Loaded assigns the view model, so skip until it

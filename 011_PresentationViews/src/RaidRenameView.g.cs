@@ -6,5 +6,11 @@ namespace Presentation.Views
         {
             this.InitializeComponent();
         }
+
+        /// <summary>
+        /// RaidFeaturesView makes the page's DataContext the rename view model; RenameRaidCommand is
+        /// on its class, not its interface.
+        /// </summary>
+        private void RenameRaid() => ((global::Presentation.ViewModels.RaidRenameViewModel)this.DataContext).RenameRaidCommand.Execute(null);
     }
 }

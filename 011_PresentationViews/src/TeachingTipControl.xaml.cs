@@ -32,8 +32,8 @@ public sealed partial class TeachingTipControl : UserControl
     #region Properties
 
     /// <summary>
-    /// TipText, IsButtonAvailable, PlacementMode and AutomationId are bound one-time in the XAML,
-    /// so changes after load are not shown; only the icon updates live.
+    /// TipText, IsButtonAvailable, MoreInfoCommand, PlacementMode and AutomationId are bound one-time
+    /// in the XAML, so changes after load are not shown; only the icon updates live.
     /// </summary>
     public string TipText
     {
@@ -44,6 +44,14 @@ public sealed partial class TeachingTipControl : UserControl
     {
         get => (bool)GetValue(IsButtonAvailableProperty);
         set => SetValue(IsButtonAvailableProperty, value);
+    }
+    /// <summary>
+    /// What the tip's More info button runs; the button shows when IsButtonAvailable is set.
+    /// </summary>
+    public ICommand MoreInfoCommand
+    {
+        get => (ICommand)GetValue(MoreInfoCommandProperty);
+        set => SetValue(MoreInfoCommandProperty, value);
     }
     public TeachingTipPlacementMode PlacementMode
     {
@@ -75,6 +83,9 @@ public sealed partial class TeachingTipControl : UserControl
 
     public static readonly DependencyProperty IsButtonAvailableProperty =
         DependencyProperty.Register(nameof(IsButtonAvailable), typeof(bool), typeof(TeachingTipControl), new PropertyMetadata(false));
+
+    public static readonly DependencyProperty MoreInfoCommandProperty =
+        DependencyProperty.Register(nameof(MoreInfoCommand), typeof(ICommand), typeof(TeachingTipControl), new PropertyMetadata(null));
 
     public static readonly DependencyProperty PlacementModeProperty =
         DependencyProperty.Register(nameof(PlacementMode), typeof(TeachingTipPlacementMode), typeof(TeachingTipControl), new PropertyMetadata(TeachingTipPlacementMode.Auto));

@@ -1,4 +1,5 @@
 using Microsoft.UI.Xaml.Controls;
+using Presentation.Interfaces;
 
 namespace Presentation.Views;
 public sealed partial class TrimView: Page {
@@ -6,4 +7,10 @@ public sealed partial class TrimView: Page {
     // Named elements and visual states from the XAML exist only after this call.
     InitializeComponent();
   }
+
+  /// <summary>
+  /// Bound to the Run button's Click through x:Bind. DataContext must implement
+  /// IDriveFeaturesViewModel or the cast throws.
+  /// </summary>
+  private void TrimRun() => ((IDriveFeaturesViewModel)DataContext).TrimViewModel.RunCommand.Execute(null);
 }
