@@ -81,6 +81,11 @@ namespace Presentation.ViewModels
             }
         }
 
+        /// <summary>
+        /// The largest area the drive allows, the end of the slider.
+        /// </summary>
+        public double MaxSizeGB => _maxSizeGB;
+
         public double FreeSpaceGB => Math.Max(_maxSizeGB - SelectedUopAreaGB, 0);
 
         public double RestrictedSpaceGB => Math.Max(_diskSizeGB - _maxSizeGB, 0);

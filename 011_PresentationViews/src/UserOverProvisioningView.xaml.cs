@@ -41,7 +41,11 @@ public sealed partial class UserOverProvisioningView : Page, INotifyPropertyChan
 
     private void UserOverProvisioningView_Loaded(object sender, RoutedEventArgs e)
     {
-        UserOverprovisioningViewModel = ((IDriveFeaturesViewModel)DataContext).UserOverprovisioningViewModel;
+        var viewModel = ((IDriveFeaturesViewModel)DataContext).UserOverprovisioningViewModel;
+        // The slider's end is set before the view model is bound: the slider would cut a size
+        // beyond its end to it, and the binding would write that back as the chosen size.
+        SliderCtrl.MaxValue = (int)viewModel.Properties.MaxSizeGB;
+        UserOverprovisioningViewModel = viewModel;
         // ContentDialog needs a XamlRoot before ShowAsync, and the page's root exists only once it
         // is loaded, so the curtain gets it here.
         _shadowCurtain.XamlRoot = Content.XamlRoot;

@@ -11,6 +11,7 @@ namespace Presentation.Interfaces
         double FreeSpaceGB { get; }
         double RestrictedSpaceGB { get; }
         double SelectedUopAreaGB { get; set; }
+        double MaxSizeGB { get; }
         void UpdateVisualStatus(bool isOtherFeatureRunning);
     }
 }
