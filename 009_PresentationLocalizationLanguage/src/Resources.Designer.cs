@@ -3627,7 +3627,7 @@ namespace Presentation.Localization.Languages {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to the toolkit download page address.
+        ///   Looks up a localized string similar to http://localhost/toolkit/.
         /// </summary>
         public static string ToolkitDownloadUrl {
             get {

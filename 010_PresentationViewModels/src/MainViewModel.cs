@@ -223,13 +223,13 @@ namespace Presentation.ViewModels
                 switch (status)
                 {
                     case ToolkitUpdateStatus.ManualReinstall:
-                        VisualStatus = MainViewModelVisualStatus.NotSupported;
+                        VisualStatus = MainViewModelVisualStatus.ManualUpdateRequired;
                         break;
                     case ToolkitUpdateStatus.Available:
                     // A version that is no longer supported is shown the same way as an available
                     // update.
                     case ToolkitUpdateStatus.Required:
-                        VisualStatus = MainViewModelVisualStatus.UpdateAvailable;
+                        VisualStatus = MainViewModelVisualStatus.RecommendedUpdateAvailable;
                         break;
                     case ToolkitUpdateStatus.NoUpdates:
                         VisualStatus = MainViewModelVisualStatus.UpToDate;

@@ -26,6 +26,10 @@ public sealed partial class DriveContainerView : Page
     {
         InitializeComponent();
 
+        // The list shows the drives of the view model the page is given.
+        DataContextChanged += (sender, args) =>
+            DriveList.ItemsSource = (args.NewValue as IDriveContainerViewModel)?.DriveSwitchViewModelList;
+
         Loaded += delegate (object sender, RoutedEventArgs e)
         {
             // Runs only when a drive was chosen earlier; the outer page scroller moves, not this

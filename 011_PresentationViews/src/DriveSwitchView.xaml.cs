@@ -1,4 +1,5 @@
 using Microsoft.UI.Xaml.Controls;
+using Presentation.Interfaces;
 
 namespace Presentation.Views;
 
@@ -8,5 +9,13 @@ public sealed partial class DriveSwitchView : Page
     {
         // Builds the page from its XAML; keep it before other constructor code.
         InitializeComponent();
+
+        // The collapsed drive and the drive's features show the parts of the drive the page is given.
+        DataContextChanged += (sender, args) =>
+        {
+            var driveSwitchViewModel = args.NewValue as IDriveSwitchViewModel;
+            CollapsedView.DataContext = driveSwitchViewModel?.DriveInfoCollapsedViewModel;
+            FeaturesView.DataContext = driveSwitchViewModel?.DriveFeaturesViewModel;
+        };
     }
 }

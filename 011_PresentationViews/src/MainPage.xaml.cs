@@ -93,6 +93,11 @@ public sealed partial class MainPage : Page
             ContentFrame.Navigate(typeof(DriveContainerView));
             ContextSwitcher.SwitchContext(MainViewModel.DiskContainerViewModel);
         }
+        else if (navItemInvoked == RaidTab)
+        {
+            ContentFrame.Navigate(typeof(RaidContainerView));
+            ContextSwitcher.SwitchContext(MainViewModel.RaidContainerVm);
+        }
         else if (navItemInvoked == AboutInfoTab)
         {
             ContentFrame.Navigate(typeof(AboutInformationView));

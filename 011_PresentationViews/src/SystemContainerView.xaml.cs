@@ -1,5 +1,6 @@
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Markup;
+using Presentation.Interfaces;
 
 namespace Presentation.Views
 {
@@ -7,11 +8,14 @@ namespace Presentation.Views
     public sealed partial class SystemContainerView : Page
     {
         /// <summary>
-        /// The XAML declares no content, so construction only loads an empty page.
+        /// The XAML places the system information view, which shows the SystemInfoViewModel of the view
+        /// model the page is given.
         /// </summary>
         public SystemContainerView()
         {
             InitializeComponent();
+            DataContextChanged += (sender, args) =>
+                SystemInformation.DataContext = (args.NewValue as ISystemContainerViewModel)?.SystemInfoViewModel;
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Presentation.Interfaces
         public const string Bad = "HealthBad";
         public const string BadInfo = "HealthBadInfo";
         public const string Bytes = "Bytes";
-        public const string Calculating = "Calculating";
+        public const string Calculating = "LoadingData";
         public const string Cancel = "Cancel";
         public const string Celcius = "TempC";
         public const string Close = "Close";
@@ -49,11 +49,11 @@ namespace Presentation.Interfaces
         public const string NotAvailableText = "NotAvailable";
         public const string NowText = "Now";
         public const string NvmeInterfaceLabel = "NVMe";
-        public const string OFF = "OFF";
+        public const string OFF = "Disabled";
         public const string OpenInternetLink = "ToolkitUpdatePopupBtnTxt";
         public const string Passed = "Success";
         public const string PcieInterfaceLabel = "PCIeGen";
-        public const string RaidTyes_AdditionalInformationUnavailable = "RaidTyes_AdditionalInformationUnavailable";
+        public const string RaidTyes_AdditionalInformationUnavailable = "NotAvailable";
         public const string RaidTypes_StorageSpacesDescription = "RaidTypes_StorageSpacesDescription";
         public const string RaidTypes_StorageSpacesDirectDescription = "RaidTypes_StorageSpacesDirectDescription";
         public const string SataInterfaceLabel = "SATA";
@@ -66,7 +66,7 @@ namespace Presentation.Interfaces
         public const string ToolkitUpdateInternetLink = "StorageToolboxPageUrl";
         public const string UnallocatedSpaceLabel = "Unallocated";
         public const string Unknown = "Unknown";
-        public const string UNLIMIT = "UNLIMIT";
+        public const string UNLIMIT = "Max";
         public const string UpdateToolkit = "Update";
         public const string URL_FEEDBACK = "FeedbackMailto";
         public const string Warning = "Warning";

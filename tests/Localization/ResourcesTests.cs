@@ -1,3 +1,5 @@
+using System.Linq;
+using Presentation.Interfaces;
 using Presentation.Localization.Languages;
 using Xunit;
 
@@ -10,6 +12,8 @@ namespace Tests.Localization
         {
             Assert.Equal("Secure Erase operation cancelled.", Resources.SecureEraseCanceled);
             Assert.Equal("I understand", Resources.ResourceManager.GetString("SecureEraseIUnderstand"));
+            // Every key the code asks IResourceFetcher for names an entry, or its text is empty.
+            Assert.Empty(typeof(ResourceKeys).GetFields().Select(f => (string)f.GetValue(null)).Where(key => Resources.ResourceManager.GetString(key) is null));
         }
     }
 }

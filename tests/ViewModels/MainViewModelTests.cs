@@ -51,7 +51,7 @@ namespace Tests.ViewModels
             drive.DiagnosticScanSelector.DiskDiagnosticScanViewModel.RunCommand.Execute(null);
             Assert.Equal(FirmwareUpdateVisualStatus.FeatureIsBlocked, drive.FirmwareUpdateViewModel.VisualStatus);
             await main.SetVisualStatusAsync();
-            Assert.Equal(MainViewModelVisualStatus.UpdateAvailable, main.VisualStatus);
+            Assert.Equal(MainViewModelVisualStatus.RecommendedUpdateAvailable, main.VisualStatus);
 
             drive.DiagnosticScanSelector.DiskDiagnosticScanViewModel.CancelCommand.Execute(null);
             await Until(() => drive.FirmwareUpdateViewModel.VisualStatus == FirmwareUpdateVisualStatus.UpdateRequired);
@@ -59,7 +59,7 @@ namespace Tests.ViewModels
             Assert.False(main.DiskContainerViewModel.IsUpdating || main.SystemContainerViewModel.IsUpdating || main.AboutInformationViewModel.IsUpdating || main.RaidContainerVm.IsUpdating);
             Assert.NotSame(drive, main.DiskContainerViewModel.DriveSwitchViewModelList.Single().DriveFeaturesViewModel);
             Assert.Equal("NVMe drive", main.SystemContainerViewModel.SystemDrive.ProductName);
-            Assert.Equal(MainViewModelVisualStatus.UpdateAvailable, main.VisualStatus);
+            Assert.Equal(MainViewModelVisualStatus.RecommendedUpdateAvailable, main.VisualStatus);
         }
 
         /// <summary>

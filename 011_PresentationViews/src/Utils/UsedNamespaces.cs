@@ -1,14 +1,6 @@
-// These namespaces are named by using directives in this part's code-behind (DiskProperties,
-// RaidInfoView, RaidFeaturesView, Capacity, TemperatureControl) whose files use no type from them.
+// These namespaces are named by using directives in this part's code-behind (RaidInfoView,
+// RaidFeaturesView, Capacity, TemperatureControl) whose files use no type from them.
 // They are declared here, with nothing in them, so those directives resolve.
-
-namespace Presentation.ViewModels.Disks
-{
-}
-
-namespace Presentation.ViewModels.Utils
-{
-}
 
 namespace Presentation.ViewModels.VolumeInfo
 {
