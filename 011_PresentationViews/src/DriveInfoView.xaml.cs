@@ -14,12 +14,13 @@ public sealed partial class DriveInfoView : Page, INotifyPropertyChanged
     {
         // Named elements such as HmbTb and DriveType stay null until this runs.
         InitializeComponent();
-        Loaded += DriveInfoView_Loaded;
+        DataContextChanged += DriveInfoView_DataContextChanged;
     }
 
     /// <summary>
-    /// The drive whose read and write counters feed the transfer-speed chart. The counters are on
-    /// the view model's class, not on IDriveViewModel.
+    /// The drive the page shows: its partitions, read and write counters, temperature, health and
+    /// life remaining. The counters, health and temperature are on the view model's class, not on
+    /// IDriveViewModel.
     /// </summary>
     public DriveViewModel DriveInfoViewModel
     {
@@ -27,16 +28,24 @@ public sealed partial class DriveInfoView : Page, INotifyPropertyChanged
         set
         {
             _driveInfoViewModel = value;
-            // Assigned only on Loaded, so the OneWay x:Bind bindings are told to read it again.
+            // Assigned once the page is given its drive, so the OneWay x:Bind bindings are told to
+            // read it again.
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(string.Empty));
         }
     }
 
     public event PropertyChangedEventHandler? PropertyChanged;
 
-    private void DriveInfoView_Loaded(object sender, RoutedEventArgs e)
+    /// <summary>
+    /// The page takes its drive as it enters the tree, before its controls load: the temperature
+    /// control reads its view model, the health control its value and the capacity control its
+    /// partitions when they load.
+    /// </summary>
+    private void DriveInfoView_DataContextChanged(FrameworkElement sender, DataContextChangedEventArgs args)
     {
-        // DataContext must implement IDriveFeaturesViewModel or the cast throws.
-        DriveInfoViewModel = (DriveViewModel)((IDriveFeaturesViewModel)DataContext).DriveInfoViewModel;
+        if (args.NewValue is IDriveFeaturesViewModel driveFeaturesViewModel)
+        {
+            DriveInfoViewModel = (DriveViewModel)driveFeaturesViewModel.DriveInfoViewModel;
+        }
     }
 }
