@@ -11,6 +11,10 @@ public sealed partial class RaidConfigurationView : Page
     public RaidConfigurationView()
     {
         InitializeComponent();
+
+        // The list shows the members chosen in the wizard's earlier step, without their checkboxes.
+        DataContextChanged += (sender, args) =>
+            MemberList.ItemsSource = (args.NewValue as IRaidConfigurationViewModel)?.Members;
     }
 
     private void Back() => ((IRaidConfigurationViewModel)DataContext).BackCommand.Execute(null);

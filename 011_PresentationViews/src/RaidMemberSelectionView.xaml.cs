@@ -12,6 +12,10 @@ namespace Presentation.Views
         {
             // Builds the XAML tree, including the named InfoBar, BackButton and NextButton.
             this.InitializeComponent();
+
+            // The list shows the drives of the view model the page is given.
+            this.DataContextChanged += (sender, args) =>
+                MemberList.ItemsSource = (args.NewValue as IRaidMembersSelectionViewModel)?.Members;
         }
 
         private void Back() => ((IRaidMembersSelectionViewModel)this.DataContext).BackCommand.Execute(null);
