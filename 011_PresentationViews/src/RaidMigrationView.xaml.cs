@@ -32,6 +32,7 @@ namespace Presentation.Views
         {
             UpdateImagePath();
         }
+
         /// <summary>
         /// Bound to ActionButton's Click: goes to the created volume. GoToRaidCommand is on the view
         /// model's class, not its interface.

@@ -56,24 +56,11 @@ namespace Tests.Domain
         public PartitionType? PartitionType { get; set; }
     }
 
-    internal class RaidDto : IRaidDto
-    {
-        public Guid RaidId { get; set; }
-        public IList<uint> Members { get; set; } = new List<uint>();
-        public RaidType Type { get; set; }
-        public ulong Size { get; set; }
-        public string Name { get; set; }
-        public RaidStatus Status { get; set; }
-        public int Health { get; set; }
-        public RaidStripSize StripeSize { get; set; }
-        public ulong UsedSize { get; set; }
-    }
-
     internal class FakeDeviceMapper : IDeviceMapper
     {
         public List<DeviceDto> Devices = new();
         public Dictionary<uint, List<PartDto>> Partitions = new();
-        public List<RaidDto> Raids = new();
+        public List<Data.Access.RaidDto> Raids = new();
         public void Scan() { }
         public IEnumerable<IStorageDeviceDto> GetStorageDevicesDto() => Devices;
         public IEnumerable<IStorageDeviceDto> GetStorageNvmeDevicesDto() => Devices.Where(d => d.IsNVMe);

@@ -18,7 +18,7 @@ namespace Tests.Domain
         public RaidTests()
         {
             var logger = new NullLogger();
-            var mapper = new FakeDeviceMapper { Raids = { new RaidDto { Name = "Volume", Members = { 5, 6 } } } };
+            var mapper = new FakeDeviceMapper { Raids = { new Data.Access.RaidDto { Name = "Volume", Members = { 5, 6 } } } };
             // As UseCasesModule builds it.
             _useCase = new RaidOperationUseCase(logger, new FakeFeatureExecutor { Raid = _provider }, mapper,
                 ids => new BlockingOperationUseCase(_notifier, ids, logger, FeatureName.RAID),

@@ -221,19 +221,6 @@ namespace Tests.ViewModels
         public Task<bool> DisableAsync(bool extendDataPartition) => throw new NotSupportedException();
     }
 
-    internal class HealthDto : IHealthScanResultDto
-    {
-        public int DeviceHealth { get; set; }
-        public int DeviceLifeRemaining { get; set; }
-    }
-
-    internal class HmbDto : IHmbResultDto
-    {
-        public bool IsHmbSupported { get; set; }
-        public bool IsEnabled { get; set; }
-        public ulong HmbSize { get; set; }
-    }
-
     internal class AppConfig : IAppConfigProvider
     {
         public string GetAppConfigValue(AppConfigKeys key) => ",";
