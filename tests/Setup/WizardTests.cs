@@ -42,6 +42,7 @@ namespace Tests.Setup
             public IWizardRouter Router;
             public IConfig Config;
             public WindowsError? ClosedWith;
+            public readonly System.Collections.Generic.Dictionary<SetupMode, Func<IConfig, System.Collections.Generic.IEnumerable<ISetupProcedure>>> Modes = new();
 
             /// <summary>
             /// What a window's Next button does on the current step.
@@ -79,8 +80,7 @@ namespace Tests.Setup
             platform.DetectPlatformConfiguration(infRepository.NvmeMpDocument);
 
             var wizard = new Wizard { Config = CommandLineParser.Parse(Array.Empty<string>(), Program.ValidationRules) };
-            wizard.Main = Program.StartWizard(wizard.Config, logger, extractor,
-                new SetupModel(logger, new System.Collections.Generic.Dictionary<SetupMode, Func<IConfig, System.Collections.Generic.IEnumerable<ISetupProcedure>>>()),
+            wizard.Main = Program.StartWizard(wizard.Config, logger, extractor, new SetupModel(logger, wizard.Modes),
                 new Lazy<IPlatformConfiguration>(platform), appRepository, infRepository, new InfChecker(logger, hardwareChecker), hardwareChecker,
                 new Lazy<ISystemRestartApi>(new RestartDouble()), code => wizard.ClosedWith = code, out wizard.Router);
             return wizard;
@@ -133,6 +133,31 @@ namespace Tests.Setup
             Assert.True(nextEnabledChanged);
             wizard.Next();
             Assert.NotSame(stepViewModel, wizard.Main.CurrentStep);
+        }
+
+        /// <summary>
+        /// After the setup, the accepted notice installs the bundle's client app, the telemetry data
+        /// sender, through the procedure the start gives that mode.
+        /// </summary>
+        [Fact]
+        public void TelemetryNoticeAccepted_InstallsTheDataSender()
+        {
+            var wizard = Start(Controller());
+            var logger = SetupTestEnvironment.CreateLogger();
+            var clientAppRepository = new ClientAppRepository(new EmbeddedResourceExtractor(typeof(Program).Assembly), new FileSystem(), logger);
+            var clientAppPath = SetupTestEnvironment.NewTempDirectory();
+            wizard.Modes[SetupMode.ClientAppInstallation] = _ =>
+            {
+                clientAppRepository.LoadBundles(new PlainDirectory(SetupTestEnvironment.NewTempDirectory()));
+                return new[] { new ClientAppSetupProcedure(logger, clientAppRepository) { ClientAppPath = clientAppPath } };
+            };
+            wizard.Router.MoveToStep(wizard.Router.TelemetryViewModel);
+            ((TelemetryViewModel)wizard.Main.CurrentStep).IsAcceptTheNoticeChecked = true;
+
+            wizard.Next();
+
+            Assert.True(System.IO.File.Exists(System.IO.Path.Combine(clientAppPath, "TeltaNia.dll")));
+            Assert.True(System.IO.File.Exists(System.IO.Path.Combine(clientAppPath, "TeltaNia.json")));
         }
 
         public static TheoryData<SetupResult, string> SetupResults => new()
