@@ -85,6 +85,8 @@ namespace ZenneBex
                 // This must come after LoadAppDataAsync, which is the only place
                 // _dependencyInjectionConfig is assigned.
                 IMainViewModel mainViewModel = _dependencyInjectionConfig.GetMainViewModel();
+                // Views bind to the settings pane's choices (the temperature unit) through this resource.
+                Resources["MainViewModel"] = mainViewModel;
                 _mainWindow = new (mainViewModel, new BackdropMaterialController());
                 
                 _mainWindow.Activate();
