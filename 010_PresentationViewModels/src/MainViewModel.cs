@@ -226,6 +226,8 @@ namespace Presentation.ViewModels
                         VisualStatus = MainViewModelVisualStatus.ManualUpdateRequired;
                         break;
                     case ToolkitUpdateStatus.Available:
+                    // Another publisher's package: the same dialog, whose install takes the reinstall path.
+                    case ToolkitUpdateStatus.AvailableWithReinstall:
                     // A version that is no longer supported is shown the same way as an available
                     // update.
                     case ToolkitUpdateStatus.Required:

@@ -17,8 +17,9 @@ namespace Tests.ViewModels
 {
     public class MainViewModelTests
     {
+        // A newer package from another publisher, offered on Windows 11 (10.0.22631) for a reinstall.
         private const string OnlineVersion = "<?xml version=\"1.0\"?><AppInstaller Uri=\"https://vendor.example/toolkit.appinstaller\">"
-            + "<MainPackage Version=\"1.1.0.0\" Publisher=\"CN=Vendor\" Name=\"Toolkit\" Uri=\"https://vendor.example/toolkit.msix\"/></AppInstaller>";
+            + "<MainPackage Version=\"1.3.0.0\" Publisher=\"CN=Other Vendor\" Name=\"Toolkit\" Uri=\"https://vendor.example/toolkit.msix\"/></AppInstaller>";
 
         [Fact]
         public async Task AnUpdateIsOfferedWhileAScanKeepsItsDriveBusyAndARescanWaitsForEveryScreen()
