@@ -17,6 +17,7 @@ namespace Presentation.ViewModels
         private readonly IUserOverprovisioningEntity _entity;
         private readonly double _diskSizeGB;
         private readonly double _maxSizeGB;
+        private readonly bool _isSupported;
         private UserOverProvisioningVisualStatus? _visualStatus;
         private double _selectedUopAreaGB;
 
@@ -31,6 +32,8 @@ namespace Presentation.ViewModels
 
             // Built off the UI thread (at start-up and on every rescan), so the drive is read here.
             _entity = showUserOverprovisioningUseCase.GetUopEntityAsync(deviceNumber).GetAwaiter().GetResult();
+            // No entity comes both for a drive without the feature and for a failed read.
+            _isSupported = showUserOverprovisioningUseCase.IsUopSupported(deviceNumber);
 
             if (_entity is not null && _entity.IsSupported)
             {
@@ -104,7 +107,7 @@ namespace Presentation.ViewModels
         {
             if (_entity is null)
             {
-                VisualStatus = UserOverProvisioningVisualStatus.UopError;
+                VisualStatus = _isSupported ? UserOverProvisioningVisualStatus.UopError : UserOverProvisioningVisualStatus.UopNotSupported;
             }
             else if (!_entity.IsSupported)
             {

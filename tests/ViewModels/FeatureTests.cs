@@ -96,11 +96,13 @@ namespace Tests.ViewModels
         {
             var rig = new Rig();
             rig.AddDrive(0, "NVMe drive", sizeGb: 100);
+            rig.AddDrive(1, "NVMe drive without it");
             var drive = rig.Executor.Uop[0] = new Uop();
             var container = rig.DriveContainer();
-            var uop = container.DriveSwitchViewModelList.Single().DriveFeaturesViewModel.UserOverprovisioningViewModel;
+            var uop = container.DriveSwitchViewModelList[0].DriveFeaturesViewModel.UserOverprovisioningViewModel;
 
             Assert.Equal(UserOverProvisioningVisualStatus.ReadyDisabled, uop.Properties.VisualStatus);
+            Assert.Equal(UserOverProvisioningVisualStatus.UopNotSupported, container.DriveSwitchViewModelList[1].DriveFeaturesViewModel.UserOverprovisioningViewModel.Properties.VisualStatus);
             Assert.Equal((30d, 10d, 60d), (uop.Properties.SelectedUopAreaGB, uop.Properties.FreeSpaceGB, uop.Properties.RestrictedSpaceGB));
             uop.Properties.SelectedUopAreaGB = 50;
             Assert.Equal((0d, 50d), (uop.Properties.FreeSpaceGB, uop.Properties.PieChartOverprovisionedArea));
@@ -109,7 +111,7 @@ namespace Tests.ViewModels
             await Until(() => !container.IsUpdating);
 
             Assert.Equal(40UL << 30, drive.Size);
-            var rebuilt = container.DriveSwitchViewModelList.Single().DriveFeaturesViewModel.UserOverprovisioningViewModel;
+            var rebuilt = container.DriveSwitchViewModelList[0].DriveFeaturesViewModel.UserOverprovisioningViewModel;
             Assert.NotSame(uop, rebuilt);
             Assert.Equal((UserOverProvisioningVisualStatus.EnabledPassed, 40d), (rebuilt.Properties.VisualStatus, rebuilt.Properties.SelectedUopAreaGB));
         }
