@@ -8,7 +8,7 @@ namespace Presentation.ViewModels
     /// Sizes and state of one drive's over-provisioning area, read from the drive when built. The
     /// area can grow up to the maximum the drive reports; what lies beyond it is space in use. The
     /// pie chart shows the selected area, the rest of the maximum (free) and the space in use, each
-    /// as a percentage of the disk.
+    /// as a fraction of the disk.
     /// </summary>
     public class UserOverprovisioningViewModelProperties : NotifyPropertyChanged, IUserOverprovisioningViewModelProperties
     {
@@ -132,6 +132,6 @@ namespace Presentation.ViewModels
             }
         }
 
-        private double ShareOfDisk(double sizeGB) => _diskSizeGB > 0 ? sizeGB / _diskSizeGB * 100 : 0;
+        private double ShareOfDisk(double sizeGB) => _diskSizeGB > 0 ? sizeGB / _diskSizeGB : 0;
     }
 }

@@ -105,7 +105,7 @@ namespace Tests.ViewModels
             Assert.Equal(UserOverProvisioningVisualStatus.UopNotSupported, container.DriveSwitchViewModelList[1].DriveFeaturesViewModel.UserOverprovisioningViewModel.Properties.VisualStatus);
             Assert.Equal((30d, 10d, 60d), (uop.Properties.SelectedUopAreaGB, uop.Properties.FreeSpaceGB, uop.Properties.RestrictedSpaceGB));
             uop.Properties.SelectedUopAreaGB = 50;
-            Assert.Equal((0d, 50d), (uop.Properties.FreeSpaceGB, uop.Properties.PieChartOverprovisionedArea));
+            Assert.Equal((0d, 0.5), (uop.Properties.FreeSpaceGB, uop.Properties.PieChartOverprovisionedArea));
 
             await uop.EnableAsync();
             await Until(() => !container.IsUpdating);
