@@ -292,6 +292,11 @@ namespace Domain.UseCases
                 {
                     Guid volumeId;
                     var operationStatus = RaidProvider.CreateRaid(data.SelectedMembers, data.SelectedRaidType, data.SelectedStripSize, out volumeId);
+                    // The toolkit names a new volume itself; it then takes the name chosen in the wizard.
+                    if (operationStatus?.IsSuccess == true)
+                    {
+                        RaidProvider.RenameRaid(volumeId, data.RaidName);
+                    }
 
                     return (operationStatus, volumeId);
                 });

@@ -111,7 +111,8 @@ namespace Tests.ViewModels
     }
 
     /// <summary>
-    /// The RAID driver: any two drives are compatible, a created volume migrates in two polls.
+    /// The RAID driver: any two drives are compatible, a created volume migrates in two polls and
+    /// takes the name it is given.
     /// </summary>
     internal class Raid : IRaidProvider
     {
@@ -146,7 +147,11 @@ namespace Tests.ViewModels
             return new OperationStatus(true);
         }
         public IOperationStatus DeleteRaid(Guid volumeId) => throw new NotSupportedException();
-        public IOperationStatus RenameRaid(Guid volumeId, string newName) => throw new NotSupportedException();
+        public IOperationStatus RenameRaid(Guid volumeId, string newName)
+        {
+            Name = newName;
+            return new OperationStatus(true);
+        }
     }
 
     /// <summary>

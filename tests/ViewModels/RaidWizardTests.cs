@@ -65,6 +65,7 @@ namespace Tests.ViewModels
             Assert.Equal(100, migrationPage.MigrationProgress);
             Assert.Equal(new List<uint> { 1, 2 }, raid.Members);
             Assert.Equal(RaidType.StorageSpacesDirect, raid.Type);
+            Assert.Equal("Data 1", raid.Name);
         }
     }
 }
