@@ -8,7 +8,7 @@ namespace Presentation.ViewModels
     /// Sizes and state of one drive's over-provisioning area, read from the drive when built. The
     /// area can grow up to the maximum the drive reports; what lies beyond it is space in use. The
     /// pie chart shows the selected area, the rest of the maximum (free) and the space in use, each
-    /// as a percentage of the disk.
+    /// as a fraction of the disk.
     /// </summary>
     public class UserOverprovisioningViewModelProperties : NotifyPropertyChanged, IUserOverprovisioningViewModelProperties
     {
@@ -17,6 +17,7 @@ namespace Presentation.ViewModels
         private readonly IUserOverprovisioningEntity _entity;
         private readonly double _diskSizeGB;
         private readonly double _maxSizeGB;
+        private readonly bool _isSupported;
         private UserOverProvisioningVisualStatus? _visualStatus;
         private double _selectedUopAreaGB;
 
@@ -31,6 +32,8 @@ namespace Presentation.ViewModels
 
             // Built off the UI thread (at start-up and on every rescan), so the drive is read here.
             _entity = showUserOverprovisioningUseCase.GetUopEntityAsync(deviceNumber).GetAwaiter().GetResult();
+            // No entity comes both for a drive without the feature and for a failed read.
+            _isSupported = showUserOverprovisioningUseCase.IsUopSupported(deviceNumber);
 
             if (_entity is not null && _entity.IsSupported)
             {
@@ -104,7 +107,7 @@ namespace Presentation.ViewModels
         {
             if (_entity is null)
             {
-                VisualStatus = UserOverProvisioningVisualStatus.UopError;
+                VisualStatus = _isSupported ? UserOverProvisioningVisualStatus.UopError : UserOverProvisioningVisualStatus.UopNotSupported;
             }
             else if (!_entity.IsSupported)
             {
@@ -129,6 +132,6 @@ namespace Presentation.ViewModels
             }
         }
 
-        private double ShareOfDisk(double sizeGB) => _diskSizeGB > 0 ? sizeGB / _diskSizeGB * 100 : 0;
+        private double ShareOfDisk(double sizeGB) => _diskSizeGB > 0 ? sizeGB / _diskSizeGB : 0;
     }
 }
