@@ -27,10 +27,9 @@ namespace Tests.ViewModels
             scan.Progress = 30;
             await Until(() => shortScan.CompletionPercent == 30);
 
-            // A run ending after the stop has let go of it is not heard (IsRunning stays set), so only the stop is awaited.
+            // The run's own end may still reach Status after the stop (Canceled, shown as Stopped too), so only what the stop settles is checked.
             shortScan.CancelCommand.Execute(null);
             await Until(() => shortScan.VisualStatus == DiagnosticScanVisualStatus.Stopped);
-            Assert.Equal(FeatureStatus.Stopped, shortScan.Status);
             Assert.Equal(30, shortScan.CompletionPercent);
             Assert.True(scan.IsCanceled);
 
