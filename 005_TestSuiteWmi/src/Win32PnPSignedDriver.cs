@@ -41,10 +41,11 @@ namespace TestSuite.Wmi
         public static IEnumerable<Win32PnPSignedDriver> GetScsiPnPSignedDrivers()
         {
             using (var searcher = new ManagementObjectSearcher($"SELECT * FROM Win32_PnPSignedDriver WHERE DeviceClass='SCSIADAPTER'"))
+            using (var results = searcher.Get())
             {
-                // Select is deferred and no ToList follows. Objects are built only when the caller
-                // enumerates the result.
-                var  x = searcher.Get().Cast<ManagementObject>().Select(softwareDevice => new Win32PnPSignedDriver
+                // Select is followed by ToList, so objects are built here before the query is
+                // disposed.
+                var  x = results.Cast<ManagementObject>().Select(softwareDevice => new Win32PnPSignedDriver
                 {
                     WmiPath = softwareDevice.Path.Path,
                     DeviceID = (string) GetPropertyOrDefault(softwareDevice, "DeviceID", null),
@@ -55,11 +56,11 @@ namespace TestSuite.Wmi
                     DeviceName = (string)GetPropertyOrDefault(softwareDevice, "DeviceName", null),
                     DriverVersion = (string)GetPropertyOrDefault(softwareDevice, "DriverVersion", null),
                     InfName = (string)GetPropertyOrDefault(softwareDevice, "InfName", null),
-                    IsSigned = (bool)GetPropertyOrDefault(softwareDevice, "IsSigned", null),
+                    IsSigned = (bool?)GetPropertyOrDefault(softwareDevice, "IsSigned", null) ?? false,
                     Location = (string)GetPropertyOrDefault(softwareDevice, "Location", null),
                     Manufacturer = (string)GetPropertyOrDefault(softwareDevice, "Manufacturer", null),
                     PDO = (string)GetPropertyOrDefault(softwareDevice, "PDO", null),
-                });
+                }).ToList();
                     
                 // Every string field passes null as the default, so an unreadable property shows
                 // up as null.
