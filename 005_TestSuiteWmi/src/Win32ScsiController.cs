@@ -48,8 +48,8 @@ namespace TestSuite.Wmi
         }
 
         /// <summary>
-        /// Queries the local ROOT\cimv2 namespace explicitly. The projection is deferred until the
-        /// caller enumerates.
+        /// Queries the local ROOT\cimv2 namespace explicitly. The query runs before the searcher is
+        /// disposed.
         /// </summary>
         public static IEnumerable<IWin32StorageController> GetAllControllers()
         {
@@ -59,6 +59,7 @@ namespace TestSuite.Wmi
 
             var x = searcher.Get().Cast<ManagementObject>().Select(controllerObj => new Win32ScsiController
             {
+                DeviceID = (string)GetPropertyOrDefault(controllerObj, nameof(DeviceID), null),
                 PNPDeviceID = (string)GetPropertyOrDefault(controllerObj, nameof(PNPDeviceID), null),
                 Name = (string)GetPropertyOrDefault(controllerObj, nameof(Name), null),
                 Status = (string)GetPropertyOrDefault(controllerObj, nameof(Status), null),
@@ -69,7 +70,7 @@ namespace TestSuite.Wmi
             });
 
 
-            return x;
+            return x.ToList();
 
         }
     }
