@@ -25,7 +25,7 @@ namespace TestSuite.Wmi
             });
 
 
-            return x;
+            return x.ToList();
 
         }
     }
