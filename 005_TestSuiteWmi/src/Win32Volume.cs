@@ -120,7 +120,7 @@ namespace TestSuite.Wmi
         }
 
         /// <summary>
-        /// Deferred query. Each volume keeps its own ManagementObject for a later Format call.
+        /// Runs the query at once. Each volume keeps its own ManagementObject for a later Format call.
         /// </summary>
         public static IEnumerable<Win32Volume> GetWin32Volumes()
         {
@@ -136,7 +136,7 @@ namespace TestSuite.Wmi
                 Capacity = (ulong?)GetPropertyOrDefault(volumeObject, nameof(Capacity), null),
                 FreeSpace = (ulong?)GetPropertyOrDefault(volumeObject, nameof(FreeSpace), null),
                 DriveType = (uint)GetPropertyOrDefault(volumeObject, nameof(DriveType), null)
-            });
+            }).ToList();
 
             return x;
         }
