@@ -46,8 +46,15 @@ namespace Domain.UseCases
                 throw new Exception(errorText);
             }
             _eventNotifier.RaiseFeatureStarted(CurrentFeatureName, _deviceNumbers);
-            var result = await blockingOperation();
-            _eventNotifier.RaiseFeatureFinished(CurrentFeatureName, _deviceNumbers);
+            T result;
+            try
+            {
+                result = await blockingOperation();
+            }
+            finally
+            {
+                _eventNotifier.RaiseFeatureFinished(CurrentFeatureName, _deviceNumbers);
+            }
             return result;
         }
 

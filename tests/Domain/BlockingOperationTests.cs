@@ -35,6 +35,10 @@ namespace Tests.Domain
             Assert.Null(provider.Enabled);
             Assert.True(await uop.EnableAsync(200));
             Assert.Equal(150ul, provider.Enabled);
+
+            // A blocking operation that throws still releases the drives.
+            await Assert.ThrowsAsync<InvalidOperationException>(() => erase.RunBlockingOperationAsync<bool>(() => throw new InvalidOperationException()));
+            Assert.Null(uop.OtherRunningFeatureName);
         }
 
         [Theory]
