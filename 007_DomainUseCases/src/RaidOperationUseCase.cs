@@ -222,7 +222,13 @@ namespace Domain.UseCases
             var existingRaidsCount = _deviceMapper.GetRaidDtos().Count(a => a.Name.Equals(namePrefix, StringComparison.OrdinalIgnoreCase));
             if (existingRaidsCount != 0)
             {
-                return $"{namePrefix}{existingRaidsCount++}";
+                var raidNames = _deviceMapper.GetRaidDtos().Select(a => a.Name).ToList();
+                while (raidNames.Any(n => n.Equals($"{namePrefix}{existingRaidsCount}", StringComparison.OrdinalIgnoreCase)))
+                {
+                    existingRaidsCount++;
+                }
+
+                return $"{namePrefix}{existingRaidsCount}";
             }
 
             return namePrefix;
@@ -238,7 +244,7 @@ namespace Domain.UseCases
                 return RaidRenameStatus.NameAlreadyExists;
             }
 
-            return _raidNameRegex.IsMatch(name)
+            return name != null && _raidNameRegex.IsMatch(name)
                 ? RaidRenameStatus.NameValid
                 : RaidRenameStatus.InvalidName;
         }

@@ -14,13 +14,13 @@ namespace Tests.Domain
         private readonly EventNotifier _notifier = new();
         private readonly RaidProvider _provider = new();
         private readonly RaidOperationUseCase _useCase;
+        private readonly FakeDeviceMapper _mapper = new() { Raids = { new Data.Access.RaidDto { Name = "Volume", Members = { 5, 6 } } } };
 
         public RaidTests()
         {
             var logger = new NullLogger();
-            var mapper = new FakeDeviceMapper { Raids = { new Data.Access.RaidDto { Name = "Volume", Members = { 5, 6 } } } };
             // As UseCasesModule builds it.
-            _useCase = new RaidOperationUseCase(logger, new FakeFeatureExecutor { Raid = _provider }, mapper,
+            _useCase = new RaidOperationUseCase(logger, new FakeFeatureExecutor { Raid = _provider }, _mapper,
                 ids => new BlockingOperationUseCase(_notifier, ids, logger, FeatureName.RAID),
                 (id, progress, type, running) => new RaidMigrationDto(id, progress, type, running));
         }
@@ -36,8 +36,14 @@ namespace Tests.Domain
             Assert.Equal(RaidRenameStatus.NameValid, _useCase.ValidateRaidName("Data_1 x"));
             Assert.Null(_useCase.RenameRaid(Guid.NewGuid(), "Volume"));
             Assert.Equal((null, null), await _useCase.CreateRaidAsync(new RaidCreationData { RaidName = "volume", SelectedMembers = { 1, 2 } }));
+            // A creation whose name was never set is refused like any invalid name.
+            Assert.Equal((null, null), await _useCase.CreateRaidAsync(new RaidCreationData { SelectedMembers = { 1, 2 } }));
             Assert.Null(_provider.Renamed);
             Assert.Null(_provider.Members);
+
+            // The default name skips a numbered name that is already taken.
+            _mapper.Raids.Add(new Data.Access.RaidDto { Name = "Volume1" });
+            Assert.Equal("Volume2", _useCase.GetDefaultRaidName("Volume"));
         }
 
         private class RaidProvider : IRaidProvider
