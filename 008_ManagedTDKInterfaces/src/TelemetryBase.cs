@@ -6,7 +6,7 @@ namespace ManagedTDK.Interfaces
         // Properties
         #region Properties
         public string SaveFile { get; set; }
-        public string DataOutput { get; }
+        public string DataOutput { get; protected set; }
 
         /// <summary>
         /// Write-only; there is no getter to read the choice back.
