@@ -166,7 +166,7 @@ namespace Presentation.ViewModels
         {
             get
             {
-                return DiskDiagnosticScanViewModel.Status == FeatureStatus.Completed;
+                return DiskDiagnosticScanViewModel.IsRunning;
             }
         }
 
