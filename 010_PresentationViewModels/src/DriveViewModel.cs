@@ -51,8 +51,8 @@ namespace Presentation.ViewModels
             UsedSpaceOnDisk = Math.Round(storageDeviceEntity.UsedSpaceGb, 2);
             IsNVMe = storageDeviceEntity.IsNVMe;
             IsOsDrive = storageDeviceEntity.IsOsDrive;
-            // DiskType depends on IsNVMe alone: any non-NVMe drive is HDD here.
-            DiskType = storageDeviceEntity.IsNVMe ? DiskTypeEnum.SSD : DiskTypeEnum.HDD;
+            // DiskType depends on IsHdd alone: any non-HDD drive is SSD here.
+            DiskType = storageDeviceEntity.IsHdd ? DiskTypeEnum.HDD : DiskTypeEnum.SSD;
             DeviceNumber = storageDeviceEntity.DeviceNumber;
             // HDD drives show only the HDD label; others show the drive-type label followed by the
             // DiskType name, e.g. "<label> SSD".

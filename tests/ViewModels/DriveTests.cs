@@ -26,12 +26,15 @@ namespace Tests.ViewModels
             var rig = new Rig();
             rig.AddDrive(1, "Data drive");
             rig.AddDrive(0, "OS drive", isOsDrive: true);
+            rig.Mapper.Devices[0].IsNVMe = false;
             var container = rig.DriveContainer();
             string[] Listed() => container.DriveSwitchViewModelList.Select(d => d.DriveInfoCollapsedViewModel.StorageDeviceViewModel.ProductName).ToArray();
 
             Assert.Equal(new[] { "OS drive", "Data drive" }, Listed());
             var dataDrive = container.DriveSwitchViewModelList[1].DriveFeaturesViewModel;
             Assert.Equal(1u, dataDrive.DriveInfoViewModel.DeviceNumber);
+            // A SATA solid-state drive is an SSD, not an HDD.
+            Assert.EndsWith(" SSD", container.DriveSwitchViewModelList[1].DriveInfoCollapsedViewModel.StorageDeviceViewModel.DriveKind);
             dataDrive.SelectedFeature = typeof(IFirmwareUpdateViewModel);
 
             rig.AddDrive(2, "New drive");
