@@ -239,7 +239,7 @@ namespace Presentation.ViewModels
             {
                 // Both statuses that offer an update are set only when _newDriver is non-null. The
                 // current version is shown as the new one before the restart.
-                DriverVersionCurrent = _newDriver!.Version.ToString();
+                DriverVersionCurrent = _newDriver!.Version?.ToString() ?? string.Empty;
                 CurrentDriverProvider = _newDriver.ProviderType;
                 ShowRestartPopup = true;
             }
