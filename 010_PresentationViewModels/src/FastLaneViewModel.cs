@@ -203,6 +203,7 @@ namespace Presentation.ViewModels
             if (_performFastLaneUseCase.IsFastLaneSupported() != true)
             {
                 FastLaneVisualStatus = Interfaces.FastLaneVisualStatus.FeatureNotSupported;
+                return;
             }
             if(_performFastLaneUseCase.OtherRunningFeatureName.HasValue)
             {
