@@ -15,7 +15,7 @@ namespace Presentation.ViewModels
         private IResourceFetcher _resourceFetcher;
         private IDirectoryInfoWrapper _directoryInfoWrapper;
         private ILogger _logger;
-        private ulong? _size;
+        private long? _size;
         private string _displaySize;
         private string _path;
         private string _name;
@@ -39,7 +39,7 @@ namespace Presentation.ViewModels
             _resourceFetcher = resourceFetcher;
             _directoryInfoWrapper = directoryInfoWrapper;
 
-            _size = (ulong)hintEntity.Size;
+            _size = hintEntity.Size;
             _logger = logger;
 
             // This must run after _size and _resourceFetcher are assigned, because GetDisplaySize
@@ -173,7 +173,7 @@ namespace Presentation.ViewModels
             try
             {
                 var size = await _directoryInfoWrapper.GetDirectorySize();
-                _size = size == null ? null : (ulong)size;
+                _size = size;
             }
             catch (Exception ex)
             {
