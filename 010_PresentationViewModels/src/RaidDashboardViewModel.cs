@@ -72,8 +72,9 @@ public class RaidDashboardViewModel : NotifyPropertyChanged, IRaidDashboardViewM
             var raidViewModel = raidVm.RaidCollapsedVm.RaidVolumeVm;
             if (raidViewModel.VisualStatus == RaidVisualStatus.Migrating)
             {
-                // Each migrating array adds one more subscription of the same handler. Each
-                // completed report removes one.
+                // The handler is subscribed at most once, however often the list is read. A
+                // completed report removes it.
+                _operationUseCase.ProgressUpdated -= this.OnMigrationProgressUpdated;
                 _operationUseCase.ProgressUpdated += this.OnMigrationProgressUpdated;
             }
 
