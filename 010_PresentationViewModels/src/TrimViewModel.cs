@@ -104,6 +104,10 @@ public class TrimViewModel : SingleFeatureRunnerViewModelBase, ITrimViewModel
                 _status = value;
                 // VisualStatus is updated before Status change is announced.
                 UpdateStatus();
+                if(value == FeatureStatus.Success && OtherRunningFeatureName == null)
+                {
+                    LastTrimRun = DateTime.Now;
+                }
                 OnPropertyChanged(nameof(Status));
             }
         }
@@ -151,8 +155,8 @@ public class TrimViewModel : SingleFeatureRunnerViewModelBase, ITrimViewModel
             case FeatureStatus.InProgress: VisualStatus = TrimVisualStatus.InProgress; break;
             case FeatureStatus.Failure: VisualStatus = TrimVisualStatus.Failure; break;
             case FeatureStatus.Canceled: VisualStatus = TrimVisualStatus.Canceled; break;
-            // LastTrimRun takes the local time whenever UpdateStatus sees Success.
-            case FeatureStatus.Success: VisualStatus = TrimVisualStatus.Success; LastTrimRun = DateTime.Now; break;
+            // LastTrimRun takes the local time when Status changes to Success.
+            case FeatureStatus.Success: VisualStatus = TrimVisualStatus.Success; break;
             case FeatureStatus.ManuallyCanceled: VisualStatus = TrimVisualStatus.ManuallyCanceled; break;
         }
     }
