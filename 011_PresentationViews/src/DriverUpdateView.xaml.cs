@@ -12,6 +12,18 @@ public sealed partial class DriverUpdateView : Page
     {
         this.InitializeComponent();
         this.Loaded += this.DriverUpdateView_Loaded;
+        this.Unloaded += this.DriverUpdateView_Unloaded;
+    }
+
+    private IDriveFeaturesViewModel _subscribedViewModel;
+
+    private void DriverUpdateView_Unloaded(object sender, RoutedEventArgs e)
+    {
+        if (_subscribedViewModel is not null)
+        {
+            _subscribedViewModel.DriverUpdateViewModel.PropertyChanged -= this.DriverUpdateViewModel_PropertyChanged;
+            _subscribedViewModel = null;
+        }
     }
 
     private void DriverUpdateView_Loaded(object sender, RoutedEventArgs e)
@@ -22,7 +34,9 @@ public sealed partial class DriverUpdateView : Page
         {
             // Throws InvalidCastException if DataContext is not an IDriveFeaturesViewModel.
             var viewModel = (IDriveFeaturesViewModel)this.DataContext;
+            viewModel.DriverUpdateViewModel.PropertyChanged -= this.DriverUpdateViewModel_PropertyChanged;
             viewModel.DriverUpdateViewModel.PropertyChanged += this.DriverUpdateViewModel_PropertyChanged;
+            _subscribedViewModel = viewModel;
         }
     }
 
