@@ -44,6 +44,7 @@ namespace Presentation.Views
         {
             // Closes the dialog so it does not stay open after the page leaves the tree.
             _shadowCurtain.Hide();
+            if (FastLaneContainerViewModel?.FastLaneViewModel != null) FastLaneContainerViewModel.FastLaneViewModel.PropertyChanged -= FastLaneViewModel_PropertyChangedAsync;
         }
 
         private async void FastLaneViewModel_PropertyChangedAsync(object? sender, PropertyChangedEventArgs e)
