@@ -21,6 +21,15 @@ namespace Presentation.Views
         {
             this.InitializeComponent();
             Loaded += FirmwareView_Loaded;
+            Unloaded += FirmwareView_Unloaded;
+        }
+
+        private void FirmwareView_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (DataContext is IDriveFeaturesViewModel vm)
+            {
+                vm.FirmwareUpdateViewModel.PropertyChanged -= FirwmareUpdateRebootPopupShowAsync;
+            }
         }
 
         private void FirmwareView_Loaded(object sender, RoutedEventArgs e)
@@ -30,6 +39,7 @@ namespace Presentation.Views
             if (DataContext is not null)
             {
                 IDriveFeaturesViewModel _vm = (IDriveFeaturesViewModel)(DataContext);
+                _vm.FirmwareUpdateViewModel.PropertyChanged -= FirwmareUpdateRebootPopupShowAsync;
                 _vm.FirmwareUpdateViewModel.PropertyChanged += FirwmareUpdateRebootPopupShowAsync;
             }
         }
