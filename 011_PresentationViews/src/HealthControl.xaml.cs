@@ -12,7 +12,7 @@ public sealed partial class HealthControl : UserControl
         DependencyProperty.Register("DeviceId", typeof(string), typeof(HealthControl), new PropertyMetadata(null));
 
     public static readonly DependencyProperty HealthProperty =
-        DependencyProperty.Register("HealthValue", typeof(int), typeof(HealthControl), new PropertyMetadata(null));
+        DependencyProperty.Register("HealthValue", typeof(int), typeof(HealthControl), new PropertyMetadata(HealthNA));
 
     /// <summary>
     /// Bands: above 50 is Great, 6–50 Medium, 0–5 Bad, and -1 NA. Any value below -1 reaches the
