@@ -99,6 +99,7 @@ public sealed partial class LifeRemainingControl
                 break;
         }
 
+        lrc.Dot.Visibility = Visibility.Visible;
         Canvas.SetLeft(lrc.Dot, left);
         Canvas.SetLeft(lrc.PercentValue, left - indentation);
 
