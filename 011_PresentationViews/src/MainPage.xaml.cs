@@ -154,7 +154,14 @@ public sealed partial class MainPage : Page
         // Not awaited, because ShowAsync completes only when the dialog closes. The rescan must
         // run while the ring is shown, and Hide closes it afterwards.
         _ = spinningRing.ShowAsync();
-        await MainViewModel.RescanAsync();
+        try
+        {
+            await MainViewModel.RescanAsync();
+        }
+        catch (Exception ex)
+        {
+            InstanceProvider<ILogger>.Instance.Error($"Exception throw at rescan: {ex}");
+        }
         spinningRing.Hide();
 
         ((Control)RescanButton).IsEnabled = true;
@@ -296,7 +303,14 @@ public sealed partial class MainPage : Page
         // Same pattern as the rescan: the ring stays open during the update and is hidden when it
         // finishes.
         _ = spinningRing.ShowAsync();
-        await MainViewModel.UpdateToolkitAsync();
+        try
+        {
+            await MainViewModel.UpdateToolkitAsync();
+        }
+        catch (Exception ex)
+        {
+            InstanceProvider<ILogger>.Instance.Error($"Exception throw at toolkit update: {ex}");
+        }
         spinningRing.Hide();
     }
 
