@@ -78,10 +78,15 @@ public sealed partial class PartitionUserCtrl : UserControl
     #region callbacks
 
     /// <summary>
-    /// A new view model updates the copied values but does not rebuild the dashes; only width and
-    /// theme changes do.
+    /// A new view model updates the copied values and rebuilds the dashes, as width and theme
+    /// changes do.
     /// </summary>
-    private static void ParitionVmCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e) => ((PartitionUserCtrl)d).SetProperties();
+    private static void ParitionVmCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        var ctrl = (PartitionUserCtrl)d;
+        ctrl.SetProperties();
+        ctrl.CreateCapacityDashes();
+    }
     private static void PartitionWidthCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e) => ((PartitionUserCtrl)d).CreateCapacityDashes();
 
     #endregion
