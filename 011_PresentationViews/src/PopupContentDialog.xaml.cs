@@ -41,6 +41,10 @@ public sealed partial class PopupContentDialog : ContentDialog
         dialog.IsOpen = IsOpen;
 
         // Only a change to true shows the dialog; setting false hides nothing.
-        if(IsOpen) await dialog.ShowAsync();
+        if(IsOpen)
+        {
+            await dialog.ShowAsync();
+            dialog.IsOpen = false;
+        }
     }
 }
