@@ -25,7 +25,7 @@ public sealed partial class ProgressBarControl : UserControl
         nameof(LabelMargin), typeof(string), typeof(ProgressBarControl), new PropertyMetadata("0,0,0,0"));
 
     public static readonly DependencyProperty ProgressProperty = DependencyProperty.Register(
-        nameof(Progress), typeof(int), typeof(ProgressBarControl), new PropertyMetadata(null, ProgressBarCallBack));
+        nameof(Progress), typeof(int), typeof(ProgressBarControl), new PropertyMetadata(0, ProgressBarCallBack));
 
     public static readonly DependencyProperty FillColorProperty = DependencyProperty.Register(
         nameof(FillColor), typeof(SolidColorBrush), typeof(ProgressBarControl), new PropertyMetadata(null));
