@@ -110,6 +110,8 @@ public sealed partial class RaidContainerView : Page
         // that tab is then ignored.
         _previousNavItemName = "CreateRaidTab";
         RaidContainerFrame.Navigate(typeof(RaidWizardContainerView));
+        _raidContainerVm!.RaidTypeSelectionVm.ClearCreationData();
+        _raidContainerVm!.RaidTypeSelectionVm.PageContextSwitcher.SwitchContext(_raidContainerVm!.RaidTypeSelectionVm);
         RaidContainerFrame.DataContext = _raidContainerVm!.RaidTypeSelectionVm;
         // Keeps the highlighted tab in step with the page the dashboard's create button opened.
         CreateRaidTab.IsSelected = true;
