@@ -43,7 +43,7 @@ public class Series : Control
     #region image
 
     public static readonly DependencyProperty ChartLineShadowBrushProperty =
-        DependencyProperty.Register("ChartLineShadowBrush", typeof(Windows.UI.Color), typeof(Series),
+        DependencyProperty.Register("ChartLineShadowBrush", typeof(SolidColorBrush), typeof(Series),
             new PropertyMetadata(null));
 
     public IDiskPerformanceCounter DiskCounter
