@@ -35,7 +35,7 @@ public sealed partial class SliderControl : UserControl
     public static readonly DependencyProperty SliderValueProperty =
                    DependencyProperty.Register(nameof(SliderValue), typeof(int), typeof(SliderControl), new PropertyMetadata(100));
     public static readonly DependencyProperty AutomationIdProperty =
-       DependencyProperty.Register(nameof(AutomationId), typeof(string), typeof(PieChartLegendItemUsrCtrl), new PropertyMetadata(string.Empty));
+       DependencyProperty.Register(nameof(AutomationId), typeof(string), typeof(SliderControl), new PropertyMetadata(string.Empty));
 
 
     private Compositor _compositor;
