@@ -215,7 +215,7 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 			_resourceFetcher.Fetch(ResourceKeys.TemperatureUnitCelsius) : 
 			_resourceFetcher.Fetch(ResourceKeys.TemperatureUnitFahrenheit);
 		tempControl.TempUnit.Text = resource;
-		tempControl.Scale.DrawScale(0);
+		tempControl.Scale?.DrawScale(0);
 	}
 	private void TemperatureControl_Unloaded(object sender, RoutedEventArgs e)
 	{
