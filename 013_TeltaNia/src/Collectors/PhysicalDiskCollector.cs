@@ -68,6 +68,10 @@ namespace TeltaNia.Collectors
             // PNPDeviceID match as a substring.
             var controllerDevice = Win32ScsiControllerDevice.GetAllControllersDevices()
                 .FirstOrDefault(x => x.Dependent.Replace(@"\\", @"\").Contains(pnpDeviceId));
+            if (controllerDevice == null)
+            {
+                return new StorageControllerDto() { ControllerName = string.Empty };
+            }
             var controller = Win32ScsiController.GetAllControllers()
                 .FirstOrDefault(x => controllerDevice.Antecedent.Replace(@"\\", @"\").Contains(x.PNPDeviceID));
             // The driver version comes from the signed driver whose DeviceID equals the
@@ -126,21 +130,21 @@ namespace TeltaNia.Collectors
 
         private HMC_STATUS GetHmcStatus(Win32DiskDrive disk)
         {
-            using (var scsiDevice = new ScsiDevice(DICTIONARY_CONTROLLER_TYPE.DICTIONARY_CONTROLLER_TYPE_SCSI, Convert.ToInt32(disk.ScsiPort)))
+            // Any exception here is reported as HMC_STATUS_UNKNOWN.
+            try
             {
-                // Any exception here is reported as HMC_STATUS_UNKNOWN.
-                try
+                using (var scsiDevice = new ScsiDevice(DICTIONARY_CONTROLLER_TYPE.DICTIONARY_CONTROLLER_TYPE_SCSI, Convert.ToInt32(disk.ScsiPort)))
                 {
                     var hmcStatusParams = new NvmePassThroughHmcGetStatus(new ScsiAddress((byte)disk.ScsiPort.Value, 0, 0, 0));
                     scsiDevice.SendIoctl(hmcStatusParams, false, true);
 
                     return hmcStatusParams.OutBuffer.HmcStatus.Status;
                 }
-                catch
-                {
-                    // HMC_STATUS_UNKNOWN, probably scsiport cannot be fetch.
-                    return HMC_STATUS.HMC_STATUS_UNKNOWN;
-                }
+            }
+            catch
+            {
+                // HMC_STATUS_UNKNOWN, probably scsiport cannot be fetch.
+                return HMC_STATUS.HMC_STATUS_UNKNOWN;
             }
         }
     }
