@@ -94,7 +94,16 @@ public class AppInstaller : IAppInstaller
         // First() throws if no installed package has exactly this name and version.
         string familyName = packageManager.FindPackages().Where((x) => x.Id.Name.Equals(packageName) && x.Id.Version.Equals(packageVersion)).First().Id
             .FamilyName;
-        DeploymentResult results = packageManager.ProvisionPackageForAllUsersAsync(familyName).GetResults();
+        IAsyncOperationWithProgress<DeploymentResult, DeploymentProgress> provisionOperation = packageManager.ProvisionPackageForAllUsersAsync(familyName);
+        using (ManualResetEvent provisionCompletedEvent = new ManualResetEvent(initialState: false))
+        {
+            provisionOperation.Completed = delegate
+            {
+                provisionCompletedEvent.Set();
+            };
+            provisionCompletedEvent.WaitOne();
+        }
+        DeploymentResult results = provisionOperation.GetResults();
         // A null ExtendedErrorCode is treated as success.
         if (results.ExtendedErrorCode != null)
         {
