@@ -5,18 +5,6 @@ using System.Runtime.InteropServices;
 
 namespace SetupCore.Dism;
 
-public enum DismImageIdentifier
-{
-    ImageIndex = 0,
-    DismImageName = 1
-}
-
-public enum DismMountMode
-{
-    DismReadWrite = 0,
-    DismReadOnly = 1
-}
-
 /// <summary>
 /// P/Invoke wrapper over dismapi.dll. Every status result goes through HandleResult, which throws
 /// DismException on anything but S_OK.
