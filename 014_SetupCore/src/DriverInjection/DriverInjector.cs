@@ -108,6 +108,7 @@ public class DriverInjector : IDriverInjector
         // Sized by the partition count only; the count is raised before the first Get() when the
         // system-drive image exists.
         var cumulatedProgress = new CumulatedProgress(cumulatedPartitionsCount, (p) => progress.Report(p));
+        var reachedPartitionsCount = 0;
 
         try
         {
@@ -134,6 +135,7 @@ public class DriverInjector : IDriverInjector
 
             foreach (var partition in partitionsWithImage)
             {
+                reachedPartitionsCount++;
                 using (partition)
                 {
                     _logger.Info("Injection initiated to partition: " + partition.DiskId);
@@ -148,7 +150,17 @@ public class DriverInjector : IDriverInjector
         }
         finally
         {
-            _dismApi.Unload();
+            try
+            {
+                foreach (var partition in partitionsWithImage.Skip(reachedPartitionsCount))
+                {
+                    partition.Dispose();
+                }
+            }
+            finally
+            {
+                _dismApi.Unload();
+            }
         }
     }
 
