@@ -57,7 +57,7 @@ namespace SetupCore.Hardware
         
         /// <summary>
         /// Null or empty IDs return an empty list without enumerating devices. Intersect uses
-        /// default string equality, so matching is exact and case-sensitive.
+        /// ordinal case-insensitive equality, as hardware IDs are case-insensitive.
         /// </summary>
         public async Task<IEnumerable<IDevice>> GetMatchedDevicesAsync(IEnumerable<string> deviceIds)
         {
@@ -76,8 +76,8 @@ namespace SetupCore.Hardware
                 {
                     // A null ID array counts as no match; the "== true" turns the null from "?."
                     // into false.
-                    var hasMatchedHardwareId = device.HardwareIds?.Intersect(deviceIds)?.Any() == true;
-                    var hasMatchedCompatibleId = device.CompatibleIds?.Intersect(deviceIds)?.Any() == true;
+                    var hasMatchedHardwareId = device.HardwareIds?.Intersect(deviceIds, StringComparer.OrdinalIgnoreCase)?.Any() == true;
+                    var hasMatchedCompatibleId = device.CompatibleIds?.Intersect(deviceIds, StringComparer.OrdinalIgnoreCase)?.Any() == true;
 
                     if (!hasMatchedHardwareId && !hasMatchedCompatibleId)
                     {
@@ -107,8 +107,8 @@ namespace SetupCore.Hardware
 
             foreach (var device in devices)
             {
-                var hasMatchedHardwareId = device.HardwareIds?.Intersect(deviceIds)?.Any() == true;
-                var hasMatchedCompatibleId = device.CompatibleIds?.Intersect(deviceIds)?.Any() == true;
+                var hasMatchedHardwareId = device.HardwareIds?.Intersect(deviceIds, StringComparer.OrdinalIgnoreCase)?.Any() == true;
+                var hasMatchedCompatibleId = device.CompatibleIds?.Intersect(deviceIds, StringComparer.OrdinalIgnoreCase)?.Any() == true;
 
                 if (!hasMatchedHardwareId && !hasMatchedCompatibleId)
                 {
