@@ -68,7 +68,7 @@ namespace SetupCore.Uefi
 
         private IEnumerable<ushort> GetBootNumbers()
         {
-            IntPtr pointerToBootOrder = Marshal.AllocHGlobal(NativeMethods.MaxBootNumbers);
+            IntPtr pointerToBootOrder = Marshal.AllocHGlobal(Marshal.SizeOf<NativeMethods.BootNumbers>());
 
             try
             {
