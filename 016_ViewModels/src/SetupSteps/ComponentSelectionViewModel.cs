@@ -96,6 +96,7 @@ namespace ViewModels.SetupSteps
                     // With both components unchecked, Next is disabled.
                     IsNextEnabled = _isUIInstallationChecked || _isDriverInstallationChecked;
                     OnPropertyChanged(nameof(IsUiInstallationChecked));
+                    OnPropertyChanged(nameof(ShowWarningsStackPanel));
                 }
             }
         }
@@ -134,6 +135,7 @@ namespace ViewModels.SetupSteps
                     OnPropertyChanged(nameof(IsDriverInstallationChecked));
                     OnPropertyChanged(nameof(ShowWarningDriverNotSelectedNotPresent));
                     OnPropertyChanged(nameof(ShowWarningDriverNotSelectedPresent));
+                    OnPropertyChanged(nameof(ShowWarningsStackPanel));
                 }
             }
         }
