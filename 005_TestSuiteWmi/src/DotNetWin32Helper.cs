@@ -108,7 +108,7 @@ namespace TestSuite.Wmi
                         new Win32Bios()
                         {
                             Name = (string)GetPropertyOrDefault(biosObject, "Name", null)
-                        });
+                        }).ToList();
             }
         }
     };
@@ -345,7 +345,7 @@ namespace TestSuite.Wmi
                                    TracksPerCylinder = (uint?)GetPropertyOrDefault(diskObject, "TracksPerCylinder", null),
                                    PNPDeviceID = (string)GetPropertyOrDefault(diskObject, "PNPDeviceID", null),
                                    _partitions = Win32DiskPartition.GetPartitionsOfPhysicalDisk(diskObject)
-                               });
+                               }).ToList();
 
                 return result;
             }
@@ -367,7 +367,7 @@ namespace TestSuite.Wmi
                                {
                                    WmiPath = diskObject.Path.Path,
                                    SerialNumber = (string)GetPropertyOrDefault(diskObject, "SerialNumber", null)
-                               });
+                               }).ToList();
             }
         }
 
@@ -526,7 +526,7 @@ namespace TestSuite.Wmi
                                    DriverName = "storahci",
                                    Manufacturer = (string)GetPropertyOrDefault(controllerObj, "Manufacturer", null),
                                    Caption = (string)GetPropertyOrDefault(controllerObj, "Caption", null)
-                               });
+                               }).ToList();
             }
         }
     }
@@ -554,7 +554,7 @@ namespace TestSuite.Wmi
                                {
                                    Antecedent = (string)GetPropertyOrDefault(controllerObj, "Antecedent", null),
                                    Dependent = (string)GetPropertyOrDefault(controllerObj, "Dependent", null)
-                               });
+                               }).ToList();
             }
         }
     }
@@ -867,7 +867,7 @@ namespace TestSuite.Wmi
                                    DeviceID = (string)GetPropertyOrDefault(softwareDevice, "DeviceID", null),
                                    HardwareID = (string[])GetPropertyOrDefault(softwareDevice, "HardwareID", null),
                                    Name = (string)GetPropertyOrDefault(softwareDevice, "Name", null)
-                               });
+                               }).ToList();
 
                 return result;
             }
