@@ -24,9 +24,9 @@ public abstract partial class ChartControl : UserControl, INotifyPropertyChanged
     public static readonly DependencyProperty ChartHeightProperty = DependencyProperty.Register("ChartHeight", typeof(int), typeof(ChartControl), new PropertyMetadata(0));
     public static readonly DependencyProperty ChartXCountProperty = DependencyProperty.Register("ChartXCount", typeof(int), typeof(ChartControl), new PropertyMetadata(0));
     public static readonly DependencyProperty ChartScaleFactorProperty = DependencyProperty.Register("ChartScaleFactor", typeof(double), typeof(ChartControl), new PropertyMetadata(0));
-    public static readonly DependencyProperty UpdateIntervalProperty = DependencyProperty.Register("UpdateInterval", typeof(int), typeof(ChartControl), new PropertyMetadata(null));
-    public static readonly DependencyProperty ShadowBlurRadiusProperty = DependencyProperty.Register("ShadowBlurRadius", typeof(double), typeof(ChartControl), new PropertyMetadata(null));
-    public static readonly DependencyProperty ShadowOpacityProperty = DependencyProperty.Register("ShadowOpacity", typeof(double), typeof(ChartControl), new PropertyMetadata(null));
+    public static readonly DependencyProperty UpdateIntervalProperty = DependencyProperty.Register("UpdateInterval", typeof(int), typeof(ChartControl), new PropertyMetadata(0));
+    public static readonly DependencyProperty ShadowBlurRadiusProperty = DependencyProperty.Register("ShadowBlurRadius", typeof(double), typeof(ChartControl), new PropertyMetadata(0d));
+    public static readonly DependencyProperty ShadowOpacityProperty = DependencyProperty.Register("ShadowOpacity", typeof(double), typeof(ChartControl), new PropertyMetadata(0d));
     public static readonly DependencyProperty ChartYUnitProperty = DependencyProperty.Register("ChartYUnit", typeof(string), typeof(ChartControl), new PropertyMetadata(null, DpCallBack));
     public static readonly DependencyProperty ChartXUnitProperty = DependencyProperty.Register("ChartXUnit", typeof(string), typeof(ChartControl), new PropertyMetadata(null));
 

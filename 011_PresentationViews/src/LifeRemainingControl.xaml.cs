@@ -28,11 +28,11 @@ public sealed partial class LifeRemainingControl
 
     public static readonly DependencyProperty DeviceIdProperty =
         DependencyProperty.Register("DeviceId", typeof(uint), typeof(LifeRemainingControl),
-            new PropertyMetadata(null));
+            new PropertyMetadata(0u));
 
     public static readonly DependencyProperty LifeRemainingProperty =
         DependencyProperty.Register("LifeRemainingValue", typeof(int), typeof(LifeRemainingControl),
-            new PropertyMetadata(null, LifeRemainingCallBack));
+            new PropertyMetadata(0, LifeRemainingCallBack));
 
     public LifeRemainingControl()
     {

@@ -249,6 +249,6 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 			nameof(UpdateInterval),
 			typeof(int),
 			typeof(TemperatureControl),
-			new PropertyMetadata(null));
+			new PropertyMetadata(0));
 	#endregion
 }
