@@ -188,23 +188,23 @@ public class CimHelper : ICimHelper, IDisposable
 
     public void RestartSystem()
     {
-        int num = 2;
-        int num2 = 6;
+        int reasonCode = 2;
+        int flags = 6;
         CimMethodParametersCollection cimMethodParametersCollection = new CimMethodParametersCollection();
         // The Timeout is 5 seconds before the restart.
         cimMethodParametersCollection.Add(CimMethodParameter.Create("Timeout", 5, CimType.UInt32, CimFlags.In));
         cimMethodParametersCollection.Add(CimMethodParameter.Create("Comment", "", CimType.String, CimFlags.In));
-        cimMethodParametersCollection.Add(CimMethodParameter.Create("ReasonCode", num, CimType.UInt32, CimFlags.In));
-        cimMethodParametersCollection.Add(CimMethodParameter.Create("Flags", num2, CimType.SInt32, CimFlags.In));
+        cimMethodParametersCollection.Add(CimMethodParameter.Create("ReasonCode", reasonCode, CimType.UInt32, CimFlags.In));
+        cimMethodParametersCollection.Add(CimMethodParameter.Create("Flags", flags, CimType.SInt32, CimFlags.In));
         CimMethodParametersCollection parameters = cimMethodParametersCollection;
         IEnumerable<CimInstance> instances = CimSession.EnumerateInstances(Cimv2Namespace, OsClassName);
         // First() takes the operating system instance and throws InvalidOperationException if none
         // is enumerated.
-        int num3 = Convert.ToInt32(CimSession.InvokeMethod(instances.First(), RebootMethodName, parameters).ReturnValue.Value);
-        if (num3 != 0)
+        int returnValue = Convert.ToInt32(CimSession.InvokeMethod(instances.First(), RebootMethodName, parameters).ReturnValue.Value);
+        if (returnValue != 0)
         {
             // The failure code is logged in hexadecimal.
-            throw new SetupException(InternalErrorCode.CimHelper_RestartFailed, $"Invoking restart failed with code {num3:X}");
+            throw new SetupException(InternalErrorCode.CimHelper_RestartFailed, $"Invoking restart failed with code {returnValue:X}");
         }
     }
 
