@@ -101,9 +101,9 @@ public class CimHelper : ICimHelper, IDisposable
         // This is set to true only when this call assigned the letter. The caller is then expected
         // to undo it with RemoveDriveLetter.
         driveLetterToRemove = false;
-        char propertyValueAs = partition.CimInstanceProperties.GetPropertyValueAs<char>(DriveLetterPropertyName);
+        char driveLetter = partition.CimInstanceProperties.GetPropertyValueAs<char>(DriveLetterPropertyName);
         // A '\0' DriveLetter means the partition currently has no letter.
-        if (propertyValueAs == '\0')
+        if (driveLetter == '\0')
         {
             if (AssignDriveLetter(partition))
             {
@@ -111,9 +111,9 @@ public class CimHelper : ICimHelper, IDisposable
             }
             // The passed instance still holds the old DriveLetter, so the partition is read again
             // to see the new letter. The result can still be '\0' if assignment failed.
-            propertyValueAs = CimSession.GetInstance(StorageNamespace, partition).CimInstanceProperties.GetPropertyValueAs<char>(DriveLetterPropertyName);
+            driveLetter = CimSession.GetInstance(StorageNamespace, partition).CimInstanceProperties.GetPropertyValueAs<char>(DriveLetterPropertyName);
         }
-        return propertyValueAs;
+        return driveLetter;
     }
 
     public bool AssignDriveLetter(CimInstance partition)
@@ -150,14 +150,14 @@ public class CimHelper : ICimHelper, IDisposable
     /// </summary>
     public bool SetPartitionsNoDefaultDriveLetter(CimInstance partition, bool newValue)
     {
-        bool propertyValueAs = partition.CimInstanceProperties.GetPropertyValueAs<bool>("IsHidden");
-        bool propertyValueAs2 = partition.CimInstanceProperties.GetPropertyValueAs<bool>("IsReadOnly");
-        bool propertyValueAs3 = partition.CimInstanceProperties.GetPropertyValueAs<bool>("IsActive");
+        bool isHidden = partition.CimInstanceProperties.GetPropertyValueAs<bool>("IsHidden");
+        bool isReadOnly = partition.CimInstanceProperties.GetPropertyValueAs<bool>("IsReadOnly");
+        bool isActive = partition.CimInstanceProperties.GetPropertyValueAs<bool>("IsActive");
         CimMethodParametersCollection cimMethodParametersCollection = new CimMethodParametersCollection();
-        cimMethodParametersCollection.Add(CimMethodParameter.Create("IsReadOnly", propertyValueAs2, CimType.Boolean, CimFlags.In));
+        cimMethodParametersCollection.Add(CimMethodParameter.Create("IsReadOnly", isReadOnly, CimType.Boolean, CimFlags.In));
         cimMethodParametersCollection.Add(CimMethodParameter.Create("NoDefaultDriveLetter", newValue, CimType.Boolean, CimFlags.In));
-        cimMethodParametersCollection.Add(CimMethodParameter.Create("IsActive", propertyValueAs3, CimType.Boolean, CimFlags.In));
-        cimMethodParametersCollection.Add(CimMethodParameter.Create("IsHidden", !propertyValueAs, CimType.Boolean, CimFlags.In));
+        cimMethodParametersCollection.Add(CimMethodParameter.Create("IsActive", isActive, CimType.Boolean, CimFlags.In));
+        cimMethodParametersCollection.Add(CimMethodParameter.Create("IsHidden", !isHidden, CimType.Boolean, CimFlags.In));
         CimMethodParametersCollection parameters = cimMethodParametersCollection;
         CimMethodResult cimMethodResult = CimSession.InvokeMethod(partition, "SetAttributes", parameters);
         if (cimMethodResult == null || cimMethodResult.ReturnValue == null || cimMethodResult.ReturnValue.Value == null)
@@ -169,10 +169,10 @@ public class CimHelper : ICimHelper, IDisposable
             return false;
         }
         CimMethodParametersCollection cimMethodParametersCollection2 = new CimMethodParametersCollection();
-        cimMethodParametersCollection2.Add(CimMethodParameter.Create("IsReadOnly", propertyValueAs2, CimType.Boolean, CimFlags.In));
+        cimMethodParametersCollection2.Add(CimMethodParameter.Create("IsReadOnly", isReadOnly, CimType.Boolean, CimFlags.In));
         cimMethodParametersCollection2.Add(CimMethodParameter.Create("NoDefaultDriveLetter", newValue, CimType.Boolean, CimFlags.In));
-        cimMethodParametersCollection2.Add(CimMethodParameter.Create("IsActive", propertyValueAs3, CimType.Boolean, CimFlags.In));
-        cimMethodParametersCollection2.Add(CimMethodParameter.Create("IsHidden", propertyValueAs, CimType.Boolean, CimFlags.In));
+        cimMethodParametersCollection2.Add(CimMethodParameter.Create("IsActive", isActive, CimType.Boolean, CimFlags.In));
+        cimMethodParametersCollection2.Add(CimMethodParameter.Create("IsHidden", isHidden, CimType.Boolean, CimFlags.In));
         CimMethodParametersCollection parameters2 = cimMethodParametersCollection2;
         CimMethodResult cimMethodResult2 = CimSession.InvokeMethod(partition, "SetAttributes", parameters2);
         if (cimMethodResult2 == null || cimMethodResult2.ReturnValue == null || cimMethodResult2.ReturnValue.Value == null)
@@ -212,7 +212,7 @@ public class CimHelper : ICimHelper, IDisposable
     {
         // There are up to 3 attempts. Only CimException is retried. The 5-second sleep also
         // follows the last failure, so about 15 seconds pass before the SetupException.
-        for (int num = 3; num > 0; num--)
+        for (int attemptsLeft = 3; attemptsLeft > 0; attemptsLeft--)
         {
             try
             {
