@@ -120,9 +120,8 @@ public class CimHelper : ICimHelper, IDisposable
     {
         CimMethodParametersCollection cimMethodParametersCollection = new CimMethodParametersCollection();
         cimMethodParametersCollection.Add(CimMethodParameter.Create("AssignDriveLetter", true, CimType.Boolean, CimFlags.In));
-        CimMethodParametersCollection parameters = cimMethodParametersCollection;
         // A return value of 0 means success. Any other code gives false.
-        if (Convert.ToInt32(CimSession.InvokeMethod(partition, "AddAccessPath", parameters).ReturnValue.Value) == 0)
+        if (Convert.ToInt32(CimSession.InvokeMethod(partition, "AddAccessPath", cimMethodParametersCollection).ReturnValue.Value) == 0)
         {
             return true;
         }
@@ -134,8 +133,7 @@ public class CimHelper : ICimHelper, IDisposable
         CimMethodParametersCollection cimMethodParametersCollection = new CimMethodParametersCollection();
         // The access path has the form "E:" for letter E.
         cimMethodParametersCollection.Add(CimMethodParameter.Create("AccessPath", $"{driveLetter}:", CimType.String, CimFlags.In));
-        CimMethodParametersCollection parameters = cimMethodParametersCollection;
-        if (Convert.ToInt32(CimSession.InvokeMethod(partition, "RemoveAccessPath", parameters).ReturnValue.Value) == 0)
+        if (Convert.ToInt32(CimSession.InvokeMethod(partition, "RemoveAccessPath", cimMethodParametersCollection).ReturnValue.Value) == 0)
         {
             return true;
         }
@@ -158,8 +156,7 @@ public class CimHelper : ICimHelper, IDisposable
         cimMethodParametersCollection.Add(CimMethodParameter.Create("NoDefaultDriveLetter", newValue, CimType.Boolean, CimFlags.In));
         cimMethodParametersCollection.Add(CimMethodParameter.Create("IsActive", isActive, CimType.Boolean, CimFlags.In));
         cimMethodParametersCollection.Add(CimMethodParameter.Create("IsHidden", !isHidden, CimType.Boolean, CimFlags.In));
-        CimMethodParametersCollection parameters = cimMethodParametersCollection;
-        CimMethodResult cimMethodResult = CimSession.InvokeMethod(partition, "SetAttributes", parameters);
+        CimMethodResult cimMethodResult = CimSession.InvokeMethod(partition, "SetAttributes", cimMethodParametersCollection);
         if (cimMethodResult == null || cimMethodResult.ReturnValue == null || cimMethodResult.ReturnValue.Value == null)
         {
             return false;
@@ -173,8 +170,7 @@ public class CimHelper : ICimHelper, IDisposable
         cimMethodParametersCollection2.Add(CimMethodParameter.Create("NoDefaultDriveLetter", newValue, CimType.Boolean, CimFlags.In));
         cimMethodParametersCollection2.Add(CimMethodParameter.Create("IsActive", isActive, CimType.Boolean, CimFlags.In));
         cimMethodParametersCollection2.Add(CimMethodParameter.Create("IsHidden", isHidden, CimType.Boolean, CimFlags.In));
-        CimMethodParametersCollection parameters2 = cimMethodParametersCollection2;
-        CimMethodResult cimMethodResult2 = CimSession.InvokeMethod(partition, "SetAttributes", parameters2);
+        CimMethodResult cimMethodResult2 = CimSession.InvokeMethod(partition, "SetAttributes", cimMethodParametersCollection2);
         if (cimMethodResult2 == null || cimMethodResult2.ReturnValue == null || cimMethodResult2.ReturnValue.Value == null)
         {
             return false;
@@ -196,11 +192,10 @@ public class CimHelper : ICimHelper, IDisposable
         cimMethodParametersCollection.Add(CimMethodParameter.Create("Comment", "", CimType.String, CimFlags.In));
         cimMethodParametersCollection.Add(CimMethodParameter.Create("ReasonCode", reasonCode, CimType.UInt32, CimFlags.In));
         cimMethodParametersCollection.Add(CimMethodParameter.Create("Flags", flags, CimType.SInt32, CimFlags.In));
-        CimMethodParametersCollection parameters = cimMethodParametersCollection;
         IEnumerable<CimInstance> instances = CimSession.EnumerateInstances(Cimv2Namespace, OsClassName);
         // First() takes the operating system instance and throws InvalidOperationException if none
         // is enumerated.
-        int returnValue = Convert.ToInt32(CimSession.InvokeMethod(instances.First(), RebootMethodName, parameters).ReturnValue.Value);
+        int returnValue = Convert.ToInt32(CimSession.InvokeMethod(instances.First(), RebootMethodName, cimMethodParametersCollection).ReturnValue.Value);
         if (returnValue != 0)
         {
             // The failure code is logged in hexadecimal.
