@@ -59,7 +59,7 @@ namespace SetupCore
             return (int) (value * ((maxVal - minVal) / 100d) + minVal);
         }
 
-        private void OnProgressChanged(object obj, int value)
+        private void OnProgressChanged(object sender, int value)
         {
             _handler.Invoke(value);
         }
