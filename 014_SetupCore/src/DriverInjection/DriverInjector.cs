@@ -286,8 +286,7 @@ public class DriverInjector : IDriverInjector
         {
             DismProgressCallback callback = (current, total, userData) =>
             {
-                int perc = (int)(((double)current / total) * 100);
-                progress.Report(perc);
+                progress.Report((int)(((double)current / total) * 100));
             };
 
             await Task.Run(() =>
