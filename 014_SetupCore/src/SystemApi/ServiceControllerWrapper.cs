@@ -14,8 +14,7 @@ namespace SetupCore.SystemApi
             var result = new List<IService>();
             foreach (var service in services)
             {
-                IService serv = new Service(service.ServiceName, service.Status);
-                result.Add(serv);
+                result.Add(new Service(service.ServiceName, service.Status));
             }
             return result;
         }
