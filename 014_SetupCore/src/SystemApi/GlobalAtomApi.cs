@@ -41,7 +41,7 @@ namespace SetupCore.SystemApi
                 int lastWin32Error = Marshal.GetLastWin32Error();
                 //File not found - is not error in this method it mean, that atom is not set
                 //https://learn.microsoft.com/en-gb/windows/win32/debug/system-error-codes--0-499-
-                if (lastWin32Error == 2)
+                if (lastWin32Error == (int)WindowsError.FILE_NOT_FOUND)
                 {
                     _logger.Info("Global atom not found " + name);
                     return null;
