@@ -171,8 +171,8 @@ internal partial class DismApiNative
     public void UnmountImage(string mountPath, bool commitChanges, DismProgressCallback? progressCallback)
     {
         // Flag 0 commits changes and 1 discards them.
-        uint status = commitChanges ? 0U : 1U;
+        uint flags = commitChanges ? (uint)DismCommitImageFlag.Commit : (uint)DismCommitImageFlag.Discard;
 
-        HandleResult(DismUnmountImage(mountPath, status, IntPtr.Zero, progressCallback, IntPtr.Zero));
+        HandleResult(DismUnmountImage(mountPath, flags, IntPtr.Zero, progressCallback, IntPtr.Zero));
     }
 }
