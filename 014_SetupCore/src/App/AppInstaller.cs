@@ -65,20 +65,20 @@ public class AppInstaller : IAppInstaller
     public List<string> GetOldToolkitAppsExcluding(string excludedAppPackageFamiliyName)
     {
         _logger.Info("Checking if old UI apps exist on the platform.");
-        List<string> list = new List<string>();
+        List<string> oldAppFullNames = new List<string>();
         // Contains is a case-sensitive substring match. The excluded family name must match
         // exactly.
-        foreach (Package item in from x in packageManager.FindPackages()
+        foreach (Package package in from x in packageManager.FindPackages()
                                  where x.Id.FamilyName.Contains(toolkitPartName)
                                  select x)
         {
-            if (!item.Id.FamilyName.Equals(excludedAppPackageFamiliyName))
+            if (!package.Id.FamilyName.Equals(excludedAppPackageFamiliyName))
             {
                 // Full names are collected so each entry can be passed to UninstallAppAsync.
-                list.Add(item.Id.FullName);
+                oldAppFullNames.Add(package.Id.FullName);
             }
         }
-        return list;
+        return oldAppFullNames;
     }
 
     private bool ProvisionPackageForAllUsers(string packageName, Version version)
