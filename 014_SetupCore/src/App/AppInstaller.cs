@@ -185,10 +185,10 @@ public class AppInstaller : IAppInstaller
     private bool UninstallOldApp(string packageFullName)
     {
         _logger.Info("Found old UI app: " + packageFullName + ". Removing...");
-        return RemovePackageAsync(packageFullName);
+        return RemovePackage(packageFullName);
     }
 
-    private bool RemovePackageAsync(string packageFullName)
+    private bool RemovePackage(string packageFullName)
     {
         // RemoveForAllUsers removes the package for every user, not just the current one.
         IAsyncOperationWithProgress<DeploymentResult, DeploymentProgress> asyncOperationWithProgress = packageManager.RemovePackageAsync(packageFullName, RemovalOptions.RemoveForAllUsers);
