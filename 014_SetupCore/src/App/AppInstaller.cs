@@ -141,7 +141,6 @@ public class AppInstaller : IAppInstaller
     {
         Uri packageUri = new Uri(msixPath);
         AddPackageOptions options = new AddPackageOptions();
-        new List<Uri>();
         operationWithProgress = packageManager.AddPackageByUriAsync(packageUri, options);
         using (ManualResetEvent operationCompletedEvent = new ManualResetEvent(initialState: false))
         {
