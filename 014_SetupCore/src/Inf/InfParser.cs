@@ -162,14 +162,14 @@ namespace SetupCore.Inf
             string sectionName)
         {
             // Required-section form. A missing section throws InfParserSectionNotFound.
-            if (!TryGetSection(infSections, sectionName, out var functionReturnValue))
+            if (!TryGetSection(infSections, sectionName, out var sectionLines))
             {
                 throw new InfParserException(
                     InternalErrorCode.InfParser_SectionNotFound,
                     $@"Section {sectionName} not found");
             }
 
-            return functionReturnValue;
+            return sectionLines;
         }
 
         private bool TryGetSection(
