@@ -131,7 +131,6 @@ namespace SetupCore.Inf
             var driverVersion = ParseDriverVersion(driverVerLine);
             var driverDate = ParseDriverDate(driverVerLine);
             var className = ParseClassName(versionSectionLines);
-            var path = filePath;
 
             return new InfDocument(
                 deviceIds,
@@ -139,7 +138,7 @@ namespace SetupCore.Inf
                 driverDate,
                 className,
                 ParseExtensionId(versionSectionLines),
-                path,
+                filePath,
                 driverFiles,
                 ParseCatFile(versionSectionLines, infDirectory),
                 targetVersion);
@@ -215,8 +214,7 @@ namespace SetupCore.Inf
                 var match = Regex.Match(line, DeviceIdPattern, RegexOptions.Singleline);
                 if (match.Success)
                 {
-                    var g = match.Groups[1];
-                    result.Add(g.Value);
+                    result.Add(match.Groups[1].Value);
                 }
             }
 
@@ -239,9 +237,7 @@ namespace SetupCore.Inf
                 try
                 {
                     // Any ParseExact failure is wrapped as InfParserDriverVersionDateParseFailed.
-                    var driverDate = DateTime.ParseExact(match.Groups[1].Value, DateFormat, System.Globalization.CultureInfo.InvariantCulture);
-
-                    return driverDate;
+                    return DateTime.ParseExact(match.Groups[1].Value, DateFormat, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch (Exception ex)
                 {
@@ -274,9 +270,7 @@ namespace SetupCore.Inf
             {
                 try
                 {
-                    var version = Version.Parse(match.Groups[2].Value);
-
-                    return version;
+                    return Version.Parse(match.Groups[2].Value);
                 }
                 catch (Exception ex)
                 {
