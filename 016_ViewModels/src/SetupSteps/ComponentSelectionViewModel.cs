@@ -29,7 +29,7 @@ namespace ViewModels.SetupSteps
         private readonly ISetupModel _setupModel;
         private readonly IWizardRouter _router;
         private readonly IPlatformConfiguration _platformConfiguration;
-        private readonly IInfRepository _infDocument;
+        private readonly IInfRepository _infRepository;
         private readonly IInfChecker _infChecker;
 
 
@@ -48,13 +48,13 @@ namespace ViewModels.SetupSteps
 
         #region Constructors
 
-        public ComponentSelectionViewModel(ISetupModel setupModel, IPlatformConfiguration platformConfiguration, IConfig config, IWizardRouter router, IInfRepository infDocument, IInfChecker infChecker)
+        public ComponentSelectionViewModel(ISetupModel setupModel, IPlatformConfiguration platformConfiguration, IConfig config, IWizardRouter router, IInfRepository infRepository, IInfChecker infChecker)
         {
             _config = config;
             _setupModel = setupModel;
             _router = router;
             _platformConfiguration = platformConfiguration;
-            _infDocument = infDocument;
+            _infRepository = infRepository;
             _infChecker = infChecker;
 
             // The driver is preselected only when a compatible device was found. The presence flag
@@ -102,7 +102,7 @@ namespace ViewModels.SetupSteps
         }
 
         public async Task<bool> UnsupportedByInfLanberoDriveExists() =>
-                        await _infChecker.UnsupportedByInfLanberoDriveExists(_infDocument.NvmeMpDocument);
+                        await _infChecker.UnsupportedByInfLanberoDriveExists(_infRepository.NvmeMpDocument);
 
         /// <summary>
         /// Warns that the driver was chosen although no compatible device was found.

@@ -20,7 +20,7 @@ namespace ViewModels.SetupSteps
         private readonly IConfig _config;
         private readonly IWizardRouter _router;
         private readonly ISetupModel _setupModel;
-        private readonly IInfRepository _infDocument;
+        private readonly IInfRepository _infRepository;
         private readonly IInfChecker _infChecker;
 
         public TelemetryViewModel(ISetupModel setupModel, IConfig config, IWizardRouter router, ITelemetryLicenseLoader licenseLoader, IInfRepository infRepository, IInfChecker infChecker)
@@ -29,7 +29,7 @@ namespace ViewModels.SetupSteps
             _setupModel = setupModel;
             _router = router;
             TelemetryLicenseContent = licenseLoader.TelemetryLicenseContent;
-            _infDocument = infRepository;
+            _infRepository = infRepository;
             _infChecker =infChecker;
 
             NextCommand = new RelayCommand(Next, () => IsNextEnabled);
@@ -115,6 +115,6 @@ namespace ViewModels.SetupSteps
         /// Evaluated fresh on every call against the NvmeMp INF document, with no cached result.
         /// </summary>
         public  async Task<bool> UnsupportedByInfLanberoDriveExists() =>
-                await _infChecker.UnsupportedByInfLanberoDriveExists(_infDocument.NvmeMpDocument);
+                await _infChecker.UnsupportedByInfLanberoDriveExists(_infRepository.NvmeMpDocument);
     }
 }
