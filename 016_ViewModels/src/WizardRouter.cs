@@ -62,8 +62,7 @@ namespace ViewModels
         /// </summary>
         public void MoveToErrorStep(Exception ex)
         {
-            ISetupStepViewModel stepViewModel = _stepsFactory.CreateSetupFailedViewModel(ex, _closeAction);
-            _switchToView(stepViewModel);
+            _switchToView(_stepsFactory.CreateSetupFailedViewModel(ex, _closeAction));
         }
 
         /// <summary>
@@ -145,8 +144,7 @@ namespace ViewModels
         
         private void MoveToErrorStep(IEnumerable<InternalErrorCode> codes)
         {
-            ISetupStepViewModel stepViewModel = _stepsFactory.CreateSetupFailedViewModel(codes, _closeAction);
-            _switchToView(stepViewModel);
+            _switchToView(_stepsFactory.CreateSetupFailedViewModel(codes, _closeAction));
         }
     }
 }
