@@ -103,8 +103,8 @@ namespace ViewModels
                 var result = await setupTask;
                 if (result.IsSuccessful)
                 {
-                    IEnumerable<InternalErrorCode> errors = _errorCodesHandler.GetWarningCodesForUser(result.Errors);
-                    if (errors.IsEmpty())
+                    IEnumerable<InternalErrorCode> warnings = _errorCodesHandler.GetWarningCodesForUser(result.Errors);
+                    if (warnings.IsEmpty())
                     {
                         if (result.NeedReboot)
                         {
@@ -117,7 +117,7 @@ namespace ViewModels
                     }
                     else
                     {
-                        MoveToWarning(result.NeedReboot, errors);
+                        MoveToWarning(result.NeedReboot, warnings);
                     }
                 }
                 else
