@@ -79,16 +79,16 @@ namespace SetupLanbero.SetupProcedures
 
         public async Task<ISetupResult> UninstallOldApps(string packageFamilyName)
         {
-            var errors = new List<ISetupResult>();
+            var results = new List<ISetupResult>();
             foreach (var packageFullName in _appInstaller.GetOldToolkitAppsExcluding(packageFamilyName))
             {
                 _logger.Info($"Uninstalling {packageFullName}");
-                errors.Add(await _appInstaller.UninstallAppAsync(packageFullName)
+                results.Add(await _appInstaller.UninstallAppAsync(packageFullName)
                     ? SetupResult.Success()
                     : SetupResult.Warning(InternalErrorCode.Ui_UninstallationFailed));
             }
 
-            return SetupResult.Combine(errors);
+            return SetupResult.Combine(results);
         }
 
         public async Task<ISetupResult> ProvisionPackageForAllUsers(string packageName, Version version)
