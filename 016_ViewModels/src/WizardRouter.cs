@@ -62,8 +62,7 @@ namespace ViewModels
         /// </summary>
         public void MoveToErrorStep(Exception ex)
         {
-            ISetupStepViewModel stepViewModel = _stepsFactory.CreateSetupFailedViewModel(ex, _closeAction);
-            _switchToView(stepViewModel);
+            _switchToView(_stepsFactory.CreateSetupFailedViewModel(ex, _closeAction));
         }
 
         /// <summary>
@@ -104,8 +103,8 @@ namespace ViewModels
                 var result = await setupTask;
                 if (result.IsSuccessful)
                 {
-                    IEnumerable<InternalErrorCode> errors = _errorCodesHandler.GetWarningCodesForUser(result.Errors);
-                    if (errors.IsEmpty())
+                    IEnumerable<InternalErrorCode> warnings = _errorCodesHandler.GetWarningCodesForUser(result.Errors);
+                    if (warnings.IsEmpty())
                     {
                         if (result.NeedReboot)
                         {
@@ -118,7 +117,7 @@ namespace ViewModels
                     }
                     else
                     {
-                        MoveToWarning(result.NeedReboot, errors);
+                        MoveToWarning(result.NeedReboot, warnings);
                     }
                 }
                 else
@@ -145,8 +144,7 @@ namespace ViewModels
         
         private void MoveToErrorStep(IEnumerable<InternalErrorCode> codes)
         {
-            ISetupStepViewModel stepViewModel = _stepsFactory.CreateSetupFailedViewModel(codes, _closeAction);
-            _switchToView(stepViewModel);
+            _switchToView(_stepsFactory.CreateSetupFailedViewModel(codes, _closeAction));
         }
     }
 }

@@ -65,20 +65,20 @@ public class AppInstaller : IAppInstaller
     public List<string> GetOldToolkitAppsExcluding(string excludedAppPackageFamiliyName)
     {
         _logger.Info("Checking if old UI apps exist on the platform.");
-        List<string> list = new List<string>();
+        List<string> oldAppFullNames = new List<string>();
         // Contains is a case-sensitive substring match. The excluded family name must match
         // exactly.
-        foreach (Package item in from x in packageManager.FindPackages()
+        foreach (Package package in from x in packageManager.FindPackages()
                                  where x.Id.FamilyName.Contains(toolkitPartName)
                                  select x)
         {
-            if (!item.Id.FamilyName.Equals(excludedAppPackageFamiliyName))
+            if (!package.Id.FamilyName.Equals(excludedAppPackageFamiliyName))
             {
                 // Full names are collected so each entry can be passed to UninstallAppAsync.
-                list.Add(item.Id.FullName);
+                oldAppFullNames.Add(package.Id.FullName);
             }
         }
-        return list;
+        return oldAppFullNames;
     }
 
     private bool ProvisionPackageForAllUsers(string packageName, Version version)
@@ -141,7 +141,6 @@ public class AppInstaller : IAppInstaller
     {
         Uri packageUri = new Uri(msixPath);
         AddPackageOptions options = new AddPackageOptions();
-        new List<Uri>();
         operationWithProgress = packageManager.AddPackageByUriAsync(packageUri, options);
         using (ManualResetEvent operationCompletedEvent = new ManualResetEvent(initialState: false))
         {
@@ -185,10 +184,10 @@ public class AppInstaller : IAppInstaller
     private bool UninstallOldApp(string packageFullName)
     {
         _logger.Info("Found old UI app: " + packageFullName + ". Removing...");
-        return RemovePackageAsync(packageFullName);
+        return RemovePackage(packageFullName);
     }
 
-    private bool RemovePackageAsync(string packageFullName)
+    private bool RemovePackage(string packageFullName)
     {
         // RemoveForAllUsers removes the package for every user, not just the current one.
         IAsyncOperationWithProgress<DeploymentResult, DeploymentProgress> asyncOperationWithProgress = packageManager.RemovePackageAsync(packageFullName, RemovalOptions.RemoveForAllUsers);

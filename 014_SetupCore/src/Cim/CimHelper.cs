@@ -101,9 +101,9 @@ public class CimHelper : ICimHelper, IDisposable
         // This is set to true only when this call assigned the letter. The caller is then expected
         // to undo it with RemoveDriveLetter.
         driveLetterToRemove = false;
-        char propertyValueAs = partition.CimInstanceProperties.GetPropertyValueAs<char>(DriveLetterPropertyName);
+        char driveLetter = partition.CimInstanceProperties.GetPropertyValueAs<char>(DriveLetterPropertyName);
         // A '\0' DriveLetter means the partition currently has no letter.
-        if (propertyValueAs == '\0')
+        if (driveLetter == '\0')
         {
             if (AssignDriveLetter(partition))
             {
@@ -111,18 +111,17 @@ public class CimHelper : ICimHelper, IDisposable
             }
             // The passed instance still holds the old DriveLetter, so the partition is read again
             // to see the new letter. The result can still be '\0' if assignment failed.
-            propertyValueAs = CimSession.GetInstance(StorageNamespace, partition).CimInstanceProperties.GetPropertyValueAs<char>(DriveLetterPropertyName);
+            driveLetter = CimSession.GetInstance(StorageNamespace, partition).CimInstanceProperties.GetPropertyValueAs<char>(DriveLetterPropertyName);
         }
-        return propertyValueAs;
+        return driveLetter;
     }
 
     public bool AssignDriveLetter(CimInstance partition)
     {
         CimMethodParametersCollection cimMethodParametersCollection = new CimMethodParametersCollection();
         cimMethodParametersCollection.Add(CimMethodParameter.Create("AssignDriveLetter", true, CimType.Boolean, CimFlags.In));
-        CimMethodParametersCollection parameters = cimMethodParametersCollection;
         // A return value of 0 means success. Any other code gives false.
-        if (Convert.ToInt32(CimSession.InvokeMethod(partition, "AddAccessPath", parameters).ReturnValue.Value) == 0)
+        if (Convert.ToInt32(CimSession.InvokeMethod(partition, "AddAccessPath", cimMethodParametersCollection).ReturnValue.Value) == 0)
         {
             return true;
         }
@@ -134,8 +133,7 @@ public class CimHelper : ICimHelper, IDisposable
         CimMethodParametersCollection cimMethodParametersCollection = new CimMethodParametersCollection();
         // The access path has the form "E:" for letter E.
         cimMethodParametersCollection.Add(CimMethodParameter.Create("AccessPath", $"{driveLetter}:", CimType.String, CimFlags.In));
-        CimMethodParametersCollection parameters = cimMethodParametersCollection;
-        if (Convert.ToInt32(CimSession.InvokeMethod(partition, "RemoveAccessPath", parameters).ReturnValue.Value) == 0)
+        if (Convert.ToInt32(CimSession.InvokeMethod(partition, "RemoveAccessPath", cimMethodParametersCollection).ReturnValue.Value) == 0)
         {
             return true;
         }
@@ -150,16 +148,15 @@ public class CimHelper : ICimHelper, IDisposable
     /// </summary>
     public bool SetPartitionsNoDefaultDriveLetter(CimInstance partition, bool newValue)
     {
-        bool propertyValueAs = partition.CimInstanceProperties.GetPropertyValueAs<bool>("IsHidden");
-        bool propertyValueAs2 = partition.CimInstanceProperties.GetPropertyValueAs<bool>("IsReadOnly");
-        bool propertyValueAs3 = partition.CimInstanceProperties.GetPropertyValueAs<bool>("IsActive");
+        bool isHidden = partition.CimInstanceProperties.GetPropertyValueAs<bool>("IsHidden");
+        bool isReadOnly = partition.CimInstanceProperties.GetPropertyValueAs<bool>("IsReadOnly");
+        bool isActive = partition.CimInstanceProperties.GetPropertyValueAs<bool>("IsActive");
         CimMethodParametersCollection cimMethodParametersCollection = new CimMethodParametersCollection();
-        cimMethodParametersCollection.Add(CimMethodParameter.Create("IsReadOnly", propertyValueAs2, CimType.Boolean, CimFlags.In));
+        cimMethodParametersCollection.Add(CimMethodParameter.Create("IsReadOnly", isReadOnly, CimType.Boolean, CimFlags.In));
         cimMethodParametersCollection.Add(CimMethodParameter.Create("NoDefaultDriveLetter", newValue, CimType.Boolean, CimFlags.In));
-        cimMethodParametersCollection.Add(CimMethodParameter.Create("IsActive", propertyValueAs3, CimType.Boolean, CimFlags.In));
-        cimMethodParametersCollection.Add(CimMethodParameter.Create("IsHidden", !propertyValueAs, CimType.Boolean, CimFlags.In));
-        CimMethodParametersCollection parameters = cimMethodParametersCollection;
-        CimMethodResult cimMethodResult = CimSession.InvokeMethod(partition, "SetAttributes", parameters);
+        cimMethodParametersCollection.Add(CimMethodParameter.Create("IsActive", isActive, CimType.Boolean, CimFlags.In));
+        cimMethodParametersCollection.Add(CimMethodParameter.Create("IsHidden", !isHidden, CimType.Boolean, CimFlags.In));
+        CimMethodResult cimMethodResult = CimSession.InvokeMethod(partition, "SetAttributes", cimMethodParametersCollection);
         if (cimMethodResult == null || cimMethodResult.ReturnValue == null || cimMethodResult.ReturnValue.Value == null)
         {
             return false;
@@ -169,12 +166,11 @@ public class CimHelper : ICimHelper, IDisposable
             return false;
         }
         CimMethodParametersCollection cimMethodParametersCollection2 = new CimMethodParametersCollection();
-        cimMethodParametersCollection2.Add(CimMethodParameter.Create("IsReadOnly", propertyValueAs2, CimType.Boolean, CimFlags.In));
+        cimMethodParametersCollection2.Add(CimMethodParameter.Create("IsReadOnly", isReadOnly, CimType.Boolean, CimFlags.In));
         cimMethodParametersCollection2.Add(CimMethodParameter.Create("NoDefaultDriveLetter", newValue, CimType.Boolean, CimFlags.In));
-        cimMethodParametersCollection2.Add(CimMethodParameter.Create("IsActive", propertyValueAs3, CimType.Boolean, CimFlags.In));
-        cimMethodParametersCollection2.Add(CimMethodParameter.Create("IsHidden", propertyValueAs, CimType.Boolean, CimFlags.In));
-        CimMethodParametersCollection parameters2 = cimMethodParametersCollection2;
-        CimMethodResult cimMethodResult2 = CimSession.InvokeMethod(partition, "SetAttributes", parameters2);
+        cimMethodParametersCollection2.Add(CimMethodParameter.Create("IsActive", isActive, CimType.Boolean, CimFlags.In));
+        cimMethodParametersCollection2.Add(CimMethodParameter.Create("IsHidden", isHidden, CimType.Boolean, CimFlags.In));
+        CimMethodResult cimMethodResult2 = CimSession.InvokeMethod(partition, "SetAttributes", cimMethodParametersCollection2);
         if (cimMethodResult2 == null || cimMethodResult2.ReturnValue == null || cimMethodResult2.ReturnValue.Value == null)
         {
             return false;
@@ -188,23 +184,22 @@ public class CimHelper : ICimHelper, IDisposable
 
     public void RestartSystem()
     {
-        int num = 2;
-        int num2 = 6;
+        int reasonCode = 2;
+        int flags = 6;
         CimMethodParametersCollection cimMethodParametersCollection = new CimMethodParametersCollection();
         // The Timeout is 5 seconds before the restart.
         cimMethodParametersCollection.Add(CimMethodParameter.Create("Timeout", 5, CimType.UInt32, CimFlags.In));
         cimMethodParametersCollection.Add(CimMethodParameter.Create("Comment", "", CimType.String, CimFlags.In));
-        cimMethodParametersCollection.Add(CimMethodParameter.Create("ReasonCode", num, CimType.UInt32, CimFlags.In));
-        cimMethodParametersCollection.Add(CimMethodParameter.Create("Flags", num2, CimType.SInt32, CimFlags.In));
-        CimMethodParametersCollection parameters = cimMethodParametersCollection;
+        cimMethodParametersCollection.Add(CimMethodParameter.Create("ReasonCode", reasonCode, CimType.UInt32, CimFlags.In));
+        cimMethodParametersCollection.Add(CimMethodParameter.Create("Flags", flags, CimType.SInt32, CimFlags.In));
         IEnumerable<CimInstance> instances = CimSession.EnumerateInstances(Cimv2Namespace, OsClassName);
         // First() takes the operating system instance and throws InvalidOperationException if none
         // is enumerated.
-        int num3 = Convert.ToInt32(CimSession.InvokeMethod(instances.First(), RebootMethodName, parameters).ReturnValue.Value);
-        if (num3 != 0)
+        int returnValue = Convert.ToInt32(CimSession.InvokeMethod(instances.First(), RebootMethodName, cimMethodParametersCollection).ReturnValue.Value);
+        if (returnValue != 0)
         {
             // The failure code is logged in hexadecimal.
-            throw new SetupException(InternalErrorCode.CimHelper_RestartFailed, $"Invoking restart failed with code {num3:X}");
+            throw new SetupException(InternalErrorCode.CimHelper_RestartFailed, $"Invoking restart failed with code {returnValue:X}");
         }
     }
 
@@ -212,7 +207,7 @@ public class CimHelper : ICimHelper, IDisposable
     {
         // There are up to 3 attempts. Only CimException is retried. The 5-second sleep also
         // follows the last failure, so about 15 seconds pass before the SetupException.
-        for (int num = 3; num > 0; num--)
+        for (int attemptsLeft = 3; attemptsLeft > 0; attemptsLeft--)
         {
             try
             {
