@@ -68,8 +68,7 @@ namespace ManagedTDK
                 // empty name is left as it is.
                 if (this.OperatingSystemName != "")
                     this.OperatingSystemName = this.OperatingSystemName.Substring(0, this.OperatingSystemName.IndexOf('|'));
-                string propertyValue2 = this.GetPropertyValue(enumerator.Current.Properties, "Version");
-                this.OperatingSystemVersion = propertyValue2;
+                this.OperatingSystemVersion = this.GetPropertyValue(enumerator.Current.Properties, "Version");
             }
         }
 
@@ -78,8 +77,7 @@ namespace ManagedTDK
             ManagementObjectCollection.ManagementObjectEnumerator enumerator = new ManagementObjectSearcher(new SelectQuery("Win32_Processor")).Get().GetEnumerator();
             if (enumerator.MoveNext())
             {
-                string propertyValue = this.GetPropertyValue(enumerator.Current.Properties, "Name");
-                this.CpuName = propertyValue;
+                this.CpuName = this.GetPropertyValue(enumerator.Current.Properties, "Name");
             }
         }
 
@@ -88,10 +86,8 @@ namespace ManagedTDK
             ManagementObjectCollection.ManagementObjectEnumerator enumerator = new ManagementObjectSearcher(new SelectQuery("Win32_BaseBoard")).Get().GetEnumerator();
             if (enumerator.MoveNext())
             {
-                string propertyValue1 = this.GetPropertyValue(enumerator.Current.Properties, "Manufacturer");
-                this.MotherboardManufacturer = propertyValue1;
-                string propertyValue2 = this.GetPropertyValue(enumerator.Current.Properties, "Product");
-                this.MotherboardModel = propertyValue2;
+                this.MotherboardManufacturer = this.GetPropertyValue(enumerator.Current.Properties, "Manufacturer");
+                this.MotherboardModel = this.GetPropertyValue(enumerator.Current.Properties, "Product");
             }
         }
 
@@ -100,8 +96,7 @@ namespace ManagedTDK
             ManagementObjectCollection.ManagementObjectEnumerator enumerator = new ManagementObjectSearcher(new SelectQuery("Win32_ComputerSystem")).Get().GetEnumerator();
             if (enumerator.MoveNext())
             {
-                string propertyValue = this.GetPropertyValue(enumerator.Current.Properties, "Name");
-                this.ComputerName = propertyValue;
+                this.ComputerName = this.GetPropertyValue(enumerator.Current.Properties, "Name");
             }
         }
 
