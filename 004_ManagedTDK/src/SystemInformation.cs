@@ -106,7 +106,7 @@ namespace ManagedTDK
         /// </summary>
         private string GetPropertyValue(PropertyDataCollection data, string propertyName)
         {
-            string str = "";
+            string value = "";
             PropertyDataCollection.PropertyDataEnumerator enumerator = data.GetEnumerator();
             if (enumerator.MoveNext())
             {
@@ -116,13 +116,13 @@ namespace ManagedTDK
                     // properties.
                     if (enumerator.Current.Name.Equals(propertyName, StringComparison.OrdinalIgnoreCase) && enumerator.Current.Value != null)
                     {
-                        str = enumerator.Current.Value.ToString();
+                        value = enumerator.Current.Value.ToString();
                         break;
                     }
                 }
                 while (enumerator.MoveNext());
             }
-            return str;
+            return value;
         }
         #endregion
     }
