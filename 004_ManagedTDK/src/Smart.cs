@@ -95,18 +95,18 @@ namespace ManagedTDK
         {
             get
             {
-                byte val;
+                byte raw;
                 // A failed or unrun read reports 0, the same value as a drive with no warnings
                 // set.
                 if (this.Pass)
                 {
-                    val = (byte)*this.rawNvmeData;
+                    raw = (byte)*this.rawNvmeData;
                 }
                 else
                 {
-                    val = 0;
+                    raw = 0;
                 }
-                return new CriticalWarningData(val);
+                return new CriticalWarningData(raw);
             }
         }
     }
