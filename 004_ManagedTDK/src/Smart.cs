@@ -100,7 +100,7 @@ namespace ManagedTDK
                 // set.
                 if (this.Pass)
                 {
-                    raw = (byte)*this.rawNvmeData;
+                    raw = *this.rawNvmeData;
                 }
                 else
                 {
