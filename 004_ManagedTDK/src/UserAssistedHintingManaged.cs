@@ -23,13 +23,11 @@ namespace ManagedTDK
                 throw new NullReferenceException("Null device parameter.");
             }
 
-            var nativeTypeAllocationBytesTmp = 448uL;
-
             
                 // The block is allocated first and the native constructor runs on it in place. If
                 // that constructor throws, the catch frees the block with the same byte count and
                 // rethrows, so the block is not leaked.
-                UserAssistedHinting* returnHeap = (UserAssistedHinting*)Module1.@new(nativeTypeAllocationBytesTmp);
+                UserAssistedHinting* returnHeap = (UserAssistedHinting*)Module1.@new(nativeTypeAllocationBytes);
                 
                 UserAssistedHinting* nativeTypeHeapMemTmp;
                 try
@@ -49,7 +47,7 @@ namespace ManagedTDK
                 catch
                 {
 
-                    Module1.delete((void*)returnHeap, nativeTypeAllocationBytesTmp); // Don't forget to delete.
+                    Module1.delete((void*)returnHeap, nativeTypeAllocationBytes); // Don't forget to delete.
                     throw;
                 }
                 this.userHintingFeature = nativeTypeHeapMemTmp;

@@ -22,10 +22,8 @@ namespace ManagedTDK
                 throw new NullReferenceException("Null device parameter.");
             }
 
-            var nativeTypeAllocationBytesTmp = 232uL;
-
             
-                tdk.features.user_overprovisioning.UserOverProvisioning* returnHeap = (tdk.features.user_overprovisioning.UserOverProvisioning*)Module1.@new(nativeTypeAllocationBytesTmp);
+                tdk.features.user_overprovisioning.UserOverProvisioning* returnHeap = (tdk.features.user_overprovisioning.UserOverProvisioning*)Module1.@new(nativeTypeAllocationBytes);
                 
                 tdk.features.user_overprovisioning.UserOverProvisioning* nativeTypeHeapMemTmp;
                 try
@@ -46,7 +44,7 @@ namespace ManagedTDK
                 {
                     // Freed with the same byte count as the allocation when the native constructor
                     // throws, then rethrown.
-                    Module1.delete((void*)returnHeap, nativeTypeAllocationBytesTmp); // Don't forget to delete.
+                    Module1.delete((void*)returnHeap, nativeTypeAllocationBytes); // Don't forget to delete.
                     throw;
                 }
                 this.userOPFeature = nativeTypeHeapMemTmp;
