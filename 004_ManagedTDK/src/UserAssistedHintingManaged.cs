@@ -27,30 +27,30 @@ namespace ManagedTDK
                 // The block is allocated first and the native constructor runs on it in place. If
                 // that constructor throws, the catch frees the block with the same byte count and
                 // rethrows, so the block is not leaked.
-                UserAssistedHinting* returnHeap = (UserAssistedHinting*)Module1.@new(nativeTypeAllocationBytes);
+                UserAssistedHinting* block = (UserAssistedHinting*)Module1.@new(nativeTypeAllocationBytes);
                 
-                UserAssistedHinting* nativeTypeHeapMemTmp;
+                UserAssistedHinting* constructed;
                 try
                 {
 
                     // A null allocation leaves the feature pointer null without throwing.
-                    if (returnHeap != null)
+                    if (block != null)
                     {
 
-                        nativeTypeHeapMemTmp = Module1.iec(returnHeap, device.getDevice()); // Call constructor.
+                        constructed = Module1.iec(block, device.getDevice()); // Call constructor.
                     }
                     else
                     {
-                        nativeTypeHeapMemTmp = null;
+                        constructed = null;
                     }
                 }
                 catch
                 {
 
-                    Module1.delete((void*)returnHeap, nativeTypeAllocationBytes); // Don't forget to delete.
+                    Module1.delete((void*)block, nativeTypeAllocationBytes); // Don't forget to delete.
                     throw;
                 }
-                this.userHintingFeature = nativeTypeHeapMemTmp;
+                this.userHintingFeature = constructed;
                 GC.KeepAlive(this);
         }
 

@@ -23,31 +23,31 @@ namespace ManagedTDK
             }
 
             
-                tdk.features.user_overprovisioning.UserOverProvisioning* returnHeap = (tdk.features.user_overprovisioning.UserOverProvisioning*)Module1.@new(nativeTypeAllocationBytes);
+                tdk.features.user_overprovisioning.UserOverProvisioning* block = (tdk.features.user_overprovisioning.UserOverProvisioning*)Module1.@new(nativeTypeAllocationBytes);
                 
-                tdk.features.user_overprovisioning.UserOverProvisioning* nativeTypeHeapMemTmp;
+                tdk.features.user_overprovisioning.UserOverProvisioning* constructed;
                 try
                 {
 
-                    if (returnHeap != null)
+                    if (block != null)
                     {
 
-                        nativeTypeHeapMemTmp = Module1.ieh(returnHeap, this.device.getDevice()); // Call constructor.
+                        constructed = Module1.ieh(block, this.device.getDevice()); // Call constructor.
                     }
                     else
                     {
                         // A null allocation leaves userOPFeature null, with no exception.
-                        nativeTypeHeapMemTmp = null;
+                        constructed = null;
                     }
                 }
                 catch
                 {
                     // Freed with the same byte count as the allocation when the native constructor
                     // throws, then rethrown.
-                    Module1.delete((void*)returnHeap, nativeTypeAllocationBytes); // Don't forget to delete.
+                    Module1.delete((void*)block, nativeTypeAllocationBytes); // Don't forget to delete.
                     throw;
                 }
-                this.userOPFeature = nativeTypeHeapMemTmp;
+                this.userOPFeature = constructed;
                 // Keeps the wrapper reachable until the pointer is stored, so it cannot be
                 // finalized mid-construction.
                 GC.KeepAlive(this);
