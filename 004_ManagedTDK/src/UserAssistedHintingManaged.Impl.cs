@@ -99,7 +99,7 @@ namespace ManagedTDK
         {
             if (userHintingFeature != null)
             {
-                Module1.delete((void*)userHintingFeature, nativeTypeAllocationBytes);
+                Module1.delete(userHintingFeature, nativeTypeAllocationBytes);
                 userHintingFeature = null;
             }
         }

@@ -47,7 +47,7 @@ namespace ManagedTDK
                 catch
                 {
 
-                    Module1.delete((void*)block, nativeTypeAllocationBytes); // Don't forget to delete.
+                    Module1.delete(block, nativeTypeAllocationBytes); // Don't forget to delete.
                     throw;
                 }
                 this.userHintingFeature = constructed;

@@ -69,7 +69,7 @@ namespace ManagedTDK
         {
             if (userOPFeature != null)
             {
-                Module1.delete((void*)userOPFeature, nativeTypeAllocationBytes);
+                Module1.delete(userOPFeature, nativeTypeAllocationBytes);
                 userOPFeature = null;
             }
         }

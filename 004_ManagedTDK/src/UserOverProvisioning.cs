@@ -44,7 +44,7 @@ namespace ManagedTDK
                 {
                     // Freed with the same byte count as the allocation when the native constructor
                     // throws, then rethrown.
-                    Module1.delete((void*)block, nativeTypeAllocationBytes); // Don't forget to delete.
+                    Module1.delete(block, nativeTypeAllocationBytes); // Don't forget to delete.
                     throw;
                 }
                 this.userOPFeature = constructed;
