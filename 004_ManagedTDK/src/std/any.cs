@@ -287,7 +287,7 @@ namespace g
         private void SingletonDomainUnload(object source, EventArgs arguments)
         {
             System.Collections.IEnumerator enumerator;
-            IDisposable disposable1;
+            IDisposable disposable;
             bool lockTaken = false;
             System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
             try
@@ -308,10 +308,10 @@ namespace g
                 }
                 finally
                 {
-                    disposable1 = enumerator as IDisposable;
-                    if (disposable1 != null)
+                    disposable = enumerator as IDisposable;
+                    if (disposable != null)
                     {
-                        disposable1.Dispose();
+                        disposable.Dispose();
                     }
                 }
 
