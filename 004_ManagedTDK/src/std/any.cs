@@ -218,7 +218,7 @@ namespace g
         {
             base.GetObjectData(info, context);
             // Written after the base data, under the key the serialization constructor reads.
-            info.AddValue("NestedException", (object)this.NestedException, typeof(System.Exception));
+            info.AddValue("NestedException", this.NestedException, typeof(System.Exception));
             GC.KeepAlive(this);
         }
     }
@@ -246,8 +246,8 @@ namespace g
                 System.Threading.Monitor.Enter(@lock, ref lockTaken);
                 // Prepared now, so the handler is ready to run inside the constrained region at
                 // unload.
-                System.Runtime.CompilerServices.RuntimeHelpers.PrepareDelegate((Delegate)handler);
-                this.Push((object)handler);
+                System.Runtime.CompilerServices.RuntimeHelpers.PrepareDelegate(handler);
+                this.Push(handler);
 
                 
             }
