@@ -39,11 +39,11 @@ namespace ManagedTDK.Interfaces
                 if (value.Length > 10)
                 {
                     value = value.ToUpper().Replace("FIRMWARE=", "");
-                    var x = value.ToUpper().IndexOf("BOOTLOADER=");
+                    var bootloaderIndex = value.ToUpper().IndexOf("BOOTLOADER=");
 
-                    if (x > 5)
+                    if (bootloaderIndex > 5)
                     {
-                        value = value.Substring(0, x).Trim();
+                        value = value.Substring(0, bootloaderIndex).Trim();
 
                     }
 
