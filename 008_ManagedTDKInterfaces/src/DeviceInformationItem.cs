@@ -72,24 +72,24 @@ namespace ManagedTDK.Interfaces
         /// </summary>
         public List<List<string>> toStringList()
         {
-            List<List<string>> list = new List<List<string>>();
-            List<string> list1 = new List<string>();
+            List<List<string>> rows = new List<List<string>>();
+            List<string> itemRow = new List<string>();
 
-            list1.Add(WordLow.ToString());
-            list1.Add(WordHigh.ToString());
-            list1.Add(Description);
-            list1.Add(Value);
+            itemRow.Add(WordLow.ToString());
+            itemRow.Add(WordHigh.ToString());
+            itemRow.Add(Description);
+            itemRow.Add(Value);
 
-            list.Add(list1);
+            rows.Add(itemRow);
             if (Bits != null && Bits.Count > 0)
             {
                 foreach (var item in Bits)
                 {
-                    list.Add(item.toStringList());
+                    rows.Add(item.toStringList());
                 }
             }
 
-            return list;
+            return rows;
         }
     }
 
@@ -163,13 +163,13 @@ namespace ManagedTDK.Interfaces
         /// </summary>
         public List<string> toStringList()
         {
-            List<string> list1 = new List<string>();
+            List<string> row = new List<string>();
 
-            list1.Add("");
-            list1.Add(Name + " - " + Description);
-            list1.Add(Value);
+            row.Add("");
+            row.Add(Name + " - " + Description);
+            row.Add(Value);
 
-            return list1;
+            return row;
         }
     }
 }

@@ -31,13 +31,13 @@ namespace ManagedTDK.Interfaces
         /// </summary>
         public virtual List<string> toStringList() 
         {
-            List<string> list1 = new List<string>();
+            List<string> row = new List<string>();
 
-            list1.Add(Field);
-            list1.Add(SubField);
-            list1.Add(Value);
+            row.Add(Field);
+            row.Add(SubField);
+            row.Add(Value);
 
-            return list1;
+            return row;
         }
     }
 
