@@ -182,12 +182,12 @@ namespace DI
 
             Version currentVersion = new Version((int)versionEx.Major, (int)versionEx.Minor, (int)versionEx.Build, (int)versionEx.Revision);
             logger.Info($"Current App version:{currentVersion}");
-            CheckForToolkitUpdateUseCase = new CheckForToolkitUpdateUseCase(logger, dataAccessModule.HttpClientProvider, InstanceProvider<IMsixPackageEntity>.Instance, (xmlPath) =>
+            CheckForToolkitUpdateUseCase = new CheckForToolkitUpdateUseCase(logger, dataAccessModule.HttpClientProvider, InstanceProvider<IMsixPackageEntity>.Instance, (xmlText) =>
             {
                 XmlDocument xmlDocument = new XmlDocument();
                 // LoadXml parses its argument as XML markup, not as a file path, so the caller
                 // must pass document text. Malformed text throws XmlException.
-                xmlDocument.LoadXml(xmlPath);
+                xmlDocument.LoadXml(xmlText);
 
                 return xmlDocument;
             }, (publisher, packageName, version) => new MsixPackageEntity(publisher, packageName, version), (currentVersion, onlineVersion, status, installerUrl, msixUrl) => new ToolkitUpdateEntity(currentVersion,
