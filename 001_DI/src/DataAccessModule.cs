@@ -322,8 +322,7 @@ internal class DataAccessModule
     {
         return () =>
         {
-            var infParser = new SetupCore.Inf.InfParser(new SetupCore.SystemApi.FileSystem(), targetOsVersion => new SetupCore.Inf.InfTargetOsVersion(targetOsVersion));
-            return infParser;
+            return new SetupCore.Inf.InfParser(new SetupCore.SystemApi.FileSystem(), targetOsVersion => new SetupCore.Inf.InfTargetOsVersion(targetOsVersion));
         };
     }
 
