@@ -424,7 +424,7 @@ namespace DI
                         DiskCounterType.Temperature) as IDiskTemperatureCounter,
                     InstanceProvider<ITimeWrapper>.Instance);
 
-                var storageDeviceVM = new DriveViewModel(
+                return new DriveViewModel(
                     storageDeviceModel,
                     performanceCounterFactory,
                     performHealthScanUseCase,
@@ -434,8 +434,6 @@ namespace DI
                     partitionVmCreator: (letter, totalSize, usedSize, freeSize, label, partitionType) =>
                         new PartitionViewModel(letter, totalSize, usedSize, freeSize, label, partitionType),
                     driverEntity);
-
-                return storageDeviceVM;
             };
 
         /// <summary>
