@@ -218,7 +218,7 @@ namespace g
         {
             base.GetObjectData(info, context);
             // Written after the base data, under the key the serialization constructor reads.
-            info.AddValue("NestedException", (object)this.NestedException, typeof(System.Exception));
+            info.AddValue("NestedException", this.NestedException, typeof(System.Exception));
             GC.KeepAlive(this);
         }
     }
@@ -246,8 +246,8 @@ namespace g
                 System.Threading.Monitor.Enter(@lock, ref lockTaken);
                 // Prepared now, so the handler is ready to run inside the constrained region at
                 // unload.
-                System.Runtime.CompilerServices.RuntimeHelpers.PrepareDelegate((Delegate)handler);
-                this.Push((object)handler);
+                System.Runtime.CompilerServices.RuntimeHelpers.PrepareDelegate(handler);
+                this.Push(handler);
 
                 
             }
@@ -287,7 +287,7 @@ namespace g
         private void SingletonDomainUnload(object source, EventArgs arguments)
         {
             System.Collections.IEnumerator enumerator;
-            IDisposable disposable1;
+            IDisposable disposable;
             bool lockTaken = false;
             System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
             try
@@ -308,10 +308,10 @@ namespace g
                 }
                 finally
                 {
-                    disposable1 = enumerator as IDisposable;
-                    if (disposable1 != null)
+                    disposable = enumerator as IDisposable;
+                    if (disposable != null)
                     {
-                        disposable1.Dispose();
+                        disposable.Dispose();
                     }
                 }
 
