@@ -316,7 +316,7 @@ namespace TestSuite.Wmi
             // (sector sizes, drive-letter mapping, refresh) never sees a USB disk.
             using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive WHERE InterfaceType!='USB'"))
             {
-                var result = searcher
+                return searcher
                            .Get()
                            .Cast<ManagementObject>()
                            .Select(diskObject =>
@@ -346,8 +346,6 @@ namespace TestSuite.Wmi
                                    PNPDeviceID = (string)GetPropertyOrDefault(diskObject, "PNPDeviceID", null),
                                    _partitions = Win32DiskPartition.GetPartitionsOfPhysicalDisk(diskObject)
                                }).ToList();
-
-                return result;
             }
         }
 
@@ -857,7 +855,7 @@ namespace TestSuite.Wmi
             // Only devices of the SoftwareDevice PnP class are returned.
             using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_PNPEntity WHERE PNPClass='SoftwareDevice'"))
             {
-                var result = searcher
+                return searcher
                            .Get()
                            .Cast<ManagementObject>()
                            .Select(softwareDevice =>
@@ -868,8 +866,6 @@ namespace TestSuite.Wmi
                                    HardwareID = (string[])GetPropertyOrDefault(softwareDevice, "HardwareID", null),
                                    Name = (string)GetPropertyOrDefault(softwareDevice, "Name", null)
                                }).ToList();
-
-                return result;
             }
         }
     };

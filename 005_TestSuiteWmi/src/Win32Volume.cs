@@ -126,7 +126,7 @@ namespace TestSuite.Wmi
         {
             using var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Volume");
 
-            var x = searcher.Get().Cast<ManagementObject>().Select(volumeObject => new Win32Volume
+            return searcher.Get().Cast<ManagementObject>().Select(volumeObject => new Win32Volume
             {
                 _managementObject = volumeObject,
                 WmiPath = volumeObject.Path.Path,
@@ -137,8 +137,6 @@ namespace TestSuite.Wmi
                 FreeSpace = (ulong?)GetPropertyOrDefault(volumeObject, nameof(FreeSpace), null),
                 DriveType = (uint)GetPropertyOrDefault(volumeObject, nameof(DriveType), null)
             }).ToList();
-
-            return x;
         }
     }
 }
