@@ -45,7 +45,7 @@ namespace TestSuite.Wmi
             {
                 // Select is followed by ToList, so objects are built here before the query is
                 // disposed.
-                var  x = results.Cast<ManagementObject>().Select(softwareDevice => new Win32PnPSignedDriver
+                var  drivers = results.Cast<ManagementObject>().Select(softwareDevice => new Win32PnPSignedDriver
                 {
                     WmiPath = softwareDevice.Path.Path,
                     DeviceID = (string) GetPropertyOrDefault(softwareDevice, "DeviceID", null),
@@ -64,7 +64,7 @@ namespace TestSuite.Wmi
                     
                 // Every string field passes null as the default, so an unreadable property shows
                 // up as null.
-                return x;
+                return drivers;
             }
         }
     }

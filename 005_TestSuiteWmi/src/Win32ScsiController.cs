@@ -57,7 +57,7 @@ namespace TestSuite.Wmi
                 new ManagementObjectSearcher(new ManagementScope(@"\\.\ROOT\cimv2"),
                     new ObjectQuery("SELECT * FROM Win32_SCSIController"));
 
-            var x = searcher.Get().Cast<ManagementObject>().Select(controllerObj => new Win32ScsiController
+            var controllers = searcher.Get().Cast<ManagementObject>().Select(controllerObj => new Win32ScsiController
             {
                 DeviceID = (string)GetPropertyOrDefault(controllerObj, nameof(DeviceID), null),
                 PNPDeviceID = (string)GetPropertyOrDefault(controllerObj, nameof(PNPDeviceID), null),
@@ -70,7 +70,7 @@ namespace TestSuite.Wmi
             });
 
 
-            return x.ToList();
+            return controllers.ToList();
 
         }
     }

@@ -18,14 +18,14 @@ namespace TestSuite.Wmi
             using var searcher = new ManagementObjectSearcher(new ManagementScope(@"\\.\ROOT\cimv2"),
                     new ObjectQuery("SELECT * FROM Win32_SCSIControllerDevice "));
 
-            var x = searcher.Get().Cast<ManagementObject>().Select(controllerObj => new Win32ScsiControllerDevice
+            var controllerDevices = searcher.Get().Cast<ManagementObject>().Select(controllerObj => new Win32ScsiControllerDevice
             {
                 Antecedent = (string)GetPropertyOrDefault(controllerObj, nameof(Antecedent), null),
                 Dependent = (string)GetPropertyOrDefault(controllerObj, nameof(Dependent), null),                
             });
 
 
-            return x.ToList();
+            return controllerDevices.ToList();
 
         }
     }

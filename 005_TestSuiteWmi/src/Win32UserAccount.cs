@@ -26,7 +26,7 @@ namespace TestSuite.Wmi
             var scope = "SELECT * FROM Win32_UserAccount";
             using (var searcher = new ManagementObjectSearcher(scope))
             {
-                var x = searcher.Get().Cast<ManagementObject>().Select(mObject => new Win32UserAccount()
+                var accounts = searcher.Get().Cast<ManagementObject>().Select(mObject => new Win32UserAccount()
                     {
                         WmiPath = mObject.Path.Path, 
                         Name = GetPropertyOrDefault(mObject, "Name", null).ToString()
@@ -35,7 +35,7 @@ namespace TestSuite.Wmi
 
                 // Materialized before the searcher is disposed, even though the return type is
                 // IEnumerable.
-                return x.ToList();
+                return accounts.ToList();
             }
         }
     }

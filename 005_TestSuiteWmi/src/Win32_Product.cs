@@ -30,7 +30,7 @@ namespace TestSuite.Wmi
             var scope = "SELECT * FROM Win32_Product";
             using (var searcher = new ManagementObjectSearcher(scope))
             {
-                var x =
+                var products =
                     searcher.Get()
                         .Cast<ManagementObject>()
                         .Select(mObject => new Win32Product
@@ -42,7 +42,7 @@ namespace TestSuite.Wmi
 
 
                 // ToList runs the query and builds every item while the searcher is still open.
-                return x.ToList();
+                return products.ToList();
             }
         }
     }
