@@ -23,8 +23,7 @@ namespace TestSuite.Wmi
 
         public static IEnumerable<Win32UserAccount> Get()
         {
-            var scope = "SELECT * FROM Win32_UserAccount";
-            using (var searcher = new ManagementObjectSearcher(scope))
+            using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_UserAccount"))
             {
                 var accounts = searcher.Get().Cast<ManagementObject>().Select(mObject => new Win32UserAccount()
                     {

@@ -27,8 +27,7 @@ namespace TestSuite.Wmi
 
         public static List<Win32Product> Get()
         {
-            var scope = "SELECT * FROM Win32_Product";
-            using (var searcher = new ManagementObjectSearcher(scope))
+            using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Product"))
             {
                 var products =
                     searcher.Get()
