@@ -57,8 +57,8 @@ namespace TestSuite.Wmi
             // Backslashes are doubled before quotes are escaped, so the added escape backslashes
             // are not doubled again. Example: A\B's becomes A\\B\'s.
             var name = product.Name?.Replace("\\", "\\\\").Replace("'", "\\'");
-            var scope = "SELECT * FROM Win32_Product WHERE Name='"+name+"' ";
-            using (var searcher = new ManagementObjectSearcher(scope))
+            var query = "SELECT * FROM Win32_Product WHERE Name='"+name+"' ";
+            using (var searcher = new ManagementObjectSearcher(query))
             {
                 foreach (ManagementObject managementObject in searcher.Get())
                 {
