@@ -796,14 +796,14 @@ namespace TestSuite.Wmi
             // ManagementException still reaches the check below and throws when the value did not
             // change. The exception is effectively swallowed only when the property already held
             // the requested value.
-            using (var auManagedPagefile = new ManagementObjectSearcher("SELECT * FROM Win32_ComputerSystem"))
+            using (var computerSystemSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_ComputerSystem"))
             {
                 try
                 {
-                    var automaticManagedPagefile = auManagedPagefile.Get();
+                    var computerSystems = computerSystemSearcher.Get();
                     // Only the first Win32_ComputerSystem instance is changed; First throws when
                     // the query returns none.
-                    ManagementObject targetObject = automaticManagedPagefile.Cast<ManagementObject>()
+                    ManagementObject targetObject = computerSystems.Cast<ManagementObject>()
                         .Select(mObject => mObject).First();
                     targetObject.SetPropertyValue("AutomaticManagedPagefile", value);
                     targetObject.Put();
@@ -816,11 +816,11 @@ namespace TestSuite.Wmi
                 {
                     // The object is read again from a new Get so the check sees the value Windows
                     // stored, not the local copy written above.
-                    var automaticManagedPagefile = auManagedPagefile.Get();
-                    ManagementObject targetObject = automaticManagedPagefile.Cast<ManagementObject>()
+                    var computerSystems = computerSystemSearcher.Get();
+                    ManagementObject targetObject = computerSystems.Cast<ManagementObject>()
                         .Select(mObject => mObject).First();
-                    var autopg = (bool)targetObject.GetPropertyValue("AutomaticManagedPagefile");
-                    if (autopg != value)
+                    var storedValue = (bool)targetObject.GetPropertyValue("AutomaticManagedPagefile");
+                    if (storedValue != value)
                         throw new Exception("AutomaticManagedPagefile property should be set to " + value);
                 }
             }
