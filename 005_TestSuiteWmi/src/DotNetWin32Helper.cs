@@ -376,8 +376,8 @@ namespace TestSuite.Wmi
         /// </summary>
         public static Win32DiskDrive GetPhysicalDriveFromDriveLetter(char driveLetter)
         {
-            var diskDrive = DiskHelper.GetPhysicalDriveForDriveLetter(driveLetter);
-            return GetPhysicalDisks().First(x => x.DeviceId == diskDrive);
+            var driveName = DiskHelper.GetPhysicalDriveForDriveLetter(driveLetter);
+            return GetPhysicalDisks().First(x => x.DeviceId == driveName);
         }
 
         public static Win32DiskDrive RefreshDiskProperties(Win32DiskDrive disk)
