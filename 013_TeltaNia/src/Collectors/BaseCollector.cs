@@ -43,10 +43,10 @@ namespace TeltaNia.Collectors
 
         private double GetRamUtilization()
         {
-            var query = new ManagementObjectSearcher("select * from Win32_OperatingSystem");
+            var searcher = new ManagementObjectSearcher("select * from Win32_OperatingSystem");
             // Both WMI values are in kilobytes, so the ratio has no unit. Total 16,000,000 and
             // free 4,000,000 give 75.
-            var allSystemMemory = query
+            var allSystemMemory = searcher
                 .Get()
                 .Cast<ManagementObject>()
                 .Select(mo => new
