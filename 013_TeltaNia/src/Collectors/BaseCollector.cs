@@ -86,10 +86,8 @@ namespace TeltaNia.Collectors
             using var ts = new TaskService();
             var tf = ts.GetFolder(@"\");
             var tasks = tf.GetTasks();
-            var lanberoDataSender = tasks.FirstOrDefault(t =>
+            return tasks.FirstOrDefault(t =>
                 t.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
-
-            return lanberoDataSender;
         }
 
         private long GetUnixTimestamp(DateTime dateTime)
