@@ -41,8 +41,8 @@ namespace TeltaNia.Collectors
 
             // Only the existence of "Dirty" matters: its type and content are ignored, and a
             // missing key or value counts as clean.
-            var environment = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Lanbero\\Telemetry");
-            var value = environment?.GetValue("Dirty");
+            var telemetryKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Lanbero\\Telemetry");
+            var value = telemetryKey?.GetValue("Dirty");
 
             if (value != null)
             {
