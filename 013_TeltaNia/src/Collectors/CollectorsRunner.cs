@@ -17,28 +17,28 @@ namespace TeltaNia.Collectors
         /// <summary>
         /// Fetches all data gathered from configured collectors.
         /// </summary>
-        public static void Run(TelemetryDto parameter)
+        public static void Run(TelemetryDto data)
         {
             _log.Verbose("Running all collectors");
 
             // Any type in this assembly that implements ICollector runs automatically and needs a
             // public parameterless constructor. GetTypes fixes no particular order.
-            foreach (var collector in Assembly.GetExecutingAssembly()
+            foreach (var collectorType in Assembly.GetExecutingAssembly()
                          .GetTypes()
                          .Where(type => type.GetInterfaces().Contains(typeof(ICollector))))
             {
-                _log.Verbose($"Running {collector}");
+                _log.Verbose($"Running {collectorType}");
 
                 try
                 {
                     // Because Collect is called by reflection, its exceptions arrive wrapped in
                     // TargetInvocationException.
-                    collector.GetMethod("Collect")
-                             .Invoke(Activator.CreateInstance(collector), new object[] { parameter });
+                    collectorType.GetMethod("Collect")
+                             .Invoke(Activator.CreateInstance(collectorType), new object[] { data });
                 }
                 catch (Exception exception)
                 {
-                    _log.Error(exception,$"Exception was thrown while running collector: {collector}");
+                    _log.Error(exception,$"Exception was thrown while running collector: {collectorType}");
 
                     // Outside development a failing collector is logged and the rest still run. In
                     // development the exception propagates.
