@@ -22,7 +22,7 @@ namespace TestSuite.Wmi
         /// </summary>
         public List<string> GetDeviceIdForIntelAdapters()
         {
-            var deviceId = new List<string>();
+            var deviceIds = new List<string>();
 
             string caption = null;
             string pnpDeviceId = null;
@@ -36,14 +36,14 @@ namespace TestSuite.Wmi
                 {
                     caption = managementObject["Caption"].ToString();
                     pnpDeviceId = managementObject["PNPDeviceID"].ToString();
-                    deviceId.Add(pnpDeviceId);
+                    deviceIds.Add(pnpDeviceId);
                 }
 
                 // An empty result throws, so callers never receive an empty list.
-                if (deviceId.Count <= 0)
+                if (deviceIds.Count <= 0)
                     throw new Exception("Unable to find any SCSIController for this query: " + query);
 
-                return deviceId;
+                return deviceIds;
             }
         }
 
