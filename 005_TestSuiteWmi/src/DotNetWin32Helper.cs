@@ -316,7 +316,7 @@ namespace TestSuite.Wmi
             // (sector sizes, drive-letter mapping, refresh) never sees a USB disk.
             using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive WHERE InterfaceType!='USB'"))
             {
-                var result = searcher
+                return searcher
                            .Get()
                            .Cast<ManagementObject>()
                            .Select(diskObject =>
@@ -346,8 +346,6 @@ namespace TestSuite.Wmi
                                    PNPDeviceID = (string)GetPropertyOrDefault(diskObject, "PNPDeviceID", null),
                                    _partitions = Win32DiskPartition.GetPartitionsOfPhysicalDisk(diskObject)
                                }).ToList();
-
-                return result;
             }
         }
 
@@ -378,8 +376,8 @@ namespace TestSuite.Wmi
         /// </summary>
         public static Win32DiskDrive GetPhysicalDriveFromDriveLetter(char driveLetter)
         {
-            var diskDrive = DiskHelper.GetPhysicalDriveForDriveLetter(driveLetter);
-            return GetPhysicalDisks().First(x => x.DeviceId == diskDrive);
+            var driveName = DiskHelper.GetPhysicalDriveForDriveLetter(driveLetter);
+            return GetPhysicalDisks().First(x => x.DeviceId == driveName);
         }
 
         public static Win32DiskDrive RefreshDiskProperties(Win32DiskDrive disk)
@@ -798,14 +796,14 @@ namespace TestSuite.Wmi
             // ManagementException still reaches the check below and throws when the value did not
             // change. The exception is effectively swallowed only when the property already held
             // the requested value.
-            using (var auManagedPagefile = new ManagementObjectSearcher("SELECT * FROM Win32_ComputerSystem"))
+            using (var computerSystemSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_ComputerSystem"))
             {
                 try
                 {
-                    var automaticManagedPagefile = auManagedPagefile.Get();
+                    var computerSystems = computerSystemSearcher.Get();
                     // Only the first Win32_ComputerSystem instance is changed; First throws when
                     // the query returns none.
-                    ManagementObject targetObject = automaticManagedPagefile.Cast<ManagementObject>()
+                    ManagementObject targetObject = computerSystems.Cast<ManagementObject>()
                         .Select(mObject => mObject).First();
                     targetObject.SetPropertyValue("AutomaticManagedPagefile", value);
                     targetObject.Put();
@@ -818,11 +816,11 @@ namespace TestSuite.Wmi
                 {
                     // The object is read again from a new Get so the check sees the value Windows
                     // stored, not the local copy written above.
-                    var automaticManagedPagefile = auManagedPagefile.Get();
-                    ManagementObject targetObject = automaticManagedPagefile.Cast<ManagementObject>()
+                    var computerSystems = computerSystemSearcher.Get();
+                    ManagementObject targetObject = computerSystems.Cast<ManagementObject>()
                         .Select(mObject => mObject).First();
-                    var autopg = (bool)targetObject.GetPropertyValue("AutomaticManagedPagefile");
-                    if (autopg != value)
+                    var storedValue = (bool)targetObject.GetPropertyValue("AutomaticManagedPagefile");
+                    if (storedValue != value)
                         throw new Exception("AutomaticManagedPagefile property should be set to " + value);
                 }
             }
@@ -857,7 +855,7 @@ namespace TestSuite.Wmi
             // Only devices of the SoftwareDevice PnP class are returned.
             using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_PNPEntity WHERE PNPClass='SoftwareDevice'"))
             {
-                var result = searcher
+                return searcher
                            .Get()
                            .Cast<ManagementObject>()
                            .Select(softwareDevice =>
@@ -868,8 +866,6 @@ namespace TestSuite.Wmi
                                    HardwareID = (string[])GetPropertyOrDefault(softwareDevice, "HardwareID", null),
                                    Name = (string)GetPropertyOrDefault(softwareDevice, "Name", null)
                                }).ToList();
-
-                return result;
             }
         }
     };

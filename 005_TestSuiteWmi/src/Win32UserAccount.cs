@@ -23,10 +23,9 @@ namespace TestSuite.Wmi
 
         public static IEnumerable<Win32UserAccount> Get()
         {
-            var scope = "SELECT * FROM Win32_UserAccount";
-            using (var searcher = new ManagementObjectSearcher(scope))
+            using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_UserAccount"))
             {
-                var x = searcher.Get().Cast<ManagementObject>().Select(mObject => new Win32UserAccount()
+                var accounts = searcher.Get().Cast<ManagementObject>().Select(mObject => new Win32UserAccount()
                     {
                         WmiPath = mObject.Path.Path, 
                         Name = GetPropertyOrDefault(mObject, "Name", null).ToString()
@@ -35,7 +34,7 @@ namespace TestSuite.Wmi
 
                 // Materialized before the searcher is disposed, even though the return type is
                 // IEnumerable.
-                return x.ToList();
+                return accounts.ToList();
             }
         }
     }

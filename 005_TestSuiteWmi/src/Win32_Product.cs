@@ -27,10 +27,9 @@ namespace TestSuite.Wmi
 
         public static List<Win32Product> Get()
         {
-            var scope = "SELECT * FROM Win32_Product";
-            using (var searcher = new ManagementObjectSearcher(scope))
+            using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Product"))
             {
-                var x =
+                var products =
                     searcher.Get()
                         .Cast<ManagementObject>()
                         .Select(mObject => new Win32Product
@@ -42,7 +41,7 @@ namespace TestSuite.Wmi
 
 
                 // ToList runs the query and builds every item while the searcher is still open.
-                return x.ToList();
+                return products.ToList();
             }
         }
     }
@@ -58,8 +57,8 @@ namespace TestSuite.Wmi
             // Backslashes are doubled before quotes are escaped, so the added escape backslashes
             // are not doubled again. Example: A\B's becomes A\\B\'s.
             var name = product.Name?.Replace("\\", "\\\\").Replace("'", "\\'");
-            var scope = "SELECT * FROM Win32_Product WHERE Name='"+name+"' ";
-            using (var searcher = new ManagementObjectSearcher(scope))
+            var query = "SELECT * FROM Win32_Product WHERE Name='"+name+"' ";
+            using (var searcher = new ManagementObjectSearcher(query))
             {
                 foreach (ManagementObject managementObject in searcher.Get())
                 {

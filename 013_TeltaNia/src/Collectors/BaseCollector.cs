@@ -43,10 +43,10 @@ namespace TeltaNia.Collectors
 
         private double GetRamUtilization()
         {
-            var query = new ManagementObjectSearcher("select * from Win32_OperatingSystem");
+            var searcher = new ManagementObjectSearcher("select * from Win32_OperatingSystem");
             // Both WMI values are in kilobytes, so the ratio has no unit. Total 16,000,000 and
             // free 4,000,000 give 75.
-            var allSystemMemory = query
+            var allSystemMemory = searcher
                 .Get()
                 .Cast<ManagementObject>()
                 .Select(mo => new
@@ -86,10 +86,8 @@ namespace TeltaNia.Collectors
             using var ts = new TaskService();
             var tf = ts.GetFolder(@"\");
             var tasks = tf.GetTasks();
-            var lanberoDataSender = tasks.FirstOrDefault(t =>
+            return tasks.FirstOrDefault(t =>
                 t.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
-
-            return lanberoDataSender;
         }
 
         private long GetUnixTimestamp(DateTime dateTime)
