@@ -86,9 +86,9 @@ namespace Domain.UseCases
         {
             using (TextWriter textWriter = _streamWriterCreator(filePath))
             {
-                foreach (string temp in input)
+                foreach (string line in input)
                 {
-                    textWriter.WriteLine(temp);
+                    textWriter.WriteLine(line);
                 }
             }
         }
