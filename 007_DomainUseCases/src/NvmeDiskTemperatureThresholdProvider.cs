@@ -47,14 +47,14 @@ namespace Domain.UseCases
                 var identity = _featureExecutor.ExectuteIdentify(IdentifyType.DiskOrController, deviceNumber);
                 // Matched by exact description text, so the name constants must equal the identify
                 // field descriptions character for character.
-                var criticalTempEntity = identity.FirstOrDefault(x => x.Description == identityFieldName);
-                if (criticalTempEntity is null)
+                var thresholdEntity = identity.FirstOrDefault(x => x.Description == identityFieldName);
+                if (thresholdEntity is null)
                 {
                     _logger.Error($"Cannot read {identityFieldName} from Identify for device {deviceNumber}");
                     return null;
                 }
 
-                return Convert.ToDouble(criticalTempEntity.Value);
+                return Convert.ToDouble(thresholdEntity.Value);
             }
             catch (Exception)
             {
