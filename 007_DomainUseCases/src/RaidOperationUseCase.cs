@@ -161,9 +161,7 @@ namespace Domain.UseCases
             // The blocking operation is scoped to the selected members and replaces any earlier
             // one.
             _blockingOperationUseCase = _blockingOperationUseCaseFactory(data.SelectedMembers);
-            var operation = await _blockingOperationUseCase.RunBlockingOperationAsync(() => BlockingCreateRaidAsync(data));
-
-            return operation;
+            return await _blockingOperationUseCase.RunBlockingOperationAsync(() => BlockingCreateRaidAsync(data));
         }
 
         /// <inheritdoc />
