@@ -5,6 +5,6 @@ namespace Domain.Interfaces
         /// <summary>
         /// The result comes back through the out parameter; check the bool before using it.
         /// </summary>
-        bool PopulateAboutInformation(out IApplicationInfoEntity systemInfoModel);
+        bool PopulateAboutInformation(out IApplicationInfoEntity aboutEntity);
     }
 }
