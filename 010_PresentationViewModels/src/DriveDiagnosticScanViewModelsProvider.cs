@@ -24,7 +24,7 @@ namespace Presentation.ViewModels
         public IDictionary<uint, (IDiagnosticScanViewModel, IDiagnosticScanViewModel)> GetDriveDiagnosticScanViewModels()
         {
             // If the use case adds no devices, the result is an empty dictionary.
-            Dictionary<uint, (IDiagnosticScanViewModel, IDiagnosticScanViewModel)> diagnosticScanViewModelProviderForAllDevices = new ();
+            Dictionary<uint, (IDiagnosticScanViewModel, IDiagnosticScanViewModel)> diagnosticScanViewModelsPerDevice = new ();
 
             List<(uint, IDictionary<DiagnosticScanType, IExclusiveRunnableUseCase>)> exclusiveFeatureUseCasesPerType = new ();
             // The use case fills the list passed in rather than returning one.
@@ -34,14 +34,14 @@ namespace Presentation.ViewModels
             {
                 // Each device's entry must hold both scan types, or the indexer throws
                 // KeyNotFoundException.
-                var dst = _diskDiagnosticScanViewModelCreator(deviceId, DiagnosticScanType.Short, featureUseCases[DiagnosticScanType.Short]);
-                var dlst = _diskDiagnosticScanViewModelCreator(deviceId, DiagnosticScanType.Extended, featureUseCases[DiagnosticScanType.Extended]);
+                var quickScanViewModel = _diskDiagnosticScanViewModelCreator(deviceId, DiagnosticScanType.Short, featureUseCases[DiagnosticScanType.Short]);
+                var extendedScanViewModel = _diskDiagnosticScanViewModelCreator(deviceId, DiagnosticScanType.Extended, featureUseCases[DiagnosticScanType.Extended]);
 
                 // A device id that appears twice makes Add throw ArgumentException.
-                diagnosticScanViewModelProviderForAllDevices.Add(deviceId, (dst, dlst));
+                diagnosticScanViewModelsPerDevice.Add(deviceId, (quickScanViewModel, extendedScanViewModel));
             }
 
-            return diagnosticScanViewModelProviderForAllDevices;
+            return diagnosticScanViewModelsPerDevice;
         }
     }
 }
