@@ -25,19 +25,19 @@ namespace Presentation.ViewModels
         public DiagnosticScanSelectionViewModel(
             uint deviceNumber,
             IDictionary<DiagnosticScanType, IDiagnosticScanViewModel> diagnostiScansPerType,
-            IGetDiagnosticScanResultsUseCase performDeviceSelfTestUseCase,
+            IGetDiagnosticScanResultsUseCase getDiagnosticScanResultsUseCase,
             IPerformDeviceSmartUseCase performDeviceSmartUseCase,
             IResourceFetcher resourceFetcher)
         {
             ArgumentNullException.ThrowIfNull(diagnostiScansPerType);
-            ArgumentNullException.ThrowIfNull(performDeviceSelfTestUseCase);
+            ArgumentNullException.ThrowIfNull(getDiagnosticScanResultsUseCase);
             ArgumentNullException.ThrowIfNull(performDeviceSmartUseCase);
             ArgumentNullException.ThrowIfNull(resourceFetcher);
 
             _resourceFether = resourceFetcher;
             _deviceNumber = deviceNumber;
             _diagnosticScansPerType = diagnostiScansPerType;
-            _getDiagnosticScanResultsUseCase = performDeviceSelfTestUseCase;
+            _getDiagnosticScanResultsUseCase = getDiagnosticScanResultsUseCase;
             _performDeviceSmartUseCase = performDeviceSmartUseCase;
             // The default selection must be set before the lookup below. The dictionary must
             // contain DiagnosticScanType.Short, or construction throws KeyNotFoundException.
@@ -211,8 +211,8 @@ namespace Presentation.ViewModels
         /// </summary>
         private void OnFeatureStatusChanged(object sender, EventArgs e)
         {
-            var featureRunnerViewModelBase = (IDiagnosticScanViewModel)sender;
-            if (featureRunnerViewModelBase is not null && !featureRunnerViewModelBase.IsRunning)
+            var diagnosticScanViewModel = (IDiagnosticScanViewModel)sender;
+            if (diagnosticScanViewModel is not null && !diagnosticScanViewModel.IsRunning)
             {
                 PopulateDSLastResultInfo();
             }
