@@ -51,7 +51,7 @@ namespace Presentation.ViewModels
 
             // Built only when both scan types are present. The device number is taken from the
             // extended scan view model.
-            DiagnosticScanSelector = extendedScanViewModel is null || quickScanViewModel is null ? null : diagnosticScanSelectionVmCreator(((IFeatureRunnerViewModelBase)extendedScanViewModel).DeviceNumber,
+            DiagnosticScanSelector = extendedScanViewModel is null || quickScanViewModel is null ? null : diagnosticScanSelectionVmCreator(extendedScanViewModel.DeviceNumber,
                                     new Dictionary<DiagnosticScanType, IDiagnosticScanViewModel>
                                     {
                                         {DiagnosticScanType.Extended, extendedScanViewModel },
