@@ -73,11 +73,11 @@ public class SystemContainerViewModel : RefreshableBase, ISystemContainerViewMod
     /// <summary>
     /// Raise event and navigate to Drives page
     /// </summary>
-    private void GoToDrive(IStorageDeviceEntity? driveViewModel)
+    private void GoToDrive(IStorageDeviceEntity? drive)
     {
-        if(driveViewModel != null)
+        if(drive != null)
         {
-            _eventNotifier.RaiseGoToDriveEvent(driveViewModel.DeviceNumber);
+            _eventNotifier.RaiseGoToDriveEvent(drive.DeviceNumber);
         }
     }
     private void UpdateDriveList()
