@@ -68,8 +68,8 @@ public class RaidDashboardViewModel : NotifyPropertyChanged, IRaidDashboardViewM
         var raids = _showRaidUseCase.GetRaids();
         foreach (var raid in raids)
         {
-            var raidVm = _raidVolumeVmFactory.GetRaidSwitchViewModel(raid);
-            var raidViewModel = raidVm.RaidCollapsedVm.RaidVolumeVm;
+            var raidSwitchVm = _raidVolumeVmFactory.GetRaidSwitchViewModel(raid);
+            var raidViewModel = raidSwitchVm.RaidCollapsedVm.RaidVolumeVm;
             if (raidViewModel.VisualStatus == RaidVisualStatus.Migrating)
             {
                 // The handler is subscribed at most once, however often the list is read. A
@@ -81,10 +81,10 @@ public class RaidDashboardViewModel : NotifyPropertyChanged, IRaidDashboardViewM
             // Restores the previous selection. A null SelectedRaidId matches nothing.
             if (raidViewModel.RaidId == this.SelectedRaidId)
             {
-                raidVm.IsSelected = true;
+                raidSwitchVm.IsSelected = true;
             }
 
-            _raidSwitchViewModels.Add(raidVm);
+            _raidSwitchViewModels.Add(raidSwitchVm);
         }
 
         return _raidSwitchViewModels;
