@@ -135,7 +135,7 @@ namespace Presentation.ViewModels
         public MainViewModel(IContextSwitcher contextSwitcher,
             ISystemContainerViewModel systemContainerViewModel,
             IDriveContainerViewModel diskCentricViewModel,
-            IAboutInformationViewModel aboutInformationView,
+            IAboutInformationViewModel aboutInformationViewModel,
             IRaidContainerViewModel raidContainerViewModel,
             IEventNotifier eventNotifier,
             ISaveLoadAppSettingsUseCase saveLoadAppSettingsUseCase,
@@ -147,7 +147,7 @@ namespace Presentation.ViewModels
             ArgumentNullException.ThrowIfNull(contextSwitcher);
             ArgumentNullException.ThrowIfNull(systemContainerViewModel);
             ArgumentNullException.ThrowIfNull(diskCentricViewModel);
-            ArgumentNullException.ThrowIfNull(aboutInformationView);
+            ArgumentNullException.ThrowIfNull(aboutInformationViewModel);
             ArgumentNullException.ThrowIfNull(raidContainerViewModel);
             ArgumentNullException.ThrowIfNull(eventNotifier);
             ArgumentNullException.ThrowIfNull(saveLoadAppSettingsUseCase);
@@ -155,7 +155,7 @@ namespace Presentation.ViewModels
             ArgumentNullException.ThrowIfNull(performToolkitUpdateUseCase);
             ArgumentNullException.ThrowIfNull(checkForToolkitUpdateUseCase);
             ArgumentNullException.ThrowIfNull(logger);
-            AboutInformationViewModel = aboutInformationView;
+            AboutInformationViewModel = aboutInformationViewModel;
             DiskContainerViewModel = diskCentricViewModel;
             SystemContainerViewModel = systemContainerViewModel;
             RaidContainerVm = raidContainerViewModel;
