@@ -30,16 +30,16 @@ namespace Presentation.ViewModels
         public IValidateDiskTemperatureUseCase ValidateDiskTemperatureUseCase { get; private set; }
         public bool RetryCountReached { get; private set; }
 
-        public TemperatureCtrlViewModel(uint deviceNumber, ILogger logger, IValidateDiskTemperatureUseCase validateDiskTemperatureUseCaseCreator,
+        public TemperatureCtrlViewModel(uint deviceNumber, ILogger logger, IValidateDiskTemperatureUseCase validateDiskTemperatureUseCase,
                                         IDiskTemperatureCounter temperatureCounter, ITimeWrapper timeWrapper)
         {
             ArgumentNullException.ThrowIfNull(logger);
-            ArgumentNullException.ThrowIfNull(validateDiskTemperatureUseCaseCreator);
+            ArgumentNullException.ThrowIfNull(validateDiskTemperatureUseCase);
             ArgumentNullException.ThrowIfNull(timeWrapper);
 
             DeviceNumber = deviceNumber;
             _logger = logger;
-            ValidateDiskTemperatureUseCase = validateDiskTemperatureUseCaseCreator;
+            ValidateDiskTemperatureUseCase = validateDiskTemperatureUseCase;
             _tempCounter = temperatureCounter;
             _timeWrapper = timeWrapper;
             // Compared with ElapsedMilliseconds below, so it is used as a millisecond count.
