@@ -161,7 +161,7 @@ namespace Presentation.ViewModels
         /// </summary>
         private void PrepareDataTable(IList<IIdentifyItemViewModel> input, string name, DataSet dataSet)
         {
-            const int tableCapacity = 3;
+            const int columnCount = 3;
 
             var table = dataSet.Tables.Add(name);
 
@@ -171,21 +171,21 @@ namespace Presentation.ViewModels
 
             foreach (var item in input)
             {
-                object?[] rows = new object[tableCapacity];
-                rows[0] = "Word " + item.Words;
-                rows[1] = item.Description;
-                rows[2] = item.Value;
+                object?[] wordRow = new object[columnCount];
+                wordRow[0] = "Word " + item.Words;
+                wordRow[1] = item.Description;
+                wordRow[2] = item.Value;
 
-                table.Rows.Add(rows);
+                table.Rows.Add(wordRow);
                 foreach (var bit in item.Bits)
                 {
-                    object?[] bitRows = new object[tableCapacity];
+                    object?[] bitRow = new object[columnCount];
 
-                    bitRows[0] = "Bit " + bit.Bits;
-                    bitRows[1] = bit.Description;
-                    bitRows[2] = bit.Value;
+                    bitRow[0] = "Bit " + bit.Bits;
+                    bitRow[1] = bit.Description;
+                    bitRow[2] = bit.Value;
 
-                    table.Rows.Add(bitRows);
+                    table.Rows.Add(bitRow);
                 }
 
                 // An empty value array adds a row with every column left empty, which separates
