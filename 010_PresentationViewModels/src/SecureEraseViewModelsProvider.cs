@@ -31,7 +31,7 @@ public class SecureEraseViewModelsProvider : ISecureEraseViewModelsProvider
 
     public IDictionary<uint, ISecureEraseViewModel> GetDriveSecureEraseViewModels()
     {
-        Dictionary<uint, ISecureEraseViewModel> savedSeVms = new();
+        Dictionary<uint, ISecureEraseViewModel> secureEraseViewModels = new();
         _showSecureEraseUseCase.PopulateSecureEraseUseCases(out var seCases);
 
         foreach(var seCase in seCases)
@@ -42,12 +42,12 @@ public class SecureEraseViewModelsProvider : ISecureEraseViewModelsProvider
 
             var device = _deviceMapper.GetStorageDeviceDto(seCase.deviceNumber);
             // Add throws if two cases share a device number.
-            savedSeVms.Add(seCase.deviceNumber, _storageDeviceSecureEraseViewModelCreator.Invoke(seCase.deviceNumber, seCase.seUseCases, device.IsOsDrive, _featureStatus));
+            secureEraseViewModels.Add(seCase.deviceNumber, _storageDeviceSecureEraseViewModelCreator.Invoke(seCase.deviceNumber, seCase.seUseCases, device.IsOsDrive, _featureStatus));
         }
 
         // Saved statuses apply to one rebuild only; the next call starts from defaults.
         _savedSeStatuses.Clear();
-        return savedSeVms;
+        return secureEraseViewModels;
     }
 
     public void SaveSecureEraseStatusesList(IEnumerable<ISecureEraseViewModel> seVms)
