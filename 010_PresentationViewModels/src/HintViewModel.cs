@@ -172,8 +172,7 @@ namespace Presentation.ViewModels
             IsCalculatingSize = true;
             try
             {
-                var size = await _directoryInfoWrapper.GetDirectorySize();
-                _size = size;
+                _size = await _directoryInfoWrapper.GetDirectorySize();
             }
             catch (Exception ex)
             {
