@@ -104,8 +104,7 @@ public class SmartInformationViewModel : NotifyPropertyChanged, ISmartInformatio
         {
             // The status may be null, and SmartViewModel accepts that.
             var smartStatus = _getSmartStatusUseCase.GetSmartStatus(_deviceNumber, smart, availableSpareTreshold);
-            var smartViewModel = _smartVMCreator.Invoke(smart, smartStatus);
-            smartsList.Add(smartViewModel);
+            smartsList.Add(_smartVMCreator.Invoke(smart, smartStatus));
         }
 
         return smartsList.ToList();
