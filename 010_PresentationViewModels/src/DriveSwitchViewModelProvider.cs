@@ -27,9 +27,7 @@ namespace Presentation.ViewModels
         /// </summary>
         public IDriveSwitchViewModel GetDriveSwitchViewModel(IDriveFeaturesViewModel driveFeaturesViewModel, IDriveViewModel storageDeviceViewModel)
         {
-            IDriveInfoCollapsedViewModel driveInfoCollapsedVm = _driveInfoCollapsedVmCreator.Invoke(storageDeviceViewModel);
-
-            return _driveSwitchVmCreator.Invoke(driveFeaturesViewModel, driveInfoCollapsedVm);
+            return _driveSwitchVmCreator.Invoke(driveFeaturesViewModel, _driveInfoCollapsedVmCreator.Invoke(storageDeviceViewModel));
         }
     }
 }

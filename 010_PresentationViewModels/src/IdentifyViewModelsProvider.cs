@@ -29,10 +29,9 @@ namespace Presentation.ViewModels
 
             foreach (var device in storageDevicesDtos)
             {
-                var identifyViewModel = _identifyVmCreator(device.DeviceNumber);
                 // Dictionary.Add throws ArgumentException if two devices report the same device
                 // number.
-                identifyVmDictionary.Add(device.DeviceNumber,identifyViewModel);
+                identifyVmDictionary.Add(device.DeviceNumber,_identifyVmCreator(device.DeviceNumber));
 
             }
 

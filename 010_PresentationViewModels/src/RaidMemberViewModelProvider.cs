@@ -33,8 +33,7 @@ public class RaidMemberViewModelProvider : IRaidMemberViewModelProvider
 
         foreach (var storageDevice in orderedStorageDevices)
         {
-            ISelectableRaidMemberViewModel raidMember = _raidMemberVmCreator.Invoke(storageDevice);
-            raidMembers.Add(raidMember);
+            raidMembers.Add(_raidMemberVmCreator.Invoke(storageDevice));
         }
 
         return raidMembers;

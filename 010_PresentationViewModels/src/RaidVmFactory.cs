@@ -30,7 +30,6 @@ public class RaidVmFactory : IRaidVmFactory
     {
         // A new IRaidViewModel is created on every call, so two calls for the same entity give
         // separate instances.
-        var raidVm = GetRaidViewModel(raidVolumeEntity);
-        return _raidSwitchVmCreator(raidVm, raidVolumeEntity);
+        return _raidSwitchVmCreator(GetRaidViewModel(raidVolumeEntity), raidVolumeEntity);
     }
 }

@@ -27,8 +27,7 @@ public class SmartInformationViewModelProvider : ISmartInformationViewModelsProv
 
         foreach(var drive in _deviceMapper.GetStorageNvmeDevicesDto())
         {
-            var vm = _smartInformationVmCreator.Invoke(drive.DeviceNumber);
-            vms.Add(drive.DeviceNumber, vm);
+            vms.Add(drive.DeviceNumber, _smartInformationVmCreator.Invoke(drive.DeviceNumber));
         }
 
         return vms;
