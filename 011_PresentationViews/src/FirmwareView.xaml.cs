@@ -38,9 +38,9 @@ namespace Presentation.Views
             // appears.
             if (DataContext is not null)
             {
-                IDriveFeaturesViewModel _vm = (IDriveFeaturesViewModel)(DataContext);
-                _vm.FirmwareUpdateViewModel.PropertyChanged -= FirwmareUpdateRebootPopupShowAsync;
-                _vm.FirmwareUpdateViewModel.PropertyChanged += FirwmareUpdateRebootPopupShowAsync;
+                IDriveFeaturesViewModel driveFeaturesViewModel = (IDriveFeaturesViewModel)(DataContext);
+                driveFeaturesViewModel.FirmwareUpdateViewModel.PropertyChanged -= FirwmareUpdateRebootPopupShowAsync;
+                driveFeaturesViewModel.FirmwareUpdateViewModel.PropertyChanged += FirwmareUpdateRebootPopupShowAsync;
             }
         }
 
