@@ -123,7 +123,7 @@ public sealed partial class ProgressBarControl : UserControl
     {
         // Dividing by 100.0 keeps the fraction; integer division would turn every value below 100
         // into 0.
-        var temp = progress / 100.0;
+        var fraction = progress / 100.0;
         // Same slant as EmptyBarPoints, with the right edge scaled by progress. With BarWidth 400,
         // BarIndentation 5 and progress 50, the top right is 395 * 0.5 + 5 = 202.5 and the bottom
         // right is 197.5. At 100 it matches the empty bar exactly; at 0 it shrinks to the left
@@ -132,8 +132,8 @@ public sealed partial class ProgressBarControl : UserControl
         {
             new Point(0, BarHeight), // Bottom left
             new Point(BarIndentation, 0), // Top left
-            new Point((BarWidth - BarIndentation) * temp + BarIndentation, 0), // Top right
-            new Point((BarWidth - BarIndentation) * temp, BarHeight) // Bottom right
+            new Point((BarWidth - BarIndentation) * fraction + BarIndentation, 0), // Top right
+            new Point((BarWidth - BarIndentation) * fraction, BarHeight) // Bottom right
         };
     }
 
