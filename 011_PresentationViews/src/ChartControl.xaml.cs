@@ -481,7 +481,7 @@ public abstract partial class ChartControl : UserControl, INotifyPropertyChanged
 
     private TextBlock CreateTextBox(string label, double leftOffset, double topOffset, TextAlignment aligment)
     {
-        var yTextBox = new TextBlock()
+        return new TextBlock()
         {
             Text = label,
             Foreground = TextColor,
@@ -489,8 +489,6 @@ public abstract partial class ChartControl : UserControl, INotifyPropertyChanged
             TextAlignment = aligment,
             Width = 50,
         };
-
-        return yTextBox;
     }
 
     private void DrawChartPolylines()
