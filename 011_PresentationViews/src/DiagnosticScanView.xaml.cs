@@ -28,7 +28,7 @@ namespace Presentation.Views
                 ActualTheme,
                 ((DiagnosticScanSelectionViewModel)((IDriveFeaturesViewModel)DataContext).DiagnosticScanSelector).PassMsg,
                 Strings.Yes,
-                ((IFeatureRunnerViewModelBase)((IDriveFeaturesViewModel)DataContext).DiagnosticScanSelector.DiskDiagnosticScanViewModel).CancelCommand,
+                ((IDriveFeaturesViewModel)DataContext).DiagnosticScanSelector.DiskDiagnosticScanViewModel.CancelCommand,
                 Strings.No,
                 null,
                 Strings.DiagnosticScanCancelMessage
