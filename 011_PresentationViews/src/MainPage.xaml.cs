@@ -147,7 +147,7 @@ public sealed partial class MainPage : Page
     private async void PerformRescanAsync()
     {
         // Button is usually blocked during task anyway but just in case
-        ((Control)RescanButton).IsEnabled = false;
+        RescanButton.IsEnabled = false;
 
         var spinningRing = new SpinningRingContentDialog();
         spinningRing.XamlRoot = Content.XamlRoot;
@@ -164,7 +164,7 @@ public sealed partial class MainPage : Page
         }
         spinningRing.Hide();
 
-        ((Control)RescanButton).IsEnabled = true;
+        RescanButton.IsEnabled = true;
     }
     /// <summary>
     /// async void handler: an exception escaping it could not be observed by any caller, so
