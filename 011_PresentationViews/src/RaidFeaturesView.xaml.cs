@@ -42,7 +42,7 @@ namespace Presentation.Views
 
             //Add pages to Frame Navigation here bc DataContext has set after create
             RaidFeaturesFrame.Navigate(typeof(RaidInfoView));
-            ((FrameworkElement)RaidFeaturesFrame).DataContext = _raidVolumeFeaturesVm.RaidVm;
+            RaidFeaturesFrame.DataContext = _raidVolumeFeaturesVm.RaidVm;
         }
 
         //Navigation Handle
@@ -67,17 +67,17 @@ namespace Presentation.Views
                 // The new page inherits the frame's DataContext, so each tab sees only its own
                 // view model.
                 RaidFeaturesFrame.Navigate(typeof(RaidInfoView));
-                ((FrameworkElement)RaidFeaturesFrame).DataContext = _raidVolumeFeaturesVm.RaidVm;
+                RaidFeaturesFrame.DataContext = _raidVolumeFeaturesVm.RaidVm;
             }
             else if (selectedItemNav == RaidDeleteTab)
             {
                 RaidFeaturesFrame.Navigate(typeof(RaidDeleteView));
-                ((FrameworkElement)RaidFeaturesFrame).DataContext = _raidVolumeFeaturesVm.RaidDeleteVm;
+                RaidFeaturesFrame.DataContext = _raidVolumeFeaturesVm.RaidDeleteVm;
             }
             else if (selectedItemNav == RaidRenameTab)
             {
                 RaidFeaturesFrame.Navigate(typeof(RaidRenameView));
-                ((FrameworkElement)RaidFeaturesFrame).DataContext = _raidVolumeFeaturesVm.RaidRenameVm;
+                RaidFeaturesFrame.DataContext = _raidVolumeFeaturesVm.RaidRenameVm;
             }
 
             //Set prev Assigned item name
