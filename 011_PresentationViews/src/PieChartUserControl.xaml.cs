@@ -132,10 +132,8 @@ namespace Presentation.Views
             foreach (var pieSegment in PieSegments)
             {
                 // The token is kept on the segment so Unloaded can remove the same callback.
-                long token = pieSegment.RegisterPropertyChangedCallback(PieSegment.PercentageProperty, OnPercentageUpdated);
-                pieSegment.CallBackToken = token;
-                Path pathShape = GetPathShape(pieSegment);
-                drawingCanvas.Children.Add(pathShape);
+                pieSegment.CallBackToken = pieSegment.RegisterPropertyChangedCallback(PieSegment.PercentageProperty, OnPercentageUpdated);
+                drawingCanvas.Children.Add(GetPathShape(pieSegment));
             }
             // The mask covers the middle and leaves a ring. With Radius 100 the canvas is 200
             // wide, the mask 140, and the ring 30 on each side.
@@ -147,8 +145,7 @@ namespace Presentation.Views
         {
             foreach (var pieSegment in PieSegments)
             {
-                Path pathShape = GetPathShape(pieSegment);
-                drawingCanvas.Children.Add(pathShape);
+                drawingCanvas.Children.Add(GetPathShape(pieSegment));
             }
         }
 
