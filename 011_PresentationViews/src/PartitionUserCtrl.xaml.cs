@@ -131,10 +131,9 @@ public sealed partial class PartitionUserCtrl : UserControl
     {
         PartitionContainer.Width = PartitionWidth;
 
-        int spaceBetweenPartition = SpaceBetweenPartitions;
         // Integer division drops the remainder: a width of 300 with 20 spacing gives 280 / 28 = 10
         // dashes.
-        int totalDashInPartition = (PartitionWidth - spaceBetweenPartition) / _dashWidth;
+        int totalDashInPartition = (PartitionWidth - SpaceBetweenPartitions) / _dashWidth;
 
         double usedPercentage = UsedSizeGb / TotalSizeGb;
         // The cast truncates, so the used share rounds down: 10 dashes at 0.67 used gives 6 used
