@@ -32,16 +32,16 @@ public sealed partial class PopupContentDialog : ContentDialog
 
     private async static void IsOpenCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-        var IsOpen = (bool)e.NewValue;
+        var isOpen = (bool)e.NewValue;
 
         var dialog = (PopupContentDialog)d;
 
         // Bindings call SetValue directly and skip the setter, so this syncs _isOpen; the setter's
         // equality check stops SetValue from running again.
-        dialog.IsOpen = IsOpen;
+        dialog.IsOpen = isOpen;
 
         // Only a change to true shows the dialog; setting false hides nothing.
-        if(IsOpen)
+        if(isOpen)
         {
             await dialog.ShowAsync();
             dialog.IsOpen = false;
