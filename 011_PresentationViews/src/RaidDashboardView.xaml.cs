@@ -27,14 +27,14 @@ public sealed partial class RaidDashboardView
 
         // RaidList names the whole page, so this height also includes the create-array panel below
         // the list.
-        var raidScrollViewer = RaidList.ActualHeight;
+        var raidListHeight = RaidList.ActualHeight;
 
         var listOfVms = raidDashboardVm.RaidSwitchViewModels.ToList();
 
         var index = listOfVms.FindIndex(x => x.RaidFeaturesVm.RaidVm.RaidId == raidDashboardVm.SelectedRaidId);
 
         // Assumes rows of equal height: a height of 900 over 3 arrays puts index 2 at 600.
-        var listPosition = raidScrollViewer / listOfVms.Count() * index;
+        var listPosition = raidListHeight / listOfVms.Count() * index;
 
         var mainScrollViewer = (ScrollViewer)XamlHelpers.GetAncestor(this, "MainScrollViewer");
 
