@@ -17,13 +17,13 @@ namespace Presentation.Views
 
             if (text.Length == 0)
             {
-                IsEmpty = false;
+                HasText = false;
                 BarLength = 8;
                 LineLeft = 50;
                 return;
             }
 
-            IsEmpty = true;
+            HasText = true;
             BarLength = 12;
             Unit = TranslateUnit(unit);
             LineLeft = 46;
@@ -46,7 +46,7 @@ namespace Presentation.Views
         }
 
         public double TextLeft { get; set; }
-        public bool IsEmpty { get; set; }
+        public bool HasText { get; set; }
         public double Left { get; set; }
         public double Top { get; set; }
         public string Text { get; set; }
