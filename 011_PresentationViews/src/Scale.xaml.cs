@@ -68,13 +68,13 @@ namespace Presentation.Views
         }
 
         /// <summary>
-        /// Rebuilds 20 points from val+9 down to val-10; for 23 that is 32 to 13, labeling 30, 25,
-        /// 20, 15.
+        /// Rebuilds 20 points from temperature+9 down to temperature-10; for 23 that is 32 to 13,
+        /// labeling 30, 25, 20, 15.
         /// </summary>
-        public void DrawScale(int val)
+        public void DrawScale(int temperature)
         {
             ScaleElements.Clear();
-            for (int i = val + CountPresentedPointsAboveCurrentTemp; i >= val - CountPresentedPointsBelowCurrentTemp; i--)
+            for (int i = temperature + CountPresentedPointsAboveCurrentTemp; i >= temperature - CountPresentedPointsBelowCurrentTemp; i--)
             {
                 if (i % ScaleTextModuloValue == 0)
                 {
