@@ -121,9 +121,7 @@ public sealed partial class SliderControl : UserControl
 
     private void Slider_ValueChanged(object sender, RangeBaseValueChangedEventArgs e)
     {
-        var newValue = e.NewValue;
-
-        ChangeValue(newValue);
+        ChangeValue(e.NewValue);
     }
 
     private void ChangeValue(double newValue)
