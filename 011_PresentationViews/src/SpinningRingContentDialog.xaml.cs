@@ -14,8 +14,8 @@ public sealed partial class SpinningRingContentDialog : ContentDialog
     {
         // Template parts exist only once the template is applied. Without a Border named
         // BackgroundElement, the next line throws.
-        var BackgroundElement = (this.GetTemplateChild("BackgroundElement") as Microsoft.UI.Xaml.Controls.Border)!;
+        var backgroundElement = (this.GetTemplateChild("BackgroundElement") as Microsoft.UI.Xaml.Controls.Border)!;
 
-        BackgroundElement.Translation = new System.Numerics.Vector3(0f, 0f, -100f);
+        backgroundElement.Translation = new System.Numerics.Vector3(0f, 0f, -100f);
     }
 }
