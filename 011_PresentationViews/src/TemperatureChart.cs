@@ -123,17 +123,17 @@ public class TemperatureChart : ChartControl
     /// </summary>
     public override async Task<double> GetCurrentValueAsync(Series series)
     {
-        var val = await series.GetCurrentValueAsync();
+        var temperature = await series.GetCurrentValueAsync();
 
         if (ValidateDiskTemperatureUseCase != null)
         {
-            TemperatureState = ValidateDiskTemperatureUseCase.GetTemperatureState(val);
+            TemperatureState = ValidateDiskTemperatureUseCase.GetTemperatureState(temperature);
         }
 
-        if (CurrentTemperatureUnit == TemperatureUnit.Fahrenheit && val != double.MinValue)
-            return val.CelsiusToFahrenheit();
+        if (CurrentTemperatureUnit == TemperatureUnit.Fahrenheit && temperature != double.MinValue)
+            return temperature.CelsiusToFahrenheit();
 
-        return val;
+        return temperature;
     }
 
     private bool IsConversionNeeded()
