@@ -53,12 +53,12 @@ public class TransferSpeedChart : ChartControl
     /// </summary>
     public override async Task<double> GetCurrentValueAsync(Series series)
     {
-        var val = await series.GetCurrentValueAsync();
+        var speed = await series.GetCurrentValueAsync();
 
         if (_currentTransferSpeedUnit == TransferSpeedUnit.MegabytesPerS)
-            return val.KbToMb();
+            return speed.KbToMb();
 
-        return val;
+        return speed;
     }
 
     private bool IsConversionNeeded(IEnumerable<double> allSeriesValues)
