@@ -210,10 +210,10 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 		// A unit change triggers an immediate read so the value is redisplayed in the new unit.
 		tempControl.DispatcherTickAsync(null, null);
 		var temperatureunit = (TemperatureUnit)e.NewValue;
-		var _resourceFetcher = InstanceProvider<IResourceFetcher>.Instance;
+		var resourceFetcher = InstanceProvider<IResourceFetcher>.Instance;
 		var resource = temperatureunit == TemperatureUnit.Celsius ?
-			_resourceFetcher.Fetch(ResourceKeys.TemperatureUnitCelsius) : 
-			_resourceFetcher.Fetch(ResourceKeys.TemperatureUnitFahrenheit);
+			resourceFetcher.Fetch(ResourceKeys.TemperatureUnitCelsius) : 
+			resourceFetcher.Fetch(ResourceKeys.TemperatureUnitFahrenheit);
 		tempControl.TempUnit.Text = resource;
 		tempControl.Scale?.DrawScale(0);
 	}
