@@ -133,7 +133,7 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 				SetTemperature(value);
 				// TemperatureValue is already truncated and in the display unit, so in Fahrenheit
 				// it is converted back to Celsius before classification.
-				TemperatureState = TemperatureCtrlVm.ValidateDiskTemperatureUseCase.GetTemperatureState(ConvertToCurrentUnit(TemperatureValue));
+				TemperatureState = TemperatureCtrlVm.ValidateDiskTemperatureUseCase.GetTemperatureState(ConvertToCelsius(TemperatureValue));
 				return;
 			}
 
@@ -193,7 +193,7 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 		}
 	}
 
-	private double ConvertToCurrentUnit(double value)
+	private double ConvertToCelsius(double value)
 	{
 		if (CurrentTemperatureUnit == TemperatureUnit.Celsius)
 		{
