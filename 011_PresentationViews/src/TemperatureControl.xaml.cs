@@ -42,7 +42,7 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 	private DispatcherTimer _dispatcherTimer;
 	private double _criticalThresholdTemp;
 	private double _warningThresholdTemp;
-	private bool _firstError;
+	private bool _isErrorLogged;
 
 	public event PropertyChangedEventHandler? PropertyChanged;
 
@@ -146,10 +146,10 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 		{
 			// Only the first exception in the control's lifetime is logged, so a failing read does
 			// not log on every tick; later ones are swallowed.
-			if (!_firstError)
+			if (!_isErrorLogged)
 			{
 				InstanceProvider<ILogger>.Instance.Error(ex, $"Exception thrown at {nameof(TemperatureControl)}.{nameof(DispatcherTickAsync)}()");
-				_firstError = true;
+				_isErrorLogged = true;
 			}
 		}
 	}
