@@ -127,8 +127,7 @@ public static class XamlHelpers
         try
         {
             var dialog = CreateDialog(xamlroot, theme, title, primaryButtonText, closeButtonText, content);
-            var result = await dialog.ShowAsync();
-            return result;
+            return await dialog.ShowAsync();
         }
         catch (Exception ex)
         {
