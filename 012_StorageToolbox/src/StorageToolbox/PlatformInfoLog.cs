@@ -54,16 +54,13 @@ namespace StorageToolbox
 
                 LogDriveInfo(driveVM);
 
-                IFirmwareUpdateViewModel fwUpdateVM = driveFeaturesVM.FirmwareUpdateViewModel;
-                LogFirmwareInfo(fwUpdateVM);
+                LogFirmwareInfo(driveFeaturesVM.FirmwareUpdateViewModel);
 
                 LogFeatureSupportInfo(driveFeaturesVM);
 
-                IIdentifyViewModel identifyVM = driveFeaturesVM.IdentifyViewModel;
-                LogIdentifyInfo(identifyVM);
+                LogIdentifyInfo(driveFeaturesVM.IdentifyViewModel);
 
-                ISmartInformationViewModel smartInfoVM = driveFeaturesVM.SmartInformationViewModel;
-                LogSmartInfo(smartInfoVM);
+                LogSmartInfo(driveFeaturesVM.SmartInformationViewModel);
             }
         }
 
