@@ -42,7 +42,7 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 	private DispatcherTimer _dispatcherTimer;
 	private double _criticalThresholdTemp;
 	private double _warningThresholdTemp;
-	private bool _firstError;
+	private bool _isErrorLogged;
 
 	public event PropertyChangedEventHandler? PropertyChanged;
 
@@ -133,7 +133,7 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 				SetTemperature(value);
 				// TemperatureValue is already truncated and in the display unit, so in Fahrenheit
 				// it is converted back to Celsius before classification.
-				TemperatureState = TemperatureCtrlVm.ValidateDiskTemperatureUseCase.GetTemperatureState(ConvertToCurrentUnit(TemperatureValue));
+				TemperatureState = TemperatureCtrlVm.ValidateDiskTemperatureUseCase.GetTemperatureState(ConvertToCelsius(TemperatureValue));
 				return;
 			}
 
@@ -146,10 +146,10 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 		{
 			// Only the first exception in the control's lifetime is logged, so a failing read does
 			// not log on every tick; later ones are swallowed.
-			if (!_firstError)
+			if (!_isErrorLogged)
 			{
 				InstanceProvider<ILogger>.Instance.Error(ex, $"Exception thrown at {nameof(TemperatureControl)}.{nameof(DispatcherTickAsync)}()");
-				_firstError = true;
+				_isErrorLogged = true;
 			}
 		}
 	}
@@ -193,7 +193,7 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 		}
 	}
 
-	private double ConvertToCurrentUnit(double value)
+	private double ConvertToCelsius(double value)
 	{
 		if (CurrentTemperatureUnit == TemperatureUnit.Celsius)
 		{
@@ -210,10 +210,10 @@ public sealed partial class TemperatureControl : UserControl, INotifyPropertyCha
 		// A unit change triggers an immediate read so the value is redisplayed in the new unit.
 		tempControl.DispatcherTickAsync(null, null);
 		var temperatureunit = (TemperatureUnit)e.NewValue;
-		var _resourceFetcher = InstanceProvider<IResourceFetcher>.Instance;
+		var resourceFetcher = InstanceProvider<IResourceFetcher>.Instance;
 		var resource = temperatureunit == TemperatureUnit.Celsius ?
-			_resourceFetcher.Fetch(ResourceKeys.TemperatureUnitCelsius) : 
-			_resourceFetcher.Fetch(ResourceKeys.TemperatureUnitFahrenheit);
+			resourceFetcher.Fetch(ResourceKeys.TemperatureUnitCelsius) : 
+			resourceFetcher.Fetch(ResourceKeys.TemperatureUnitFahrenheit);
 		tempControl.TempUnit.Text = resource;
 		tempControl.Scale?.DrawScale(0);
 	}
