@@ -286,8 +286,8 @@ namespace TestSuite.Wmi
         public System.Type Type { get; private set; }
 
         /// <summary>
-        /// ToList forces the query to run inside the try, so a ManagementException raised while
-        /// enumerating is caught. After the first failure it waits 5 seconds and tries once more; a
+        /// GetPhysicalDisksList runs the query at once, inside the try, so a ManagementException
+        /// raised while enumerating is caught. After the first failure it waits 5 seconds and tries once more; a
         /// second failure propagates to the caller. The list is materialized, so callers can
         /// enumerate it repeatedly without querying again.
         /// </summary>
@@ -297,12 +297,12 @@ namespace TestSuite.Wmi
 
             try
             {
-                disks = GetPhysicalDisksList().ToList();
+                disks = GetPhysicalDisksList();
             }
             catch (ManagementException)
             {
                 System.Threading.Thread.Sleep(5000);
-                disks = GetPhysicalDisksList().ToList();
+                disks = GetPhysicalDisksList();
             }
 
             return disks;
