@@ -38,8 +38,8 @@ public abstract class SingleFeatureRunnerViewModelBase : FeatureRunnerViewModelB
         // during it are received. They are detached after the await.
         SubscribeEvents();
         IsRunning = true;
-        RaiseFeatureStatusChangedEvent();
         Status = FeatureStatus.InProgress;
+        RaiseFeatureStatusChangedEvent();
         CompletionPercent = 0;
         await _featureRunnerUseCase.RunAsync(UpdateIntervalInMiliseconds);
         UnsubscribeEvents(_featureRunnerUseCase);

@@ -23,7 +23,7 @@ public abstract partial class ChartControl : UserControl, INotifyPropertyChanged
     public static readonly DependencyProperty ChartWidthProperty = DependencyProperty.Register("ChartWidth", typeof(int), typeof(ChartControl), new PropertyMetadata(0));
     public static readonly DependencyProperty ChartHeightProperty = DependencyProperty.Register("ChartHeight", typeof(int), typeof(ChartControl), new PropertyMetadata(0));
     public static readonly DependencyProperty ChartXCountProperty = DependencyProperty.Register("ChartXCount", typeof(int), typeof(ChartControl), new PropertyMetadata(0));
-    public static readonly DependencyProperty ChartScaleFactorProperty = DependencyProperty.Register("ChartScaleFactor", typeof(double), typeof(ChartControl), new PropertyMetadata(0));
+    public static readonly DependencyProperty ChartScaleFactorProperty = DependencyProperty.Register("ChartScaleFactor", typeof(double), typeof(ChartControl), new PropertyMetadata(0d));
     public static readonly DependencyProperty UpdateIntervalProperty = DependencyProperty.Register("UpdateInterval", typeof(int), typeof(ChartControl), new PropertyMetadata(0));
     public static readonly DependencyProperty ShadowBlurRadiusProperty = DependencyProperty.Register("ShadowBlurRadius", typeof(double), typeof(ChartControl), new PropertyMetadata(0d));
     public static readonly DependencyProperty ShadowOpacityProperty = DependencyProperty.Register("ShadowOpacity", typeof(double), typeof(ChartControl), new PropertyMetadata(0d));
@@ -90,6 +90,9 @@ public abstract partial class ChartControl : UserControl, INotifyPropertyChanged
         _dispatcherTimer.Stop();
         _dispatcherTimer.Tick -= DispatherTickAsync;
         ChartCanvas.Children.Clear();
+        _yLabels.Clear();
+        _xLabels.Clear();
+        _chartNet.Clear();
         GC.Collect();
     }
 

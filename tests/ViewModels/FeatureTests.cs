@@ -22,8 +22,10 @@ namespace Tests.ViewModels
             Assert.Equal((DiagnosticScanType.Short, DiagnosticScanVisualStatus.NotRunning), (shortScan.ScanType, shortScan.VisualStatus));
             Assert.Equal("Short & Quick Success", selector.PassMsg);
 
+            FeatureStatus? announced = null;
+            shortScan.FeatureStatusEventHandler += (_, _) => announced ??= shortScan.Status;
             shortScan.RunCommand.Execute(null);
-            Assert.Equal((true, DiagnosticScanVisualStatus.Running), (shortScan.IsRunning, shortScan.VisualStatus));
+            Assert.Equal((true, DiagnosticScanVisualStatus.Running, FeatureStatus.InProgress), (shortScan.IsRunning, shortScan.VisualStatus, announced));
             scan.Progress = 30;
             await Until(() => shortScan.CompletionPercent == 30);
 
